@@ -1,0 +1,10 @@
+namespace CallaFen {
+    internal interface MyDrawControl
+    {
+        /// <summary>
+        /// Paints into the given off-screen surface, not a window DC.
+        /// </summary>
+        void DrawToDC(GDIDC dc);
+        bool NextPage();
+    }
+}
