@@ -446,12 +446,10 @@ namespace LspRCServer
                         break;
                     }
                 }
-                if (bNeedchk)
-                {
-                    nodeautocheck = true;
-                    tn.Checked = false;
-                }
-                else
+                // The parent is set only when its state changes: Mono raises AfterCheck only on a
+                // change, and a flag left set would swallow the user's next check.
+                if (bNeedchk) bChecked = false;
+                if (tn.Checked != bChecked)
                 {
                     nodeautocheck = true;
                     tn.Checked = bChecked;

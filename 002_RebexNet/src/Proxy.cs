@@ -171,6 +171,10 @@ namespace Rebex.Net
                 throw new InvalidOperationException(Messages.GetString("EndAlreadyCalled", args));
             }
             this._endCalled = true;
+            if (this._error != null)
+            {
+                throw this._error;
+            }
             return this._result;
         }
 

@@ -78,9 +78,9 @@ namespace Rebex.Net
 			byte[] request = new byte[3 + _proxyUserName.Length + _proxyPassword.Length];
 			Encoding.ASCII.GetBytes(_proxyUserName, 0, _proxyUserName.Length, request, 2);
 			Encoding.ASCII.GetBytes(_proxyPassword, 0, _proxyPassword.Length, request, 3 + _proxyUserName.Length);
-			// The sub-negotiation version is written as 0x05 here and checked as 0x05 in the reply
-			// below.
-			request[0] = 0x05;
+			// The username/password sub-negotiation has its own version, 0x01 (RFC 1929), written here
+			// and checked in the reply below.
+			request[0] = 0x01;
 			request[1] = (byte)_proxyUserName.Length;
 			request[2 + _proxyUserName.Length] = (byte)_proxyPassword.Length;
 
@@ -88,7 +88,7 @@ namespace Rebex.Net
 			response = new byte[2];
 			ReceiveAll(response, 0, 2);
 
-			if (response[0] != 0x05)
+			if (response[0] != 0x01)
 			{
 				throw new ProxySocketException(Messages.GetString(typeof(ProxySocketStrings), "Socks5InvalidResponse"), ProxySocketExceptionStatus.ServerProtocolViolation);
 			}

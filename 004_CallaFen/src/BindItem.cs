@@ -44,6 +44,9 @@ namespace CallaFen
             Looping = 3,
             LoopPausing = 4,
             Stoped = 5,
+            Binding = 6,
+            Starting = 7,
+            Reviewing = 8,
         }
         public virtual void Play()
         {

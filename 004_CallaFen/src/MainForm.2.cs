@@ -1231,7 +1231,7 @@ namespace CallaFen
                     {//set tcsocket setup    						
                         if (mem[1] == 1)
                         {
-                            this.lspcfg.EnableNetSend = true;
+                            lspcfg.EnableNetSend = true;
                             byte[] tmp1 = new byte[256];
                             // The name length is in byte 2 and the text starts at byte 3, so len
                             // must stay at or below 253 to fit in the 256-byte block.

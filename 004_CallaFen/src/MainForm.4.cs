@@ -643,7 +643,7 @@ namespace CallaFen
                         PlayFormSend(true);
                         tsbVRRec.Enabled = true;
                         tsbVRStop.Enabled = false;
-                        this.bRecing = false;
+                        bRecing = false;
                         Refresh();
                         EffectTimer.Start();
                     }
@@ -754,7 +754,7 @@ namespace CallaFen
             {
                 if (lspcfg.EnableNetSend)
                 {
-                    this.bRecing = false;
+                    bRecing = false;
                     tmrRecord.Stop();
                     bRecing = false;
                     // The stop command passes the frame count reached. The hub's confirmation is
@@ -845,7 +845,7 @@ namespace CallaFen
             if (this.net != null)
             {
                 this.net.GetTXHubData();
-                this.net.open(this.lspcfg.NetDevice);
+                this.net.open(lspcfg.NetDevice);
             }
         }
 
@@ -857,7 +857,7 @@ namespace CallaFen
             if (this.net != null)
             {
                 this.net.GetTXHubData();
-                this.net.open(this.lspcfg.NetDevice);
+                this.net.open(lspcfg.NetDevice);
             }
         }
         private void CheckFanStatus()
@@ -906,7 +906,7 @@ namespace CallaFen
                 if (this.net != null)
                 {
                     this.net.GetTXHubData();
-                    this.net.open(this.lspcfg.NetDevice);
+                    this.net.open(lspcfg.NetDevice);
                 }
             }
             catch

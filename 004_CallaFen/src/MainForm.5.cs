@@ -16,11 +16,6 @@ namespace CallaFen
         private delegate void CheckHubCallback();
         private delegate void InvokeDelegate();
 
-        public enum MoveDirection
-        {
-            Top, Bottom, Up, Down
-        }
-
         public enum MyMainState
         {
             msPrgEdit, msLEDSet, msPlaying, msIdle

@@ -26,7 +26,7 @@ namespace CallaFen {
             }
             // For an LED window target, the frame is stretched to the LED window's full client
             // size.
-            if (LspCopyBox.dictCBDestType[item.DestType] == LspCopyBox.cbDestType.cbtLed) {
+            if (LspCopyBox.dictCBDestType[item.DestType] == LspCopyBox.cbDestType.cbtLedName) {
                 if (item.destLed == null) {
                     return;
                 }

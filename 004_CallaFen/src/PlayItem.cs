@@ -672,12 +672,12 @@ namespace CallaFen
             }
             if (item is PptFileItem)
             {
-                if (item.state != default(EffectItem.States))
+                if (item.state != default(BindItem.State))
                     return false;
                 else
                     return true;
             }
-            if (item.state == default(EffectItem.States))
+            if (item.state == default(BindItem.State))
                 return true;
             if (effect!=null && !effect.tick())
             {

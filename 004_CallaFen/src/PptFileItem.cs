@@ -73,6 +73,62 @@ namespace CallaFen
         }
         
         string ver = "";
+        /// <summary>
+        /// 启动 PowerPoint, 打开文稿并开始放映. 放映窗口在 objApp_SlideShowBegin 里放到播放窗口上,
+        /// 放完时 objApp_SlideShowEnd 把状态复位并关闭 PowerPoint.
+        /// </summary>
+        public override bool Load()
+        {
+            if (app != null)
+                Close();
+            try
+            {
+                app = new PPt.Application();
+                ver = app.Version;
+                try
+                {
+                    // 放映时关掉 Office 助手, Close 时按原状态恢复
+                    bAssistantOn = app.Assistant.On;
+                    app.Assistant.On = false;
+                    bNoSupport = true;
+                }
+                catch
+                {
+                    bNoSupport = false;
+                }
+                app.SlideShowBegin += new PPt.EApplication_SlideShowBeginEventHandler(objApp_SlideShowBegin);
+                app.SlideShowEnd += new PPt.EApplication_SlideShowEndEventHandler(objApp_SlideShowEnd);
+                objPresSet = app.Presentations;
+                objPres = objPresSet.Open(this.FileName, Microsoft.Office.Core.MsoTriState.msoTrue,
+                    Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse);
+                objSlides = objPres.Slides;
+                objSldRng = objSlides.Range();
+                objSST = objSldRng.SlideShowTransition;
+                objSST.AdvanceOnTime = _bAdvanceOnTime ? Microsoft.Office.Core.MsoTriState.msoTrue : Microsoft.Office.Core.MsoTriState.msoFalse;
+                objSST.AdvanceTime = _AdvanceTime;
+                // 0 无切换效果, 1 随机, 2 用文稿自己的
+                if (_pptEff == 0)
+                    objSST.EntryEffect = (int)PPt.PpEntryEffect.ppEffectNone;
+                else if (_pptEff == 1)
+                    objSST.EntryEffect = (int)PPt.PpEntryEffect.ppEffectRandom;
+                // 放完不停在黑屏上, 也不显示菜单按钮; Close 时删除这两项
+                RegistryKey rk = Registry.CurrentUser.CreateSubKey(string.Format("Software\\Microsoft\\Office\\{0}\\PowerPoint\\Options", this.ver));
+                rk.SetValue("SSEndOnBlankSlide", 0, RegistryValueKind.DWord);
+                rk.SetValue("SSMenuButton", 0, RegistryValueKind.DWord);
+                rk.Close();
+                objSSS = objPres.SlideShowSettings;
+                state = State.Playing;
+                objSSS.Run();
+            }
+            catch
+            {
+                if (app != null)
+                    Close();
+                state = State.Idle;
+                return false;
+            }
+            return true;
+        }
         public void Close()
         {
             state = State.Idle;            

@@ -9,20 +9,6 @@ using System.Xml.Serialization;
 
 namespace NetManager
 {
-    public class MyFileInfo
-    {
-        public string path;
-        public DateTime modifytime;
-        public long size;
-
-        public void GetFileInfo(System.IO.FileInfo fi)
-        {
-            path = fi.FullName;
-            modifytime = fi.LastWriteTime;
-            size = fi.Length;
-        }
-    }
-
     public class Processor
     {
         const int BUF_SIZE = 1024 * 100;        //100K
@@ -317,6 +303,7 @@ namespace NetManager
 
             this._ftp = new Rebex.Net.Ftp();
             this._ftp.StateChanged += new Rebex.Net.FtpStateChangedEventHandler(this.StateChanged);
+            this._ftp.TransferProgress += new Rebex.Net.FtpTransferProgressEventHandler(this.TransferProgressProxy);
             try
             {
                 this._ftp.Connect(ftpip, ftpport);
@@ -331,6 +318,7 @@ namespace NetManager
                 try
                 {
                     this._ftp.Login(ftpuser, ftppwd);
+                    this._ftp.SetTransferType(Rebex.Net.FtpTransferType.Binary);
                     this._ftp.Encoding = System.Text.Encoding.GetEncoding(ftpEncoding);
                 }
                 catch (Exception e)
@@ -743,7 +731,7 @@ namespace NetManager
                 DateTime lastDT = DateTime.Now;
                 lspfn = "";
 
-                _ftp.ChangeDirectory("\\");
+                _ftp.ChangeDirectory("/");
 
                 if (_ftp.FileExists(name + ".lsp"))
                     lspfn = name + ".lsp";
@@ -1056,7 +1044,7 @@ namespace NetManager
             {
                 foreach (string subdir in subdirs)
                 {
-                    _ftp.ChangeDirectory("\\");
+                    _ftp.ChangeDirectory("/");
                     if (_ftp.DirectoryExists(subdir))
                     {
                         _ftp.ChangeDirectory(subdir);

@@ -1,0 +1,237 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace CallaFen
+{
+    /// <summary>
+    /// 接收卡录像管理: 编辑要录入接收卡的图片/视频列表 (myFile), 统计帧数与时长,
+    /// 在 frmView 中预览。
+    /// </summary>
+    public class jcHubRec : Form
+    {
+        public jcHubRecView frmView;
+        public MainForm mainform;
+        public HrfFile myFile = new HrfFile();
+        /// <summary>接收卡能存的最大帧数</summary>
+        public long nMaxFrames;
+        /// <summary>接收卡内存 (GB)</summary>
+        public long RamSize;
+
+        private ListBox lstFiles;
+        private Button btnAdd;
+        private Button btnRemove;
+        private Button btnReview;
+        private Button btnClose;
+        private Label lblInfo;
+        private System.Windows.Forms.Timer tmrReview;
+
+        public jcHubRec()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 删除目录中的所有文件和子目录, 目录本身保留
+        /// </summary>
+        public static void EmptyDir(string dir)
+        {
+            if (!Directory.Exists(dir))
+            {
+                return;
+            }
+            foreach (string f in Directory.GetFiles(dir))
+            {
+                try
+                {
+                    File.SetAttributes(f, FileAttributes.Normal);
+                    File.Delete(f);
+                }
+                catch
+                {
+                }
+            }
+            foreach (string d in Directory.GetDirectories(dir))
+            {
+                try
+                {
+                    Directory.Delete(d, true);
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.lstFiles = new ListBox();
+            this.btnAdd = new Button();
+            this.btnRemove = new Button();
+            this.btnReview = new Button();
+            this.btnClose = new Button();
+            this.lblInfo = new Label();
+            this.tmrReview = new System.Windows.Forms.Timer();
+            this.SuspendLayout();
+
+            this.lstFiles.Location = new Point(12, 12);
+            this.lstFiles.Name = "lstFiles";
+            this.lstFiles.Size = new Size(300, 200);
+            this.lstFiles.HorizontalScrollbar = true;
+
+            this.btnAdd.Location = new Point(320, 12);
+            this.btnAdd.Size = new Size(75, 25);
+            this.btnAdd.Name = "btnAdd";
+            this.btnAdd.Text = "增加";
+            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
+
+            this.btnRemove.Location = new Point(320, 44);
+            this.btnRemove.Size = new Size(75, 25);
+            this.btnRemove.Name = "btnRemove";
+            this.btnRemove.Text = "删除";
+            this.btnRemove.Click += new EventHandler(this.btnRemove_Click);
+
+            this.btnReview.Location = new Point(320, 76);
+            this.btnReview.Size = new Size(75, 25);
+            this.btnReview.Name = "btnReview";
+            this.btnReview.Text = "预览";
+            this.btnReview.Click += new EventHandler(this.btnReview_Click);
+
+            this.btnClose.DialogResult = DialogResult.Cancel;
+            this.btnClose.Location = new Point(320, 187);
+            this.btnClose.Size = new Size(75, 25);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Text = "关闭";
+
+            this.lblInfo.Location = new Point(12, 218);
+            this.lblInfo.Size = new Size(383, 36);
+            this.lblInfo.Name = "lblInfo";
+
+            // 与录像计时一致: 每帧 40 毫秒
+            this.tmrReview.Interval = 40;
+            this.tmrReview.Tick += new EventHandler(this.tmrReview_Tick);
+
+            this.CancelButton = this.btnClose;
+            this.ClientSize = new Size(407, 260);
+            this.Controls.Add(this.lstFiles);
+            this.Controls.Add(this.btnAdd);
+            this.Controls.Add(this.btnRemove);
+            this.Controls.Add(this.btnReview);
+            this.Controls.Add(this.btnClose);
+            this.Controls.Add(this.lblInfo);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "jcHubRec";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "接收卡录像";
+            this.Load += new EventHandler(this.jcHubRec_Load);
+            this.FormClosing += new FormClosingEventHandler(this.jcHubRec_FormClosing);
+            this.ResumeLayout(false);
+        }
+
+        private void jcHubRec_Load(object sender, EventArgs e)
+        {
+            FillList();
+        }
+
+        private void FillList()
+        {
+            lstFiles.Items.Clear();
+            foreach (FileItemBase item in myFile.Items)
+            {
+                lstFiles.Items.Add(Path.GetFileName(item.FileName));
+            }
+            myFile.ReCountFrame();
+            long frames = myFile.GetSendFrm();
+            lblInfo.Text = string.Format("{0} / {1}    {2}", frames, nMaxFrames, myFile.SendTimeStr());
+            // 超出接收卡容量时标红
+            lblInfo.ForeColor = (nMaxFrames > 0 && frames > nMaxFrames) ? Color.Red : SystemColors.ControlText;
+        }
+
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Multiselect = true;
+            dlg.Filter = HrfFile.GetFileFilter();
+            if (dlg.ShowDialog(this) == DialogResult.OK)
+            {
+                foreach (string f in dlg.FileNames)
+                {
+                    myFile.Add(f);
+                }
+                FillList();
+            }
+            dlg.Dispose();
+        }
+
+        private void btnRemove_Click(object sender, EventArgs e)
+        {
+            int i = lstFiles.SelectedIndex;
+            if (i < 0 || i >= myFile.Items.Count)
+            {
+                return;
+            }
+            StopReview();
+            myFile.Items[i].Unbind();
+            myFile.Items.RemoveAt(i);
+            FillList();
+        }
+
+        private void btnReview_Click(object sender, EventArgs e)
+        {
+            if (tmrReview.Enabled)
+            {
+                StopReview();
+                return;
+            }
+            if (myFile.Items.Count == 0 || frmView == null)
+            {
+                return;
+            }
+            try
+            {
+                myFile.state = BindItem.State.Playing;
+                myFile.Select(lstFiles.SelectedIndex >= 0 ? lstFiles.SelectedIndex : 0);
+                tmrReview.Start();
+                btnReview.Text = "停止";
+            }
+            catch (Exception ex)
+            {
+                StopReview();
+                MessageBox.Show(ex.Message, ZjStr.str_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void tmrReview_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                myFile.Tick();
+                frmView.Draw();
+            }
+            catch
+            {
+                StopReview();
+            }
+        }
+
+        private void StopReview()
+        {
+            if (tmrReview.Enabled)
+            {
+                tmrReview.Stop();
+                myFile.Select(-1);
+                myFile.state = BindItem.State.Idle;
+            }
+            btnReview.Text = "预览";
+        }
+
+        private void jcHubRec_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            StopReview();
+        }
+    }
+}

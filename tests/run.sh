@@ -1,0 +1,26 @@
+#!/bin/bash
+# Builds everything and runs the tests under Mono; starts the FTP server and the proxies they use
+# on 127.0.0.1 and stops them at the end. Prints "N passed, N failed" last.
+set -u
+cd "$(dirname "$0")/.."
+ROOT=$PWD
+dotnet build LspSuite.sln -c Debug -nologo -v q 2>&1 | grep -E "error|Warn.*error|Build succeeded|FAILED" ; [ "${PIPESTATUS[0]}" = 0 ] || { echo "build failed"; exit 1; }
+SRV=$(mktemp -d)
+bash tests/servers.sh "$SRV"
+trap 'kill $(cat "$SRV"/*.pid 2>/dev/null) 2>/dev/null; rm -rf "$SRV"' EXIT
+RUNNER=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools" -name xunit.console.exe | grep net472 | head -1)
+export TEST_SERVERS="$SRV" MONO_IOMAP=all
+xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -xml "$SRV/results.xml" -parallel none "$@"
+RC=$?
+python3 - "$SRV/results.xml" <<'PY'
+import sys, xml.etree.ElementTree as ET
+try:
+    r = ET.parse(sys.argv[1]).getroot()
+    a = [x for x in r.iter("assembly")]
+    p = sum(int(x.get("passed", 0)) for x in a); f = sum(int(x.get("failed", 0)) + int(x.get("errors", 0) or 0) for x in a)
+    s = sum(int(x.get("skipped", 0)) for x in a)
+    print(f"{p} passed, {f} failed, {s} skipped")
+except Exception as e:
+    print("0 passed, 1 failed"); sys.exit(1)
+PY
+exit $RC
