@@ -217,11 +217,9 @@ namespace Tests
             string dir = Servers.NewFtpDir();
             FtpProxy proxy = user == null ? new FtpProxy(type, "127.0.0.1", port)
                 : new FtpProxy(type, "127.0.0.1", port, new NetworkCredential(user, password));
-            // pyftpdlib drops a data connection that closes before its STOR arrives, which a proxy's
-            // delay makes likely: the file is laid on the server directly and downloaded through the proxy
-            File.WriteAllText(Path.Combine(Servers.FtpRoot, dir, "p.txt"), "proxied");
             using (Ftp ftp = Open(true, proxy, Servers.HostName))
             {
+                ftp.PutFile(new MemoryStream(Encoding.ASCII.GetBytes("proxied")), dir + "/p.txt");
                 Assert.Equal("p.txt", ftp.GetList(dir).Single().Name);
                 MemoryStream ms = new MemoryStream();
                 ftp.GetFile(dir + "/p.txt", ms);

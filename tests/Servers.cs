@@ -10,7 +10,7 @@ namespace Tests
     static class Servers
     {
         public const int FtpPort = 2221;
-        public const string User = "test", Password = "test";
+        public const string User = "ftptest", Password = "test";
         public static string Dir { get { return Environment.GetEnvironmentVariable("TEST_SERVERS") ?? "/tmp/srvt"; } }
         public static string FtpRoot { get { return Path.Combine(Dir, "ftp"); } }
 

@@ -1,11 +1,36 @@
 #!/bin/bash
 # Starts the servers the tests use, on 127.0.0.1, with their files and pid files in folder $1:
-# FTP (pyftpdlib) on 2221, SOCKS (dante) on 1080 (no auth) and 1081 (user/password),
+# FTP (vsftpd) on 2221, SOCKS (dante) on 1080 (no auth) and 1081 (user/password),
 # HTTP CONNECT (tinyproxy) on 8888 (no auth) and 8889 (Basic auth).
-D=$1; mkdir -p "$D/ftp"
+D=$1; mkdir -p "$D/ftp"; chmod 755 "$D"
 # proxies are skipped for loopback names: the proxy tests name the FTP server by this alias
 grep -q "ftp.lsp.test" /etc/hosts || echo "127.0.0.1 ftp.lsp.test" >> /etc/hosts
-/usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p 2221 -w -d "$D/ftp" -u test -P test -r 30000-30200 > "$D/ftp.log" 2>&1 & echo $! > "$D/ftp.pid"
+# vsftpd logs in the system user ftptest (password test) into $D/ftp
+id ftptest >/dev/null 2>&1 || useradd -M -s /bin/bash ftptest; echo ftptest:test | chpasswd
+chmod 777 "$D/ftp"; mkdir -p "$D/empty"; chmod 755 "$D/empty"
+cat > "$D/vsftpd.conf" <<CONF
+listen=YES
+listen_address=127.0.0.1
+listen_port=2221
+background=NO
+anonymous_enable=NO
+local_enable=YES
+write_enable=YES
+local_umask=000
+chroot_local_user=YES
+allow_writeable_chroot=YES
+pasv_min_port=30000
+pasv_max_port=30200
+pasv_address=127.0.0.1
+seccomp_sandbox=NO
+check_shell=NO
+secure_chroot_dir=$D/empty
+pam_service_name=vsftpd
+local_root=$D/ftp
+xferlog_enable=YES
+vsftpd_log_file=$D/ftp.log
+CONF
+/usr/sbin/vsftpd "$D/vsftpd.conf" > /dev/null 2>&1 & echo $! > "$D/ftp.pid"
 # dante checks user/password against the system's users
 id socksuser >/dev/null 2>&1 || { useradd -M -s /usr/sbin/nologin socksuser && echo socksuser:sockspass | chpasswd; } 2>/dev/null
 for m in "1080 none" "1081 username"; do set -- $m

@@ -36,7 +36,10 @@ namespace LspRCServer
                 if (p != null && lsp != null && Processor.lsps.ContainsKey(lsp))
                 {
                     p.uSumSendBytes = 0;    //总字节数每次发送重新累计
+                    //发送时界面不读应答，按慢速网络放宽超时，结束后恢复
+                    p.client.ReceiveTimeout = p.client.SendTimeout = 60000;
                     p.SendLSP(lsp);
+                    p.client.ReceiveTimeout = p.client.SendTimeout = Listener.PollTimeout;
                 }
             }
             catch (Exception e)

@@ -15,6 +15,10 @@ namespace LspRCServer
         private MainForm form;
         private TcpListener tcpListener;
         private volatile bool bStop = false;
+        /// <summary>
+        /// 登录和状态查询的收发超时（毫秒）。State()在界面线程上等待应答，无应答的播放机最多卡住界面这么久
+        /// </summary>
+        public const int PollTimeout = 5000;
 
         public Listener(MainForm the_form)
         {
@@ -68,9 +72,8 @@ namespace LspRCServer
             TcpClient client = (TcpClient)obj;
             try
             {
-                //State()在界面线程读应答，超时避免无应答的播放机卡住界面
-                client.ReceiveTimeout = 5000;
-                client.SendTimeout = 5000;
+                client.ReceiveTimeout = PollTimeout;
+                client.SendTimeout = PollTimeout;
                 Processor p = new Processor(client);
                 string name = p.WaitLogin();
                 if (name == null || bStop)

@@ -323,7 +323,7 @@ namespace LspRCServer
             }
             if (tn.Level == 2)
             {
-                string statusFile = Application.StartupPath + "\\data\\root\\status\\"+netcfg.LedOwner+"_" + tn.Parent.Text + "_" + tn.Text + "_status.txt";
+                string statusFile = Application.StartupPath + "\\data\\root\\Status\\"+netcfg.LedOwner+"_" + tn.Parent.Text + "_" + tn.Text + "_Status.txt";
                 if (File.Exists(statusFile))
                 {
                     this.txtInfo.Text = File.ReadAllText(statusFile);
@@ -852,6 +852,7 @@ namespace LspRCServer
             foreach (FileInfo fi in Processor.lsps[sLsp])
             { if (!Processor.mediafileuse.ContainsKey(fi.FullName)) File.Delete(fi.FullName); }
             if (File.Exists(Processor.root + sLsp)) File.Delete(Processor.root + sLsp);
+            Processor.lsps.Remove(sLsp);    //否则RefreshLSPList会再列出已删除的节目
             LSPList.Items.Remove(LSPList.SelectedItem);
         }
 

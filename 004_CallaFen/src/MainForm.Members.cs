@@ -106,7 +106,7 @@ namespace CallaFen
         }
 
         /// <summary>
-        /// 第 index 屏的节目是否有未保存的内容: 有页面, 且没有文件或与文件内容不同
+        /// 第 index 屏是否为新节目: 有页面, 但还没有保存成(或打开自)节目文件
         /// </summary>
         private bool IsNewPrg(int index)
         {
@@ -124,34 +124,7 @@ namespace CallaFen
             {
                 file = lspcfg.PlayFileName[index];
             }
-            if (string.IsNullOrEmpty(file) || !File.Exists(file))
-            {
-                return true;
-            }
-            try
-            {
-                string now;
-                using (StringWriter sw = new StringWriter())
-                {
-                    XML_LED.Serialize(sw, led);
-                    now = sw.ToString();
-                }
-                string saved;
-                using (StreamReader sr = new StreamReader(file))
-                {
-                    XmlSerializer xs = new XmlSerializer(typeof(LED));
-                    using (StringWriter sw = new StringWriter())
-                    {
-                        xs.Serialize(sw, xs.Deserialize(sr));
-                        saved = sw.ToString();
-                    }
-                }
-                return now != saved;
-            }
-            catch
-            {
-                return true;
-            }
+            return string.IsNullOrEmpty(file) || !File.Exists(file);
         }
 
         public void ShowErr(string msg)

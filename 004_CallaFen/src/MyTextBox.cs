@@ -40,6 +40,56 @@ namespace CallaFen
             _dirty = true;
         }
 
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Mono 的 RichTextBox 把非 ASCII 字符写成无效的 \'XXXX，读回就成了乱码；
+        /// 在 Mono 下由格式段重新生成 RTF（非 ASCII 字符用 \uN?）。
+        /// </summary>
+        public new string Rtf
+        {
+            get { return IsMono ? BuildRtf() : base.Rtf; }
+            set { base.Rtf = value; }
+        }
+
+        private string BuildRtf()
+        {
+            List<List<Run>> paras = new List<List<Run>>();
+            List<HorizontalAlignment> aligns = new List<HorizontalAlignment>();
+            ReadRuns(paras, aligns);
+            List<string> fonts = new List<string>();
+            List<Color> colors = new List<Color>();
+            StringBuilder body = new StringBuilder();
+            for (int p = 0; p < paras.Count; p++)
+            {
+                HorizontalAlignment a = p < aligns.Count ? aligns[p] : HorizontalAlignment.Left;
+                body.Append(a == HorizontalAlignment.Center ? "\\pard\\qc" : a == HorizontalAlignment.Right ? "\\pard\\qr" : "\\pard\\ql");
+                foreach (Run r in paras[p])
+                {
+                    if (!fonts.Contains(r.Font.Name)) fonts.Add(r.Font.Name);
+                    if (!colors.Contains(r.Color)) colors.Add(r.Color);
+                    body.AppendFormat("\\f{0}\\fs{1}\\cf{2}{3}{4}{5} ", fonts.IndexOf(r.Font.Name), (int)Math.Round(r.Font.SizeInPoints * 2),
+                        colors.IndexOf(r.Color) + 1, r.Font.Bold ? "\\b" : "\\b0", r.Font.Italic ? "\\i" : "\\i0", r.Font.Underline ? "\\ul" : "\\ulnone");
+                    foreach (char c in r.Text)
+                    {
+                        if (c == '\\' || c == '{' || c == '}') body.Append('\\').Append(c);
+                        else if (c < 128) body.Append(c);
+                        else body.Append("\\u").Append((int)(short)c).Append('?');
+                    }
+                }
+                if (p < paras.Count - 1)
+                    body.Append("\\par\r\n");
+            }
+            StringBuilder sb = new StringBuilder("{\\rtf1\\ansi\\deff0\\uc1{\\fonttbl");
+            for (int i = 0; i < fonts.Count; i++)
+                sb.AppendFormat("{{\\f{0}\\fnil {1};}}", i, fonts[i]);
+            sb.Append("}{\\colortbl ;");
+            foreach (Color c in colors)
+                sb.AppendFormat("\\red{0}\\green{1}\\blue{2};", c.R, c.G, c.B);
+            sb.Append("}\r\n").Append(body).Append("}");
+            return sb.ToString();
+        }
+
         public void SetItem(TextItemItem item)
         {
             try
@@ -119,12 +169,29 @@ namespace CallaFen
                         foreach (char c in r.Text)
                         {
                             float cw = CharWidth(mg, c, r.Font);
-                            if (bMultiline && x + cw > w && cur.Count > 0)
+                            if (bMultiline && x + cw > w && cur.Count > 0 && c != ' ')
                             {
-                                lines.Add(cur); widths.Add(x); heights.Add(lh); lineAligns.Add(aligns[p]);
-                                cur = new List<KeyValuePair<Run, float>>();
-                                x = 0;
+                                // 英文在最后一个空格处断行，中文逐字断行
+                                int sp = cur.FindLastIndex(kv => kv.Key.Text == " ");
+                                List<KeyValuePair<Run, float>> rest = new List<KeyValuePair<Run, float>>();
+                                if (sp > 0 && sp < cur.Count - 1)
+                                {
+                                    float x0 = cur[sp + 1].Value;
+                                    for (int k = sp + 1; k < cur.Count; k++)
+                                        rest.Add(new KeyValuePair<Run, float>(cur[k].Key, cur[k].Value - x0));
+                                    cur.RemoveRange(sp, cur.Count - sp);
+                                    x -= x0;
+                                }
+                                else
+                                {
+                                    x = 0;
+                                }
+                                float lw = cur.Count > 0 ? cur[cur.Count - 1].Value + CharWidth(mg, cur[cur.Count - 1].Key.Text[0], cur[cur.Count - 1].Key.Font) : 0;
+                                lines.Add(cur); widths.Add(lw); heights.Add(lh); lineAligns.Add(p < aligns.Count ? aligns[p] : HorizontalAlignment.Left);
+                                cur = rest;
                                 lh = 1;
+                                foreach (KeyValuePair<Run, float> kv in rest)
+                                    lh = Math.Max(lh, (int)Math.Ceiling(kv.Key.Font.GetHeight()) + 1);
                             }
                             cur.Add(new KeyValuePair<Run, float>(new Run { Text = c.ToString(), Font = r.Font, Color = r.Color }, x));
                             x += cw;
@@ -215,9 +282,12 @@ namespace CallaFen
                     paraStart = true;
                     continue;
                 }
-                Font f = SelectionFont ?? Font;
+                // Mono 读入含 \u 的 RTF 后，最后一个字符可能没有格式：沿用前一段的格式
+                Font f = SelectionFont ?? (run != null ? run.Font : Font);
                 Color col = SelectionColor;
-                if (col.IsEmpty || col.IsSystemColor)
+                if (col.IsEmpty)
+                    col = run != null ? run.Color : ForeColor;
+                else if (col.IsSystemColor)
                     col = ForeColor;
                 if (run != null && run.Font.Equals(f) && run.Color == col)
                 {

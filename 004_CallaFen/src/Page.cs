@@ -344,7 +344,8 @@ namespace CallaFen
 
         #region 选择与层次
         /// <summary>
-        /// true: 选中的是页本身；false: 选中的是页中的项目。未播放时决定哪些项目处于预览（Binding）状态。
+        /// true: 选中的是页本身；false: 选中的是页中的项目。
+        /// 未播放时页中项目都处于预览（Binding）状态，各自循环播放当前内容。
         /// </summary>
         public void SetItemState(bool bPage)
         {
@@ -352,12 +353,7 @@ namespace CallaFen
             if (state != State.Idle)
                 return;
             foreach (PlayItem item in Items)
-            {
-                if (bPage || item == _selected)
-                    item.state = State.Binding;
-                else
-                    item.state = State.Idle;
-            }
+                item.state = State.Binding;
             Show();
         }
 

@@ -598,7 +598,7 @@ namespace NetManager
                 Write(fifiles.Count.ToString());
                 foreach (FileInfo file in fifiles)
                 {
-                    string[] dir = file.DirectoryName.Split('\\');
+                    string[] dir = file.DirectoryName.Split(new char[] { '\\', '/' });
                     Write(dir[dir.Length - 1] + "\\" + file.Name + "|" + file.LastWriteTime.ToString() + "|" + file.Length.ToString());
                 }
                 int cnt = int.Parse(Read());
@@ -896,7 +896,7 @@ namespace NetManager
                 string subDirName;
                 string pathED;
 
-                subDir = file.Split('\\');
+                subDir = file.Split(new char[] { '\\', '/' });
                 subDirName = subDir[subDir.Length - 2];
 
                 try
@@ -1082,7 +1082,7 @@ namespace NetManager
 
                 foreach (MyFileInfo fi in oldfiles)
                 {
-                    string[] dir = fi.path.Split('\\');
+                    string[] dir = fi.path.Split(new char[] { '\\', '/' });
                     string p = dir[dir.Length - 2] + "\\" + dir[dir.Length - 1];
                     if (!ftpFileLst.Contains(p))
                     {
