@@ -154,6 +154,10 @@ namespace Tests
                 Assert.Equal(3000, ftp.EndPutFile(ar));
                 FtpList list = ftp.EndGetList(ftp.BeginGetList(dir, null, null));
                 Assert.Equal("async.bin", list.Single().Name);
+                string local = Path.Combine(Servers.NewTempDir(), "a.txt");
+                File.WriteAllText(local, "0123456789");
+                Assert.Equal(4, ftp.EndAppendFile(ftp.BeginAppendFile(local, dir + "/async.bin", 2, 4, null, null)));
+                Assert.Equal(3004, ftp.GetFileLength(dir + "/async.bin"));
             }
         }
 
@@ -204,6 +208,7 @@ namespace Tests
         public static IEnumerable<object[]> Proxies()
         {
             yield return new object[] { FtpProxyType.Socks4, 1080, null, null };
+            yield return new object[] { FtpProxyType.Socks4a, 1082, null, null };
             yield return new object[] { FtpProxyType.Socks5, 1080, null, null };
             yield return new object[] { FtpProxyType.Socks5, 1081, "socksuser", "sockspass" };
             yield return new object[] { FtpProxyType.HttpConnect, 8888, null, null };
@@ -225,8 +230,11 @@ namespace Tests
                 ftp.GetFile(dir + "/p.txt", ms);
                 Assert.Equal("proxied", Encoding.ASCII.GetString(ms.ToArray()));
             }
-            string log = File.ReadAllText(Path.Combine(Servers.Dir, (port >= 8888 ? "tinyproxy" : "danted") + port + ".log"));
-            Assert.Contains(port >= 8888 ? "CONNECT ftp.lsp.test:2221" : "127.0.0.1.2221", log);
+            if (port != 1082)
+            {
+                string log = File.ReadAllText(Path.Combine(Servers.Dir, (port >= 8888 ? "tinyproxy" : "danted") + port + ".log"));
+                Assert.Contains(port >= 8888 ? "CONNECT ftp.lsp.test:2221" : "127.0.0.1.2221", log);
+            }
         }
 
         [Fact]

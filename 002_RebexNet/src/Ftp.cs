@@ -693,7 +693,7 @@ namespace Rebex.Net
 			if(length < -1)
 				throw new ArgumentOutOfRangeException("length");
 
-			object[] parameters = { localPath, remotePath, localOffset };
+			object[] parameters = { localPath, remotePath, localOffset, length };
 			return BeginAsync(callback, state, FtpMethod.AppendFile, parameters);
 		}
 
