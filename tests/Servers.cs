@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Windows.Forms;
 
 namespace Tests
 {
@@ -18,6 +20,16 @@ namespace Tests
         /// A name of 127.0.0.1 that is not "localhost" (servers.sh adds it to /etc/hosts): proxies skip loopback names.
         /// </summary>
         public const string HostName = "ftp.lsp.test";
+
+        /// <summary>
+        /// Closes the player windows a test opened, as the player does on exit: each PlayForm takes its
+        /// application-wide message filter away when it closes, which a disposed one would otherwise keep.
+        /// </summary>
+        public static void ClosePlayers()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is CallaFen.PlayForm).ToList())
+                f.Close();
+        }
 
         public static string NewTempDir()
         {

@@ -5,10 +5,13 @@ set -u
 cd "$(dirname "$0")/.."
 ROOT=$PWD
 dotnet build LspSuite.sln -c Debug -nologo -v q 2>&1 | grep -E "error|Warn.*error|Build succeeded|FAILED" ; [ "${PIPESTATUS[0]}" = 0 ] || { echo "build failed"; exit 1; }
-for p in 2221 1080 1081 1082 8888 8889; do (echo > /dev/tcp/127.0.0.1/$p) 2>/dev/null && { echo "port $p is taken: stop the server on it first"; exit 1; }; done
+if [ -n "${TEST_SERVERS:-}" ]; then SRV=$TEST_SERVERS   # servers already started by tests/servers.sh
+else
+for p in 2221 1080 1081 1082 8888 8889 8765; do (echo > /dev/tcp/127.0.0.1/$p) 2>/dev/null && { echo "port $p is taken: stop the server on it first"; exit 1; }; done
 SRV=$(mktemp -d)
 bash tests/servers.sh "$SRV"
 trap 'kill $(cat "$SRV"/*.pid 2>/dev/null) 2>/dev/null; rm -rf "$SRV"' EXIT
+fi
 RUNNER=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools" -name xunit.console.exe | grep net472 | head -1)
 export TEST_SERVERS="$SRV" MONO_IOMAP=all
 umask 000   # the FTP user writes into the folders the tests make

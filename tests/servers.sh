@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts the servers the tests use, on 127.0.0.1, with their files and pid files in folder $1:
 # FTP (vsftpd) on 2221, SOCKS (dante) on 1080 (no auth) and 1081 (user/password),
-# SOCKS4a (tests/socks4a.pl) on 1082, HTTP CONNECT (tinyproxy) on 8888 (no auth) and 8889 (Basic auth).
+# SOCKS4a (tests/socks4a.pl) on 1082, HTTP CONNECT (tinyproxy) on 8888 (no auth) and 8889 (Basic auth),
+# the weather / IP look-up service stand-in (stubs/WeatherService) on 8765.
 D=$1; mkdir -p "$D/ftp"; chmod 755 "$D"
 # proxies are skipped for loopback names: the proxy tests name the FTP server by this alias
 grep -q "ftp.lsp.test" /etc/hosts || echo "127.0.0.1 ftp.lsp.test" >> /etc/hosts
@@ -51,6 +52,7 @@ socks pass {
 CONF
 /usr/sbin/danted -f "$D/danted$1.conf" -p "$D/danted$1.pid" -D >/dev/null 2>&1
 done
+python3 "$(dirname "$0")/../stubs/WeatherService/weather_service.py" 8765 > "$D/weather.log" 2>&1 & echo $! > "$D/weather.pid"
 perl "$(dirname "$0")/socks4a.pl" 1082 > "$D/socks4a.log" 2>&1 & echo $! > "$D/socks4a.pid"
 for m in "8888" "8889 BasicAuth proxyuser proxypass"; do set -- $m; p=$1; shift
 printf 'Port %s\nListen 127.0.0.1\nTimeout 60\nAllow 127.0.0.1\nPidFile "%s"\nLogFile "%s"\n%s\n' $p "$D/tinyproxy$p.pid" "$D/tinyproxy$p.log" "$*" > "$D/tinyproxy$p.conf"

@@ -102,8 +102,30 @@ namespace CallaFen
                 PaintMerged(this, graphics, mb, cellBounds);
                 return;
             }
+            // Mono 的单元格在文字高过单元格时整段不画；文字由这里自己画（超出部分裁掉）
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText,
-                cellStyle, advancedBorderStyle, paintParts);
+                cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
+            if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0 && !IsInEditMode)
+            {
+                Region old = graphics.Clip;
+                graphics.SetClip(cellBounds, System.Drawing.Drawing2D.CombineMode.Intersect);
+                Rectangle tb = new Rectangle(cellBounds.X + 2, cellBounds.Y, cellBounds.Width - 4, cellBounds.Height - 1);
+                DrawCellText(graphics, formattedValue == null ? "" : formattedValue.ToString(), cellStyle, tb,
+                    (cellState & DataGridViewElementStates.Selected) != 0);
+                graphics.Clip = old;
+            }
+        }
+
+        private static void DrawCellText(Graphics g, string text, DataGridViewCellStyle st, Rectangle r, bool sel)
+        {
+            TextFormatFlags f = TextFormatFlags.WordBreak | TextFormatFlags.VerticalCenter;
+            if (st.Alignment == DataGridViewContentAlignment.MiddleCenter || st.Alignment == DataGridViewContentAlignment.TopCenter
+                || st.Alignment == DataGridViewContentAlignment.BottomCenter)
+                f |= TextFormatFlags.HorizontalCenter;
+            else if (st.Alignment == DataGridViewContentAlignment.MiddleRight || st.Alignment == DataGridViewContentAlignment.TopRight
+                || st.Alignment == DataGridViewContentAlignment.BottomRight)
+                f |= TextFormatFlags.Right;
+            TextRenderer.DrawText(g, text, st.Font, r, sel ? st.SelectionForeColor : st.ForeColor, f);
         }
 
         private static Rectangle MergedBounds(DataGridViewTextBoxCellEx o)
@@ -129,15 +151,7 @@ namespace CallaFen
                 g.FillRectangle(bg, mb);
             using (Pen p = new Pen(dgv.GridColor))
                 g.DrawRectangle(p, mb.X - 1, mb.Y - 1, mb.Width, mb.Height);
-            string text = o.Value == null ? "" : o.Value.ToString();
-            TextFormatFlags f = TextFormatFlags.WordBreak | TextFormatFlags.VerticalCenter;
-            if (st.Alignment == DataGridViewContentAlignment.MiddleCenter || st.Alignment == DataGridViewContentAlignment.TopCenter
-                || st.Alignment == DataGridViewContentAlignment.BottomCenter)
-                f |= TextFormatFlags.HorizontalCenter;
-            else if (st.Alignment == DataGridViewContentAlignment.MiddleRight || st.Alignment == DataGridViewContentAlignment.TopRight
-                || st.Alignment == DataGridViewContentAlignment.BottomRight)
-                f |= TextFormatFlags.Right;
-            TextRenderer.DrawText(g, text, st.Font, mb, sel ? st.SelectionForeColor : st.ForeColor, f);
+            DrawCellText(g, o.Value == null ? "" : o.Value.ToString(), st, mb, sel);
             g.Clip = old;
         }
     }

@@ -39,6 +39,8 @@ namespace CallaFen
 			this._led = new LED();
 			this._led.ledwindow = this;
 			this._main_form = main_form;
+			// 播放窗口要出现在设定的位置上 (Mono 对 WindowsDefaultLocation 的窗体会忽略先设的位置)
+			this._player.StartPosition = FormStartPosition.Manual;
 			this._player.Left = this._Left;
 			this._player.Top = this._Top;
 			this._player.iDegree = this._Degree;

@@ -738,17 +738,36 @@ namespace CallaFen
 
         private void miTool_Paint_Click(object sender, EventArgs e)
         {
-            Process.Start("mspaint.exe");
+            // 附件程序不在时 (如非 Windows 系统) 不启动, 播放器照常运行
+            try
+            {
+                Process.Start("mspaint.exe");
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void miTool_Notepad_Click(object sender, EventArgs e)
         {
-            Process.Start("notepad.exe");
+            try
+            {
+                Process.Start("notepad.exe");
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void miTool_Calc_Click(object sender, EventArgs e)
         {
-            Process.Start("calc.exe");
+            try
+            {
+                Process.Start("calc.exe");
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void miRemoteLed_Click(object sender, EventArgs e)
@@ -1057,7 +1076,8 @@ namespace CallaFen
             {
                 MemoryStream ms = (System.IO.MemoryStream)data.GetData("mypage");
                 XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(Page));
-                Page page = (Page)ser.Deserialize(ms);
+                // Mono 的剪贴板返回复制时已关闭的同一个流, 这里按其内容另建一个流来读
+                Page page = (Page)ser.Deserialize(new MemoryStream(ms.ToArray()));
                 ms.Close();
 
                 if (page != null)
@@ -1078,7 +1098,7 @@ namespace CallaFen
             {
                 MemoryStream ms = (System.IO.MemoryStream)data.GetData("myitem");
                 XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(PlayItem));
-                PlayItem item = (PlayItem)ser.Deserialize(ms);
+                PlayItem item = (PlayItem)ser.Deserialize(new MemoryStream(ms.ToArray()));
                 ms.Close();
 
                 if (item != null && _led.GetCurrentPage() != null)

@@ -504,7 +504,7 @@ namespace CallaFen
                     _led.GetLED().Draw(recGdiDc);
                     System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(recBmp);
                     recGdiDc.Draw(g.GetHdc(), 0, 0, 0, 0);
-                    recBmp.Save(sTempPath + string.Format("\\lsprec{0:d5}.png", lFrameNum), System.Drawing.Imaging.ImageFormat.Png);
+                    recBmp.Save(Path.Combine(sTempPath, string.Format("lsprec{0:d5}.png", lFrameNum)), System.Drawing.Imaging.ImageFormat.Png);
                     g.ReleaseHdc();
                     g.Dispose();
 
@@ -716,7 +716,7 @@ namespace CallaFen
                     recGdiDc.Draw(g.GetHdc(), 0, 0, 0, 0);
                     // File names use a five-digit frame number, lsprec00001.png and so on. That is
                     // the %05d pattern the encoder reads, so the two formats must change together.
-                    recBmp.Save(sTempPath + string.Format("\\lsprec{0:d5}.png", lFrameNum), System.Drawing.Imaging.ImageFormat.Png);
+                    recBmp.Save(Path.Combine(sTempPath, string.Format("lsprec{0:d5}.png", lFrameNum)), System.Drawing.Imaging.ImageFormat.Png);
                     g.ReleaseHdc();
                     g.Dispose();
                     if (bRecing) _led.Pause();

@@ -43,7 +43,7 @@ namespace CallaFen
         private bool TxcComm = true;
         private string LastFileName = "";
         private int ClipDataFmt = -1;
-        private string sTempPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\temp";
+        private string sTempPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "temp");
         private Stopwatch swTest = new Stopwatch();
         public bool appFocus = true;
 

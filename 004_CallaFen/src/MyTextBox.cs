@@ -26,6 +26,9 @@ namespace CallaFen
 
         private Bitmap _buf;
         private int _pos;
+        // 多行时各行的上、下边（缓冲图中的 y），翻页按整行进行
+        private List<int> _lineTops = new List<int>();
+        private List<int> _lineBottoms = new List<int>();
         private bool _dirty = true;
 
         protected override void OnTextChanged(EventArgs e)
@@ -49,7 +52,14 @@ namespace CallaFen
         public new string Rtf
         {
             get { return IsMono ? BuildRtf() : base.Rtf; }
-            set { base.Rtf = value; }
+            set
+            {
+                // 与 .NET 一致：null 当作空文本，不是 RTF 的内容按纯文本放入
+                if (value == null || !value.StartsWith("{\\rtf"))
+                    Text = value ?? "";
+                else
+                    base.Rtf = value;
+            }
         }
 
         private string BuildRtf()
@@ -225,6 +235,8 @@ namespace CallaFen
                     g.TextRenderingHint = BgColor.ToArgb() == Color.FromArgb(255, 1, 1, 1).ToArgb()
                         ? TextRenderingHint.SingleBitPerPixelGridFit : TextRenderingHint.AntiAliasGridFit;
                     float y = bMultiline ? 0 : (h - heights[0]) / 2f;
+                    _lineTops.Clear();
+                    _lineBottoms.Clear();
                     for (int i = 0; i < lines.Count; i++)
                     {
                         float off = 0;
@@ -241,7 +253,9 @@ namespace CallaFen
                                 g.DrawString(kv.Key.Text, kv.Key.Font, br, off + kv.Value,
                                     y + heights[i] - kv.Key.Font.GetHeight() - 1, StringFormat.GenericTypographic);
                         }
+                        _lineTops.Add((int)y);
                         y += heights[i];
+                        _lineBottoms.Add((int)y);
                     }
                 }
             }
@@ -317,6 +331,15 @@ namespace CallaFen
                 g.Clear(BgColor);
                 if (bMultiline)
                 {
+                    // 只画本页完整的行，跨页的行留到下一页
+                    int bottom = _pos + Height;
+                    for (int i = 0; i < _lineBottoms.Count; i++)
+                        if (_lineTops[i] >= _pos && _lineBottoms[i] > bottom && _lineTops[i] > _pos)
+                        {
+                            bottom = _lineTops[i];
+                            break;
+                        }
+                    g.SetClip(new Rectangle(0, 0, _buf.Width, bottom - _pos));
                     g.DrawImage(_buf, 0, -_pos, _buf.Width, _buf.Height);
                 }
                 else
@@ -338,8 +361,16 @@ namespace CallaFen
                 DrawBuf();
             if (bMultiline)
             {
-                _pos += Math.Max(Height, 1);
-                if (_pos >= _buf.Height)
+                // 下一页从本页放不完整的第一行开始
+                int next = _pos + Math.Max(Height, 1);
+                for (int i = 0; i < _lineBottoms.Count; i++)
+                    if (_lineTops[i] > _pos && _lineBottoms[i] > _pos + Height)
+                    {
+                        next = _lineTops[i];
+                        break;
+                    }
+                _pos = next;
+                if (_pos >= (_lineBottoms.Count > 0 ? _lineBottoms[_lineBottoms.Count - 1] : _buf.Height))
                 {
                     _pos = 0;
                     return true;

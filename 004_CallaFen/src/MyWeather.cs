@@ -426,7 +426,9 @@ namespace CallaFen
 
             if (myIP.Trim() == "")
             {
-                Uri url = new Uri("http://pv.sohu.com/cityjson");
+                // 地址可由配置 appSettings["CallaFen_cityjson"] 指定 (本机替身服务)
+                string sCityJson = System.Configuration.ConfigurationSettings.AppSettings["CallaFen_cityjson"];
+                Uri url = new Uri(string.IsNullOrEmpty(sCityJson) ? "http://pv.sohu.com/cityjson" : sCityJson);
                 HttpWebRequest myReq = (HttpWebRequest)WebRequest.Create(url);
                 HttpWebResponse HttpWResp = (HttpWebResponse)myReq.GetResponse();
                 Stream myStream = HttpWResp.GetResponseStream();

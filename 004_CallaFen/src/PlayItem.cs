@@ -186,12 +186,14 @@ namespace CallaFen
                         if (_Transparent)
                         {
                             c.BgColor = color_key;
-                            c.Document.BackColor = color_key;
+                            if (c.Document != null)
+                                c.Document.BackColor = color_key;
                         }
                         else
                         {
                             c.BgColor = BgColor;
-                            c.Document.BackColor = BgColor;
+                            if (c.Document != null)
+                                c.Document.BackColor = BgColor;
                         }
 
                     }

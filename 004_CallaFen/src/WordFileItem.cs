@@ -42,7 +42,8 @@ namespace CallaFen
         private void web_box_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             this.web_box.bDocOk = true;
-            this.web_box.Document.Body.ScrollTop = 0;
+            if (this.web_box.Document != null && this.web_box.Document.Body != null)
+                this.web_box.Document.Body.ScrollTop = 0;
             this._parent.SaveImage();
         }
         /// <summary>
@@ -480,7 +481,8 @@ namespace CallaFen
                     {
                         web_box.BgColor = _parent.BgColor;                        
                     }
-                    web_box.Document.BackColor = web_box.BgColor;
+                    if (web_box.Document != null)
+                        web_box.Document.BackColor = web_box.BgColor;
                     //文档载入完成
                     this._parent.SetEffect(this._EffectName, float.Parse(this._EffectTime));
                 }

@@ -236,7 +236,10 @@ namespace CallaFen
 									resources.GetString("cbbCmdName.Items6"),
 									resources.GetString("cbbCmdName.Items7"),
 									resources.GetString("cbbCmdName.Items8"),
-									resources.GetString("cbbCmdName.Items9")});
+									resources.GetString("cbbCmdName.Items9"),
+									resources.GetString("cbbCmdName.Items10"),
+									resources.GetString("cbbCmdName.Items11"),
+									resources.GetString("cbbCmdName.Items12")});
 			resources.ApplyResources(this.cbbCmdName, "cbbCmdName");
 			this.cbbCmdName.Name = "cbbCmdName";
 			this.toolTip1.SetToolTip(this.cbbCmdName, resources.GetString("cbbCmdName.ToolTip"));

@@ -30,10 +30,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_SlideShowEndEventHandler SlideShowEnd;
 
         internal void OnBegin(SlideShowWindow wn) { if (SlideShowBegin != null) SlideShowBegin(wn); }
-        internal void OnEnd(Presentation pres) { if (SlideShowEnd != null) SlideShowEnd(pres); }
+        // 已退出的 PowerPoint 不再发出事件 (退出前关窗时排入的 SlideShowEnd 随之作废)
+        internal void OnEnd(Presentation pres) { if (SlideShowEnd != null && !_quit) SlideShowEnd(pres); }
+        private bool _quit;
 
         public void Quit()
         {
+            _quit = true;
             for (int i = _presentations.list.Count; i > 0; i--)
                 _presentations.list[i - 1].Close();
         }

@@ -380,6 +380,7 @@ namespace NetManager
         {
             try
             {
+                if (client != null) client.Close();     //重连前关闭原连接
                 Init(new TcpClient(host, port));
                 Login(name);
             }
@@ -586,7 +587,7 @@ namespace NetManager
         public void SendLSP(String name)
         {
             bUsed = true;
-            uSendedBytes = 0;
+            uSendedBytes = uSumSendBytes = 0;
             List<string> files = new List<string>();
             List<FileInfo> fifiles = lsps[name];
             if (fifiles != null)
@@ -1149,6 +1150,8 @@ namespace NetManager
                                 OnTransfer(nTranTotal, nTranValue, "正在下载状态文件...");
 
                             _ftp.GetFiles(strOwner + "_*_Status.txt", rootStatus);
+                            foreach (string f in Directory.GetFiles(rootStatus))    //本地文件时间设为服务器上的时间，过时的状态才显示为断开
+                                File.SetLastWriteTimeUtc(f, _ftp.GetFileDateTime(Path.GetFileName(f)));
                         }
                         else
                         {
@@ -1182,6 +1185,7 @@ namespace NetManager
                                         if (OnTransfer != null)
                                             OnTransfer(nTranTotal, nTranValue, "正在下载状态文件 " + led + "_Status.txt ...");
                                         _ftp.GetFile(led + "_Status.txt", localfn);
+                                        File.SetLastWriteTimeUtc(localfn, lastDT);
                                     }
                                 }
                                 else

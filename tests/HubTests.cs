@@ -1,0 +1,281 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CallaFen;
+using Microsoft.Win32;
+using SharpPcap;
+using SharpPcap.LibPcap;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// LED hub jobs of the player (issues 11 and 12): frames on a pcap device, the Txc11 tool and its shared-memory
+    /// answers, recording frames and the ffmpeg command, test-pattern settings, hub recording lists.
+    /// Frames go out on "lo" (needs libpcap0.8 and the right to capture, as root).
+    /// </summary>
+    public class HubTests : IDisposable
+    {
+        const string MapName = "TXLED_TXConfig_WindEye_FileMap";
+        static readonly string RunnerDir = Application.StartupPath;
+        readonly List<string> placed = new List<string>();
+
+        // The player starts its tools from Application.StartupPath, which under the test runner is the runner's folder:
+        // the tool stand-ins built beside Tests.dll (stubs/Txc) are put there for the test and taken away after.
+        void PlaceTool(string name, string source)
+        {
+            string dst = Path.Combine(RunnerDir, name);
+            if (!File.Exists(dst))
+            {
+                File.Copy(source, dst);
+                placed.Add(dst);
+            }
+        }
+
+        public void Dispose()
+        {
+            Servers.ClosePlayers();
+            foreach (string f in placed)
+            {
+                File.Delete(f);
+            }
+            foreach (string f in new[] { "Txc.log", "temp" }.Select(n => Path.Combine(RunnerDir, n)))
+            {
+                if (File.Exists(f)) File.Delete(f);
+                if (Directory.Exists(f)) Directory.Delete(f, true);
+            }
+        }
+
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
+                null, args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
+        }
+
+        static List<byte[]> Capture(ICaptureDevice cap, int count)
+        {
+            var got = new List<byte[]>();
+            Stopwatch sw = Stopwatch.StartNew();
+            while (got.Count < count && sw.ElapsedMilliseconds < 5000)
+            {
+                PacketCapture pc;
+                if (cap.GetNextPacket(out pc) == GetPacketStatus.PacketRead)
+                {
+                    got.Add(pc.GetPacket().Data);
+                }
+            }
+            return got;
+        }
+
+        [Fact]
+        public unsafe void PlayerFrameGoesOutAsEthernetFramesAndControlPacketsFollow()
+        {
+            Assert.Contains(new PcapDeviceList(), d => d.Name == "lo");   // what the settings list offers
+            using (var cap = LibPcapLiveDeviceList.New().First(d => d.Name == "lo"))
+            {
+                cap.Open(new DeviceConfiguration { Mode = DeviceModes.None, ReadTimeout = 100, Immediate = true });
+                cap.Filter = "ether proto 0x88b5";
+                Net net = new Net();
+                net.open("lo");
+                try
+                {
+                    // 40×36 picture: two whole 16×16 tiles across, two down; the rest is not sent
+                    GDIDC dc = new GDIDC();
+                    dc.CreateBitmap(40, 36);
+                    dc.Clear(Color.Navy);
+                    dc.FillRect(Color.Orange, 16, 0, 24, 20);
+                    Assert.True(dc.Send(net));
+                    List<byte[]> pk = Capture(cap, 6);
+                    Assert.Equal(6, pk.Count);
+                    Assert.True(pk.All(p => p.Length == Net.PACKET_LEN));
+                    Assert.Equal(net.buf.Take(16), pk[0].Take(16));
+                    Assert.Equal(5, pk[0][16]);
+                    Assert.Equal(net.bufHubPos, pk[1]);
+                    int tile = 0;
+                    for (int y = 0; y < 32; y += 16)
+                    {
+                        for (int x = 0; x < 32; x += 16)
+                        {
+                            byte[] p = pk[2 + tile++];
+                            Assert.Equal(new byte[] { 4, 0, 0, (byte)(x >> 4), (byte)(y >> 4) }, p.Skip(16).Take(5));
+                            byte* bits = (byte*)dc.bmp_data;
+                            for (int r = 0; r < 16; r++)
+                            {
+                                for (int b = 0; b < 64; b++)
+                                {
+                                    Assert.Equal(bits[((y + r) * 40 + x) * 4 + b], p[21 + r * 64 + b]);
+                                }
+                            }
+                        }
+                    }
+                    Assert.Equal(Color.Orange.B, pk[3][21]);    // tile (1,0) is orange, B first
+                    ushort frame = BitConverter.ToUInt16(pk[0], 20);
+
+                    net.LedClr(true);
+                    net.LedLock(true);
+                    for (int i = 0; i < 100 && !dc.Send(net); i++) System.Threading.Thread.Sleep(10);
+                    pk = Capture(cap, 4);
+                    Assert.Equal(new byte[] { Net.PKT_CLEAR, 1 }, pk[0].Skip(16).Take(2));
+                    Assert.Equal(new byte[] { Net.PKT_LOCK, 1 }, pk[1].Skip(16).Take(2));
+                    // locked: the next frame is only its header and the hub position, numbered one on
+                    Assert.Equal(5, pk[2][16]);
+                    Assert.Equal((ushort)(frame + 1), BitConverter.ToUInt16(pk[2], 20));
+                    Assert.Equal(Net.PKT_HUBPOS, pk[3][16]);
+                    Assert.Empty(Capture(cap, 1).Where(p => p[16] == 4));
+                }
+                finally
+                {
+                    net.close();
+                }
+            }
+        }
+
+        [Fact]
+        public void Txc11CommandsAndTheHubRecordAcknowledgement()
+        {
+            PlaceTool("Txc11.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Txc11.exe"));
+            // (Mono keeps a registry key's values cached while any handle to it is open: none is kept here)
+            RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+            object oldBright = key.GetValue("bright"), oldFan = key.GetValue("LedFan2");
+            key.Close();
+            File.Delete(ShareMem.MapFilePath(MapName));
+            using (MainForm f = new MainForm())
+            {
+                try
+                {
+                    // colour dialog's command line, then the player reloads the hub data
+                    f.TxSetLed("-bri 77", true);
+                    Net net = (Net)Field(f, "net");
+                    net.GetTXHubData();
+                    Assert.Equal(77, net.txBright);
+                    f.TxSetLed("-fan 2 on", true);
+                    using (RegistryKey k = Registry.LocalMachine.OpenSubKey("SOFTWARE\\TXLED\\TXC"))
+                    {
+                        Assert.Equal("1", (string)k.GetValue("LedFan2"));
+                    }
+
+                    // hub recording: -recs mode w h, the tool answers 5 through the shared memory
+                    Assert.True(f.StartHubRec(19, 15));
+                    Assert.Contains("Txc11 -recs 19 " + net.HubWidth + " " + net.HubHeight,
+                        File.ReadAllLines(Path.Combine(RunnerDir, "Txc.log")));
+                    byte[] mem = File.ReadAllBytes(ShareMem.MapFilePath(MapName));
+                    Assert.Equal(0, mem[0]);      // taken and cleared by the player
+                }
+                finally
+                {
+                    key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+                    if (oldBright == null) key.DeleteValue("bright", false); else key.SetValue("bright", oldBright);
+                    if (oldFan == null) key.DeleteValue("LedFan2", false); else key.SetValue("LedFan2", oldFan);
+                    key.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void CommandsWrittenIntoTheSharedMemoryAreCarriedOut()
+        {
+            using (MainForm f = new MainForm())
+            {
+                ShareMem mem = new ShareMem();
+                Assert.Equal(0, mem.Open(MapName, 256));
+                try
+                {
+                    // 8: the configuration tool hands over the network device
+                    byte[] b = new byte[256];
+                    b[0] = 8; b[1] = 1; b[2] = 2; b[3] = (byte)'l'; b[4] = (byte)'o';
+                    Assert.Equal(0, mem.Write(b, 0, 5));
+                    Call(f, "CheckTxcStatus");
+                    object cfg = Field(f, "lspcfg");
+                    Assert.Equal("lo", cfg.GetType().GetField("NetDevice").GetValue(cfg));
+                    Assert.False((bool)Field(f, "TxcComm"));
+                    Assert.Equal(0, mem.Read(ref b, 0, 2));
+                    Assert.Equal(0, b[0]);
+
+                    // 255: hub error; an empty block leaves the flag cleared
+                    b[0] = 255;
+                    mem.Write(b, 0, 1);
+                    Call(f, "CheckTxcStatus");
+                    Assert.True((bool)Field(f, "bHubErr"));
+                    Call(f, "CheckTxcStatus");
+                    Assert.False((bool)Field(f, "bHubErr"));
+                }
+                finally
+                {
+                    mem.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void RecordedFramesAreEncodedByFfmpeg()
+        {
+            // ffmpeg.exe beside the exe: the launcher of Debian's ffmpeg built with the tool stand-ins
+            Assert.True(File.Exists("/usr/bin/ffmpeg"), "apt-get install ffmpeg");
+            PlaceTool("ffmpeg.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ffmpeg.exe"));
+            string dir = Path.Combine(Path.GetTempPath(), "p11rec" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(RunnerDir, "temp"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                for (int i = 1; i <= 3; i++)
+                {
+                    using (Bitmap bmp = new Bitmap(256, 128))
+                    {
+                        bmp.SetPixel(i, i, Color.Red);
+                        bmp.Save(Path.Combine(RunnerDir, "temp", string.Format("lsprec{0:d5}.png", i)), System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                }
+                using (MainForm f = new MainForm())
+                {
+                    object cfg = Field(f, "lspcfg");
+                    cfg.GetType().GetField("VRPath").SetValue(cfg, dir);
+                    cfg.GetType().GetField("VRFileName").SetValue(cfg, "show.avi");
+                    f.GetType().GetField("_led", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, new LEDWindow());
+                    Assert.True(f.EncodeVidFile());
+                }
+                Assert.True(new FileInfo(Path.Combine(dir, "show.mp4")).Length > 0);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void HubRecordingListCountsFramesAndTime()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p11hrf" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                HrfFile hrf = new HrfFile();
+                for (int i = 0; i < 2; i++)
+                {
+                    string jpg = Path.Combine(dir, "p" + i + ".jpg");
+                    using (Bitmap bmp = new Bitmap(32, 16)) bmp.Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    hrf.Add(jpg);
+                }
+                hrf.ReCountFrame();
+                Assert.Equal(2, hrf.GetSendFrm());
+                Assert.Equal(hrf.SendTimeStr(), hrf.strSendTm);
+                Assert.Contains("*.jpg", HrfFile.GetFileFilter());
+                hrf.PlayFrm = "oops";
+                Assert.Equal("0", hrf.PlayFrm);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}

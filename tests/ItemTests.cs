@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using CallaFen;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// 004 items: text paging/scrolling (MyTextBox), a table with merged cells (MyTable),
+    /// clock/countdown and lunar date (TimerItem, ChineseCalendar), the notice caption
+    /// (NotifyItem) and the copy window's window choice (frmCapture, LspCopyBox, WinApi).
+    /// </summary>
+    public class ItemTests
+    {
+        static readonly Color Key = Color.FromArgb(255, 1, 1, 1);
+
+        // RTF as TextEditor hands it to the item: typed into an editor box, then read back.
+        static string EditorRtf(string text, float size)
+        {
+            using (MyTextBox ed = new MyTextBox())
+            {
+                ed.ForeColor = Color.White;
+                ed.CreateControl();
+                ed.Text = text;
+                ed.SelectAll();
+                ed.SelectionFont = new Font("DejaVu Sans", size, FontStyle.Bold);
+                return ed.Rtf;
+            }
+        }
+
+        static int Pos(MyTextBox tb)
+        {
+            return (int)typeof(MyTextBox).GetField("_pos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tb);
+        }
+
+        // Counts pixels of a GDIDC that are neither black nor the colour key.
+        static int Lit(GDIDC dc, Rectangle r)
+        {
+            string fn = Path.Combine(Path.GetTempPath(), "itemtests_" + Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                dc.SaveToFile(fn);
+                int n = 0;
+                using (Bitmap b = new Bitmap(fn))
+                    for (int y = r.Top; y < r.Bottom; y++)
+                        for (int x = r.Left; x < r.Right; x++)
+                            if (b.GetPixel(x, y).GetBrightness() > 0.5f)
+                                n++;
+                return n;
+            }
+            finally
+            {
+                File.Delete(fn);
+            }
+        }
+
+        [Fact]
+        public void MultiLineText_PagesByWholeLinesAndWraps()
+        {
+            using (MyTextBox tb = new MyTextBox())
+            {
+                tb.Width = 256;
+                tb.Height = 110;
+                tb.bMultiline = true;
+                tb.BgColor = Key;
+                tb.Rtf = EditorRtf("one\ntwo\nthree\nfour\nfive", 20);
+                tb.ResetPos();
+                tb.DrawBuf();
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(256, 110);
+                tb.DrawToDC(dc);
+                Assert.True(Lit(dc, new Rectangle(0, 0, 256, 110)) > 0);
+
+                // Each page starts at a line top, so a page is a whole number of lines high.
+                List<int> starts = new List<int>();
+                while (!tb.NextPage())
+                {
+                    starts.Add(Pos(tb));
+                    Assert.True(starts.Count < 10);
+                }
+                Assert.True(starts.Count >= 1);
+                for (int i = 1; i < starts.Count; i++)
+                    Assert.Equal(starts[0] * (i + 1), starts[i]);
+                // A line that would be cut at the bottom starts the next page instead.
+                Assert.True(starts[0] < 110);
+                Assert.Equal(0, Pos(tb));
+            }
+        }
+
+        [Fact]
+        public void SingleLineText_ScrollsByWidthAndNoSpaceWraps()
+        {
+            using (MyTextBox tb = new MyTextBox())
+            {
+                tb.Width = 100;
+                tb.Height = 16;
+                tb.bMultiline = false;
+                tb.bNoSpace = true;
+                tb.BgColor = Key;
+                tb.Rtf = EditorRtf("Single-line scrolling notice over the whole screen", 8);
+                tb.ResetPos();
+                Assert.False(tb.NextPage());
+                Assert.Equal(100, Pos(tb));
+                int guard = 0;
+                while (!tb.NextPage())
+                    Assert.True(++guard < 20);
+                // No space between the end and the start again: the position carries over.
+                Assert.InRange(Pos(tb), 0, 99);
+            }
+            using (MyTextBox tb = new MyTextBox())
+            {
+                // A new text entry has no RTF yet.
+                tb.Rtf = null;
+                Assert.Equal("", tb.Text);
+                tb.Rtf = "plain";
+                Assert.Equal("plain", tb.Text);
+            }
+        }
+
+        [Fact]
+        public void Table_MergedCellIsDrawnAcrossColumns()
+        {
+            using (MyTable table = new MyTable())
+            {
+                table.Width = 330;
+                table.Height = 120;
+                TableItemItem item = new TableItemItem();
+                item.ColumnCount = 5;
+                item.Widths = new List<int> { 64, 64, 64, 64, 64 };
+                item.Heights = new List<int> { 20, 20, 20 };
+                item.Rows.Add("|");
+                // The form GetRowText writes: value, its tags, then '|', for each cell.
+                string merged = "|MERGED|<X3,1,0,0,MERGED>|MERGED|<X3,1,1,0,MERGED>|MERGED|<X3,1,2,0,MERGED>||";
+                item.Rows.Add(merged);
+                item.Rows.Add("|");
+                item.GridColor = Color.Blue;
+                item.SetTable(table);
+
+                DataGridViewTextBoxCellEx owner = (DataGridViewTextBoxCellEx)table[1, 1];
+                Assert.Equal(3, owner.ColumnSpan);
+                Assert.Same(owner, ((DataGridViewTextBoxCellEx)table[2, 1]).OwnerCell);
+                Assert.Same(owner, ((DataGridViewTextBoxCellEx)table[3, 1]).OwnerCell);
+                Assert.Null(((DataGridViewTextBoxCellEx)table[4, 1]).OwnerCell);
+                Assert.Equal(merged, table.GetRowText(1));
+
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(330, 120);
+                table.DrawToDC(dc);
+                // The text is centred over the three columns, so it reaches into the middle one.
+                Assert.True(Lit(dc, new Rectangle(2 + 64 + 64 + 4, 24, 56, 18)) > 0);
+            }
+        }
+
+        [Fact]
+        public void Clock_LunarDateOfKnownDaysAndCorrection()
+        {
+            ChineseCalendar c = new ChineseCalendar();
+            c.setGregorian(2024, 2, 10);
+            Assert.Equal("甲辰(龙)年", c.getChineseYearString());
+            Assert.Equal("正月初一", c.getChineseDateString());
+            c.setGregorian(2023, 3, 22);
+            Assert.Equal("闰二月初一", c.getChineseDateString());
+            c.setGregorian(2026, 12, 13);
+            Assert.Equal("丙午(马)年", c.getChineseYearString());
+            Assert.Equal("冬月初五", c.getChineseDateString());
+            c.setGregorian(2023, 3, 21);
+            Assert.Equal("二月三十", c.getChineseDateString());
+            c.setGregorian(2023, 4, 19);
+            Assert.Equal("闰二月廿九", c.getChineseDateString());
+            c.setGregorian(1800, 1, 1);
+            Assert.Equal("", c.getChineseYearString());
+
+            // Clock correction (frmZzsj): every shown time moves by zzTime - twTime.
+            TimerItem t = new TimerItem();
+            t.twTime = new DateTime(2026, 1, 1, 12, 0, 0);
+            t.zzTime = new DateTime(2026, 1, 1, 12, 0, 30);
+            double ahead = (t.GetZzTime() - DateTime.Now).TotalSeconds;
+            Assert.InRange(ahead, 29, 31);
+        }
+
+        [Fact]
+        public void Notice_ScrollsAcrossThenStopsAfterItsLoops()
+        {
+            NotifyItem n = new NotifyItem();
+            n.Width = 200;
+            n.Rtf = "NOTICE";
+            n.EffectTime = "4";
+            n.StayTime = "0";
+            n.LoopNum = 2;
+            n.Play();
+            Assert.True(n.Playing);
+            FieldInfo pos = typeof(NotifyItem).GetField("_pos", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(200, (int)pos.GetValue(n));
+            n.Tick();
+            Assert.Equal(196, (int)pos.GetValue(n));
+            int ticks = 1;
+            while (n.Playing && ticks < 1000)
+            {
+                n.Tick();
+                ticks++;
+            }
+            Assert.False(n.Playing);
+            Assert.InRange(ticks, 2 * 50, 2 * 200 / 4 + 100);
+        }
+
+        [Fact]
+        public void CopyWindow_FindsThisProgramsWindowAndItsRectangle()
+        {
+            using (Form f = new Form())
+            {
+                f.Text = "ItemTests target " + Guid.NewGuid().ToString("N");
+                f.StartPosition = FormStartPosition.Manual;
+                f.Bounds = new Rectangle(30, 40, 300, 200);
+                f.Show();
+                Application.DoEvents();
+
+                // frmCapture lists the visible top-level windows it may copy from.
+                using (frmCapture cap = new frmCapture())
+                {
+                    FieldInfo hw = typeof(frmCapture).GetField("hwnds", BindingFlags.NonPublic | BindingFlags.Instance);
+                    System.Collections.IList list = (System.Collections.IList)hw.GetValue(cap);
+                    list.Clear();
+                    WinApi.EnumWindows(cap.enumwindowfunc, IntPtr.Zero);
+                    Assert.Contains(f.Handle, (IEnumerable<IntPtr>)list);
+                    f.Hide();
+                    list.Clear();
+                    WinApi.EnumWindows(cap.enumwindowfunc, IntPtr.Zero);
+                    Assert.DoesNotContain(f.Handle, (IEnumerable<IntPtr>)list);
+                    f.Show();
+                }
+
+                // LspCopyBox finds the window by its title and copies from its rectangle.
+                IntPtr h = WinApi.FindWindow(f.Text);
+                Assert.Equal(f.Handle, h);
+                Rectangle r = WinApi.GetWindowRect(h);
+                Assert.Equal(new Size(300, 200), r.Size);
+                Assert.Equal(IntPtr.Zero, WinApi.FindWindow("no such window " + Guid.NewGuid()));
+                Assert.Equal(1, WinApi.GetWindowRect(new IntPtr(12345)).Width);
+            }
+        }
+    }
+}

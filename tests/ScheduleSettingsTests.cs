@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CallaFen;
+using Infralution.Localization;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// 004's schedule, automatic reboot/restart, start with Windows, settings and language switch (issue 13),
+    /// through the player's MainForm, LspConfig and CultureManager. Display commands go to Txc11.exe beside the
+    /// program (Application.StartupPath); a script in its place writes its command line to a log.
+    /// </summary>
+    public class ScheduleSettingsTests : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        readonly string tmp = Servers.NewTempDir();
+        readonly string txcLog;
+        readonly string txcExe = Path.Combine(Application.StartupPath, "Txc11.exe");
+        readonly string baseDir = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
+        readonly Dictionary<string, byte[]> saved = new Dictionary<string, byte[]>();
+        readonly List<Form> forms = new List<Form>();
+
+        public ScheduleSettingsTests()
+        {
+            txcLog = Path.Combine(tmp, "txc.log");
+            File.WriteAllText(txcExe, "#!/bin/sh\necho \"$*\" >> " + txcLog + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + txcExe).WaitForExit();
+            foreach (string f in new[] { "lspcfg.cfg", "Timming.cfg" })
+            {
+                string p = Path.Combine(baseDir, f);
+                saved[p] = File.Exists(p) ? File.ReadAllBytes(p) : null;
+            }
+            CultureManager.ApplicationUICulture = new System.Globalization.CultureInfo("zh-CN");
+        }
+
+        public void Dispose()
+        {
+            Servers.ClosePlayers();
+            foreach (Form f in forms)
+                f.Dispose();
+            File.Delete(txcExe);
+            Directory.Delete(tmp, true);
+            foreach (KeyValuePair<string, byte[]> kv in saved)
+            {
+                if (kv.Value == null)
+                    File.Delete(kv.Key);
+                else
+                    File.WriteAllBytes(kv.Key, kv.Value);
+            }
+        }
+
+        MainForm NewMainForm()
+        {
+            MainForm mf = new MainForm();
+            forms.Add(mf);
+            return mf;
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, Any).Invoke(o, args);
+        }
+
+        static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        static void Tick(MainForm mf)
+        {
+            Call(mf, "timerSchedule_Tick", null, EventArgs.Empty);
+        }
+
+        /// <summary>Txc11 command lines logged so far, after waiting (bounded) for at least n of them.</summary>
+        string[] TxcLines(int n)
+        {
+            for (int i = 0; i < 100 && (!File.Exists(txcLog) || File.ReadAllLines(txcLog).Length < n); i++)
+                Thread.Sleep(50);
+            return File.Exists(txcLog) ? File.ReadAllLines(txcLog) : new string[0];
+        }
+
+        static MySchedule Entry(SchCommand cmd, string value, DateTime at)
+        {
+            MySchedule sc = new MySchedule();
+            sc.cmd = cmd;
+            sc.CmdName = MainForm.SchCmds[cmd];
+            sc.Value = value;
+            sc.tmRun = at.ToString("H:mm:ss");
+            sc.dtFrom = at.AddDays(-1).ToString("yyyy-MM-dd");
+            sc.dtTo = at.AddDays(1).ToString("yyyy-MM-dd");
+            return sc;
+        }
+
+        [Fact]
+        public void Schedule_EntriesDueNow_CarriedOutByTick_WeekAndDateRulesApply()
+        {
+            MainForm mf = NewMainForm();
+            Call(mf, "FillSchCmds");
+            MainForm.lspcfg.EnabledSchedule = true;
+            MainForm.lspcfg.AutoReboot = MainForm.lspcfg.RestartDay = MainForm.lspcfg.RestartOnTime = false;
+            List<MySchedule> sche = Get<List<MySchedule>>(mf, "SCHE");
+            DateTime now = DateTime.Now;
+            // 本秒和下一秒各一条, 无论 tick 落在哪一秒都只有一组到时
+            foreach (DateTime at in new[] { now, now.AddSeconds(1) })
+            {
+                sche.Add(Entry(SchCommand.scDuibidu, "2.2", at));
+                MySchedule week = Entry(SchCommand.scGuanping, "", at);      // 只在明天那个星期几
+                week.bCheckWeek = true;
+                week.uEnabledWeek = 1u << (int)at.AddDays(1).DayOfWeek;
+                sche.Add(week);
+                MySchedule date = Entry(SchCommand.scQingping, "", at);      // 日期范围已过
+                date.bCheckDate = true;
+                date.dtTo = at.AddDays(-1).ToString("yyyy-MM-dd");
+                sche.Add(date);
+                MySchedule fan = Entry(SchCommand.scFanOn, "2", at);
+                fan.bCheckWeek = fan.bCheckDate = true;
+                fan.uEnabledWeek = 0x7f;
+                sche.Add(fan);
+                sche.Add(Entry(SchCommand.scLiangdu, "", at));                // 没有值: 跳过
+            }
+            sche.Add(Entry(SchCommand.scKaiping, "", now.AddMinutes(-1)));     // 时间未到或已过
+
+            Tick(mf);
+
+            string[] lines = TxcLines(2);
+            Thread.Sleep(200);
+            lines = TxcLines(2);
+            Array.Sort(lines);
+            Assert.Equal(new[] { "-fan 2 on", "-gamma 22" }, lines);
+        }
+
+        [Fact]
+        public void AutoReboot_AtItsTime_Recorded_RestartRulesNotDueDoNothing()
+        {
+            MainForm mf = NewMainForm();
+            MainForm.lspcfg.EnabledSchedule = false;
+            MainForm.lspcfg.RestartOnTime = true;
+            MainForm.lspcfg.RestartMin = 180;                 // 刚启动: 未到 180 分钟
+            MainForm.lspcfg.RestartDay = true;
+            MainForm.lspcfg.RestartTime = DateTime.Now.AddHours(-1).ToString("H:mm:ss");
+            MainForm.lspcfg.AutoReboot = true;
+            MainForm.lspcfg.RebootTime = DateTime.Now.AddHours(-1).ToString("H:mm:ss");
+            shoutdown.LastRequest = -1;
+
+            Tick(mf);
+            Assert.Equal(-1, shoutdown.LastRequest);
+            Assert.True(Get<System.Windows.Forms.Timer>(mf, "timerSchedule").Enabled);
+
+            MainForm.lspcfg.RebootTime = DateTime.Now.ToString("H:mm:ss");
+            Tick(mf);
+            if (shoutdown.LastRequest == -1)                  // tick 跨过了秒
+            {
+                MainForm.lspcfg.RebootTime = DateTime.Now.ToString("H:mm:ss");
+                Tick(mf);
+            }
+            Assert.Equal(2, shoutdown.LastRequest);
+        }
+
+        [Fact]
+        public void StartWithWindows_SettingsWriteAndRemoveRunValue()
+        {
+            const string run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            Registry.LocalMachine.CreateSubKey(run).Close();                  // Windows 总有此键
+            MainForm mf = NewMainForm();
+            LspConfig cfg = new LspConfig();
+            forms.Add(cfg);
+            cfg.mainform = mf;
+            cfg.lspcfg = new lspcfgfile();
+            CheckBox auto = Get<CheckBox>(cfg, "chkAuto_Run");
+
+            auto.Checked = true;
+            Call(cfg, "button2_Click", null, EventArgs.Empty);             // 确定
+            Assert.True(cfg.lspcfg.EnableAutoRun);
+            using (RegistryKey k = Registry.LocalMachine.OpenSubKey(run))
+                Assert.Equal(Application.ExecutablePath, k.GetValue("Lsppro"));
+
+            auto.Checked = false;
+            Call(cfg, "button2_Click", null, EventArgs.Empty);             // 确定
+            using (RegistryKey k = Registry.LocalMachine.OpenSubKey(run))
+                Assert.Null(k.GetValue("Lsppro"));
+        }
+
+        [Fact]
+        public void Settings_EveryPageSavedInLspcfg_UsedAfterReopening()
+        {
+            MainForm mf = NewMainForm();
+            mf.Show();
+            LspConfig cfg = new LspConfig();
+            forms.Add(cfg);
+            cfg.mainform = mf;
+            cfg.lspcfg = MainForm.lspcfg;
+            cfg.Show();
+            Get<CheckBox>(cfg, "chkTopMost").Checked = true;                                  // 显示屏
+            Get<CheckBox>(cfg, "chkAuto_Load").Checked = true;                                // 启动
+            Get<CheckBox>(cfg, "chkEnRemoteSvr").Checked = true;                              // 网络
+            Get<TextBox>(cfg, "edtSvrIp").Text = "127.0.0.1";
+            Get<TextBox>(cfg, "edtTcpPort").Text = "6161";
+            Get<CheckBox>(cfg, "chkEnVR").Checked = true;                                     // 录像
+            Get<TextBox>(cfg, "edtVRFileName").Text = "Rec1";
+            Get<CheckBox>(cfg, "chkNoSaveNotify").Checked = true;                             // 其它
+            Get<CheckBox>(cfg, "chkReboot").Checked = true;
+            Get<DateTimePicker>(cfg, "dtpReboot").Value = DateTime.Today.AddHours(7).AddMinutes(5);
+            Get<CheckBox>(cfg, "chkRestartTime").Checked = true;
+            Get<NumericUpDown>(cfg, "nudMin").Value = 45;
+            Get<Button>(cfg, "button2").PerformClick();
+            MainForm.lspcfg = cfg.lspcfg;
+            Call(mf, "SaveCfg");
+
+            NewMainForm();                                                                      // 读 lspcfg.cfg
+            lspcfgfile c = MainForm.lspcfg;
+            Assert.True(c.TopMostPlayWnd && c.EnableAutoLoad && c.EnableRemoteCtrl && c.VREnabled && c.NoSaveNotify);
+            Assert.Equal("6161", c.ServerPort);
+            Assert.Equal("Rec1", c.VRFileName);
+            Assert.True(c.AutoReboot && c.RestartOnTime);
+            Assert.Equal("7:05:00", c.RebootTime);
+            Assert.Equal(45, c.RestartMin);
+
+            LspConfig again = new LspConfig();
+            forms.Add(again);
+            again.mainform = mf;
+            again.lspcfg = c;
+            again.Show();
+            Assert.True(Get<CheckBox>(again, "chkReboot").Checked);
+            Assert.Equal(new TimeSpan(7, 5, 0), Get<DateTimePicker>(again, "dtpReboot").Value.TimeOfDay);
+            Assert.Equal(45m, Get<NumericUpDown>(again, "nudMin").Value);
+            Assert.Equal("Rec1", Get<TextBox>(again, "edtVRFileName").Text);
+        }
+
+        [Fact]
+        public void Language_SavedChoiceGivesEnglishTexts_SwitchBackGivesChinese()
+        {
+            MainForm mf = NewMainForm();
+            MainForm.lspcfg.Mylanguage = "en";
+            Call(mf, "SaveCfg");
+
+            MainForm en = NewMainForm();                       // 重新启动时按保存的语言
+            Assert.Equal("en", CultureManager.ApplicationUICulture.Name);
+            ToolStripMenuItem sch = Get<ToolStripMenuItem>(en, "miSchedule");
+            Assert.Equal("Schedule...", sch.Text);
+            Assert.True(Get<ToolStripMenuItem>(en, "miEN").Checked);
+
+            CultureManager.ApplicationUICulture = new System.Globalization.CultureInfo("zh-CN");
+            Assert.Equal("定时任务...", sch.Text);
+            Assert.True(Get<ToolStripMenuItem>(en, "miCHS").Checked);
+        }
+    }
+}
