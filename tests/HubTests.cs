@@ -252,6 +252,94 @@ namespace Tests
         }
 
         [Fact]
+        public void RecordTimerSavesFramesNumberedForTheEncoder()
+        {
+            Directory.CreateDirectory(Path.Combine(RunnerDir, "temp"));
+            using (MainForm f = new MainForm())
+            using (Multimedia.Timer timer = new Multimedia.Timer())
+            {
+                // what tsbVRRec_Click sets up for video recording, without starting the timer
+                BindingFlags bf = BindingFlags.Instance | BindingFlags.NonPublic;
+                LEDWindow led = new LEDWindow();
+                led.CreatePlayer(f);
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(led.Width, led.Height);
+                f.GetType().GetField("_led", bf).SetValue(f, led);
+                f.GetType().GetField("recGdiDc", bf).SetValue(f, dc);
+                f.GetType().GetField("recBmp", bf).SetValue(f, new Bitmap(led.Width, led.Height));
+                f.GetType().GetField("tmrRecord", bf).SetValue(f, timer);
+                MainForm.bRecing = true;
+                try
+                {
+                    Call(f, "tmrRecord_Tick", f, EventArgs.Empty);
+                    Call(f, "tmrRecord_Tick", f, EventArgs.Empty);
+                }
+                finally
+                {
+                    MainForm.bRecing = false;
+                    timer.Stop();
+                }
+                Assert.Equal(2L, Field(f, "lFrameNum"));
+                // the names the encoder's "temp\lsprec%05d.png" reads
+                Assert.Equal(new[] { "lsprec00001.png", "lsprec00002.png" },
+                    Directory.GetFiles(Path.Combine(RunnerDir, "temp")).Select(Path.GetFileName).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void HubRecordingDialogSendsOneFramePerPictureBetweenRecsAndRece()
+        {
+            PlaceTool("Txc11.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Txc11.exe"));
+            File.Delete(ShareMem.MapFilePath(MapName));
+            string dir = Servers.NewTempDir();
+            Color[] colours = { Color.Red, Color.Blue };
+            using (var cap = LibPcapLiveDeviceList.New().First(d => d.Name == "lo"))
+            using (MainForm f = new MainForm())
+            using (jcHubRecView view = new jcHubRecView { Width = 32, Height = 16 })
+            using (jcHubRec dlg = new jcHubRec { frmView = view, mainform = f, RamSize = 16 })
+            {
+                cap.Open(new DeviceConfiguration { Mode = DeviceModes.None, ReadTimeout = 100, Immediate = true });
+                cap.Filter = "ether proto 0x88b5";
+                f.net.open("lo");
+                try
+                {
+                    // as miHubRec_Click sets them up: the list is drawn at the view's size
+                    dlg.myFile.Width = view.Width;
+                    dlg.myFile.Height = view.Height;
+                    view.myFile = dlg.myFile;
+                    for (int i = 0; i < 2; i++)
+                    {
+                        string bmp = Path.Combine(dir, "p" + i + ".bmp");
+                        using (Bitmap b = new Bitmap(32, 16))
+                        {
+                            using (Graphics g = Graphics.FromImage(b)) g.Clear(colours[i]);
+                            b.Save(bmp, System.Drawing.Imaging.ImageFormat.Bmp);
+                        }
+                        dlg.myFile.Add(bmp);
+                    }
+                    Assert.Equal(2, dlg.SendToHub());
+                    string[] log = File.ReadAllLines(Path.Combine(RunnerDir, "Txc.log"));
+                    Assert.Contains("Txc11 -recs 19 " + f.net.HubWidth + " " + f.net.HubHeight, log);
+                    Assert.Contains("Txc11 -rece 2 3 " + f.net.HubWidth + " " + f.net.HubHeight, log);
+
+                    // each picture: a frame header holding its stay (5 s = 125 frames), the hub position, two tiles
+                    List<byte[]> pk = Capture(cap, 8).Where(p => p[16] != 5 || p[18] == 125).ToList();
+                    for (int i = 0; i < 2; i++)
+                    {
+                        Assert.Equal(new byte[] { 5, 0, 125, 0 }, pk[i * 4].Skip(16).Take(4));
+                        Assert.Equal(new byte[] { 4, 1, 0 }, new[] { pk[i * 4 + 3][16], pk[i * 4 + 3][19], pk[i * 4 + 3][20] });
+                        Assert.Equal(new byte[] { colours[i].B, colours[i].G, colours[i].R }, pk[i * 4 + 3].Skip(21).Take(3));
+                    }
+                }
+                finally
+                {
+                    f.net.close();
+                    Directory.Delete(dir, true);
+                }
+            }
+        }
+
+        [Fact]
         public void HubRecordingListCountsFramesAndTime()
         {
             string dir = Path.Combine(Path.GetTempPath(), "p11hrf" + Guid.NewGuid().ToString("N"));

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CallaFen;
 using Xunit;
@@ -240,6 +242,47 @@ namespace Tests
                 Assert.Equal(new Size(300, 200), r.Size);
                 Assert.Equal(IntPtr.Zero, WinApi.FindWindow("no such window " + Guid.NewGuid()));
                 Assert.Equal(1, WinApi.GetWindowRect(new IntPtr(12345)).Width);
+            }
+        }
+
+        static string Caption(Form f, string field)
+        {
+            return ((Label)f.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).Text;
+        }
+
+        [Fact]
+        public void Dialogs_LabelsComeFromTheirOwnResources()
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                // Several dialogs name their labels label1, label2 ...: each takes its own form's texts.
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
+                using (TableEdit te = new TableEdit(new TableItemItem()))
+                {
+                    Assert.Equal("Stay time:", Caption(te, "label1"));
+                    Assert.Equal("Caption font:", Caption(te, "label3"));
+                    Assert.Equal("Grid colour:", Caption(te, "label6"));
+                }
+                using (TextEditor ed = new TextEditor(new TextItemItem()))
+                {
+                    Assert.Equal("Name:", Caption(ed, "label1"));
+                    Assert.Equal("Text colour:", Caption(ed, "label3"));
+                    Assert.Equal("Effect:", Caption(ed, "label7"));
+                }
+                using (NotifyForm nf = new NotifyForm(new NotifyItem()))
+                {
+                    Assert.Equal("Bottom margin:", Caption(nf, "label5"));
+                    Assert.Equal("Effect:", Caption(nf, "label6"));
+                }
+                // Chinese is the forms' neutral language.
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
+                using (TableEdit te = new TableEdit(new TableItemItem()))
+                    Assert.Equal("停留时间:", Caption(te, "label1"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = old;
             }
         }
     }

@@ -254,6 +254,11 @@ namespace CallaFen
         private bool Process(EffectItem item)
         {
             bool ret = false;
+            // 与 PlayItem._process 一样, 切换特效走完后才计停留时间 (否则特效停在第一步, 图片不显示)
+            if (effect != null && !effect.tick())
+            {
+                return false;
+            }
             // Each tick adds 0.04, so 25 ticks add one second of stay time, the same 25 per second
             // used for video frames.
             stay_time += 0.04F;

@@ -505,10 +505,11 @@ namespace CallaFen
             // Each state request also counts as a heartbeat, which Heartbeat() uses to decide
             // whether the helper process is still responsive.
             HeartTime = System.DateTime.Now;
-            if (_led.Playing)
-                processor.Write("playing");
-            else if (_led.Pauseing)
+            // 暂停时 Playing 仍为 true, 故先看 Pauseing
+            if (_led.Pauseing)
                 processor.Write("paused");
+            else if (_led.Playing)
+                processor.Write("playing");
             else
                 processor.Write("stopped");
         }

@@ -14,6 +14,15 @@ namespace CallaFen
             BackColor = Color.Black;
         }
 
+        /// <summary>
+        /// 节目文件里的媒体路径以 "\" 分隔（NetManager 如此生成）；非 Windows 系统上图片库自己打开文件，
+        /// 所以先把分隔符换成本系统的。
+        /// </summary>
+        public new void Load(string url)
+        {
+            base.Load(url.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+        }
+
         public void DrawToDC(GDIDC dc)
         {
             if (dc.hDC == IntPtr.Zero)

@@ -853,13 +853,13 @@ namespace CallaFen
             // uses color256.bmp.
             if (_GrayLevel == 0)
             {
-                tmpBmp = new System.Drawing.Bitmap(Path.GetDirectoryName(
-                    Application.ExecutablePath) + @"\color256.bmp");
+                tmpBmp = new System.Drawing.Bitmap(Path.Combine(Path.GetDirectoryName(
+                    Application.ExecutablePath), "color256.bmp"));
             }
             else
             {
-                tmpBmp = new System.Drawing.Bitmap(Path.GetDirectoryName(
-                    Application.ExecutablePath) + @"\" + string.Format("color{0}.bmp", _GrayLevel));
+                tmpBmp = new System.Drawing.Bitmap(Path.Combine(Path.GetDirectoryName(
+                    Application.ExecutablePath), string.Format("color{0}.bmp", _GrayLevel)));
             }
             TextureBrush tBrush = new TextureBrush(tmpBmp);
             g.FillRectangle(tBrush, TestForm.ClientRectangle);

@@ -27,11 +27,14 @@ namespace CallaFen
 		/// SetCursorPos moves the real cursor, which sends a mouse move. The crosshair then redraws
 		/// through PreFilterMessage.
 		/// </summary>
-		[DllImport("User32.dll", EntryPoint="SetCursorPos")]
-		private static extern bool SetCursorPos(
+		private static bool SetCursorPos(
 			int x, //cursor's horizontal position
 			int y  //cursor's vertical position
-			);
+			)
+		{
+			Cursor.Position = new Point(x, y);
+			return true;
+		}
 
 		private System.Windows.Forms.PictureBox pictureBox1;
 		private System.Windows.Forms.Timer tmrTest;

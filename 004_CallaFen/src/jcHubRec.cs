@@ -7,7 +7,7 @@ namespace CallaFen
 {
     /// <summary>
     /// 接收卡录像管理: 编辑要录入接收卡的图片/视频列表 (myFile), 统计帧数与时长,
-    /// 在 frmView 中预览。
+    /// 在 frmView 中预览, 发送 (录入) 到接收卡。
     /// </summary>
     public class jcHubRec : Form
     {
@@ -23,6 +23,7 @@ namespace CallaFen
         private Button btnAdd;
         private Button btnRemove;
         private Button btnReview;
+        private Button btnSend;
         private Button btnClose;
         private Label lblInfo;
         private System.Windows.Forms.Timer tmrReview;
@@ -70,6 +71,7 @@ namespace CallaFen
             this.btnAdd = new Button();
             this.btnRemove = new Button();
             this.btnReview = new Button();
+            this.btnSend = new Button();
             this.btnClose = new Button();
             this.lblInfo = new Label();
             this.tmrReview = new System.Windows.Forms.Timer();
@@ -98,6 +100,12 @@ namespace CallaFen
             this.btnReview.Text = "预览";
             this.btnReview.Click += new EventHandler(this.btnReview_Click);
 
+            this.btnSend.Location = new Point(320, 108);
+            this.btnSend.Size = new Size(75, 25);
+            this.btnSend.Name = "btnSend";
+            this.btnSend.Text = "发送";
+            this.btnSend.Click += new EventHandler(this.btnSend_Click);
+
             this.btnClose.DialogResult = DialogResult.Cancel;
             this.btnClose.Location = new Point(320, 187);
             this.btnClose.Size = new Size(75, 25);
@@ -118,6 +126,7 @@ namespace CallaFen
             this.Controls.Add(this.btnAdd);
             this.Controls.Add(this.btnRemove);
             this.Controls.Add(this.btnReview);
+            this.Controls.Add(this.btnSend);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.lblInfo);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -227,6 +236,75 @@ namespace CallaFen
                 myFile.state = BindItem.State.Idle;
             }
             btnReview.Text = "预览";
+        }
+
+        private void btnSend_Click(object sender, EventArgs e)
+        {
+            myFile.ReCountFrame();
+            long frames = myFile.GetSendFrm();
+            // 超出接收卡容量 (标红) 时不发送
+            if (frames == 0 || mainform == null || (nMaxFrames > 0 && frames > nMaxFrames))
+            {
+                return;
+            }
+            btnSend.Enabled = false;
+            long sent = SendToHub();
+            btnSend.Enabled = true;
+            MessageBox.Show(sent >= 0 ? ZjStr.str_HubRecEnd : ZjStr.str_RecordFails);
+        }
+
+        /// <summary>
+        /// 把列表录入接收卡: 每张图片发一帧 (带停留秒数), 视频每秒 25 帧, 共 GetSendFrm 帧;
+        /// 前后是 Txc11 的 -recs / -rece. 返回发出的帧数, 接收卡未应答时返回 -1
+        /// </summary>
+        public long SendToHub()
+        {
+            StopReview();
+            myFile.ReCountFrame();
+            Net net = mainform.net;
+            mainform.PlayFormSend(false);
+            if (!mainform.StartHubRec((int)RamSize + 3, 25))
+            {
+                mainform.PlayFormSend(true);
+                return -1;
+            }
+            long sent = 0;
+            myFile.state = BindItem.State.Reviewing;
+            for (int i = 0; i < myFile.Items.Count; i++)
+            {
+                FileItemBase item = myFile.Items[i];
+                myFile.Select(i);
+                ImageFileItem img = item as ImageFileItem;
+                if (img != null)
+                {
+                    // 特效和停留按帧走完 (不等真实时间), 发出最后的画面, 停留由接收卡按秒数重复
+                    for (int n = 0; n < 100000 && item.state != BindItem.State.Idle; n++)
+                    {
+                        myFile.Tick();
+                    }
+                    frmView.Draw();
+                    frmView.gdi_dc.Send(net, (ushort)(img.tmStayTime / TimeSpan.TicksPerSecond), 10);
+                    sent++;
+                }
+                else
+                {
+                    MediaFileItem media = item as MediaFileItem;
+                    // 与录像计时一样每帧发两次 (先带图像, 再只发帧头), 合 40 毫秒一帧
+                    for (long n = (media._PlayLen / TimeSpan.TicksPerSecond) * 25; n > 0; n--)
+                    {
+                        myFile.Tick();
+                        frmView.Draw();
+                        frmView.gdi_dc.Send(net, 0, 10);
+                        frmView.gdi_dc.Send(net, 0, 30);
+                        sent++;
+                    }
+                }
+            }
+            myFile.Select(-1);
+            myFile.state = BindItem.State.Idle;
+            mainform.TxSetLed(string.Format("-rece {0} {1} {2} {3}", sent, 3, net.HubWidth, net.HubHeight), true);
+            mainform.PlayFormSend(true);
+            return sent;
         }
 
         private void jcHubRec_FormClosing(object sender, FormClosingEventArgs e)
