@@ -116,19 +116,7 @@ namespace Tests
 
         MainForm OpenServer(int mode, int port = 0)
         {
-            MyNetConfig c = new MyNetConfig();
-            c.ServerMode = mode;
-            c.ServerPort = (ushort)port;
-            c.LedOwner = owner;
-            c.FtpPort = Servers.FtpPort;
-            c.FtpUser = Servers.User;
-            c.FtpPwd = Servers.Password;
-            c.FtpEncoding = "UTF-8";
-            using (FileStream fs = File.Create(Start + "servernet.cfg"))
-                new XmlSerializer(typeof(MyNetConfig)).Serialize(fs, c);
-            MainForm form = new MainForm();
-            form.Show();
-            return form;
+            return LspRCServerTests.Open(owner, mode, port);
         }
 
         /// <summary>Imports a programme of one red page with a background sound, as the import button does.</summary>

@@ -76,6 +76,12 @@ namespace Tests
 
         MainForm Open(int mode, int serverPort = 0)
         {
+            return Open(owner, mode, serverPort);
+        }
+
+        /// <summary>Starts the server's form with its settings file written for the test servers.</summary>
+        internal static MainForm Open(string owner, int mode, int serverPort)
+        {
             MyNetConfig c = new MyNetConfig();
             c.ServerMode = mode;
             c.ServerPort = (ushort)serverPort;
