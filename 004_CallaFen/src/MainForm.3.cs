@@ -739,36 +739,17 @@ namespace CallaFen
 
         private void miTool_Paint_Click(object sender, EventArgs e)
         {
-            // 附件程序不在时 (如非 Windows 系统) 不启动, 播放器照常运行
-            try
-            {
-                Process.Start("mspaint.exe");
-            }
-            catch (Exception)
-            {
-            }
+            Process.Start("mspaint.exe");
         }
 
         private void miTool_Notepad_Click(object sender, EventArgs e)
         {
-            try
-            {
-                Process.Start("notepad.exe");
-            }
-            catch (Exception)
-            {
-            }
+            Process.Start("notepad.exe");
         }
 
         private void miTool_Calc_Click(object sender, EventArgs e)
         {
-            try
-            {
-                Process.Start("calc.exe");
-            }
-            catch (Exception)
-            {
-            }
+            Process.Start("calc.exe");
         }
 
         private void miRemoteLed_Click(object sender, EventArgs e)
