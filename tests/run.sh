@@ -12,12 +12,15 @@ SRV=$(mktemp -d)
 bash tests/servers.sh "$SRV"
 trap 'kill $(cat "$SRV"/*.pid 2>/dev/null) 2>/dev/null; rm -rf "$SRV"' EXIT
 fi
+# the programs keep their data under Application.StartupPath, the runner's folder: each run gets a fresh copy of it
 RUNNER=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools" -name xunit.console.exe | grep net472 | head -1)
+RUN=$(mktemp -d); cp -r "$(dirname "$RUNNER")/." "$RUN"; RUNNER=$RUN/xunit.console.exe
 export TEST_SERVERS="$SRV" MONO_IOMAP=all
 umask 000   # the FTP user writes into the folders the tests make
-xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -xml "$SRV/results.xml" -parallel none "$@"
+xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -xml "$RUN.xml" -parallel none "$@"
 RC=$?
-python3 - "$SRV/results.xml" <<'PY'
+rm -rf "$RUN"
+python3 - "$RUN.xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
 try:
     r = ET.parse(sys.argv[1]).getroot()
@@ -28,4 +31,4 @@ try:
 except Exception as e:
     print("0 passed, 1 failed"); sys.exit(1)
 PY
-exit $RC
+rm -f "$RUN.xml"; exit $RC

@@ -7,7 +7,8 @@ D=$1; mkdir -p "$D/ftp"; chmod 755 "$D"
 # proxies are skipped for loopback names: the proxy tests name the FTP server by this alias
 grep -q "ftp.lsp.test" /etc/hosts || echo "127.0.0.1 ftp.lsp.test" >> /etc/hosts
 # vsftpd logs in the system user ftptest (password test) into $D/ftp
-id ftptest >/dev/null 2>&1 || useradd -M -s /bin/bash ftptest; echo ftptest:test | chpasswd
+# vsftpd changes into the user's home before local_root, so the home must exist
+id ftptest >/dev/null 2>&1 || useradd -M -s /bin/bash ftptest; mkdir -p ~ftptest; echo ftptest:test | chpasswd
 chmod 777 "$D/ftp"; mkdir -p "$D/empty"; chmod 755 "$D/empty"
 cat > "$D/vsftpd.conf" <<CONF
 listen=YES
