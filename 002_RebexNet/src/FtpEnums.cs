@@ -140,21 +140,11 @@ namespace Rebex.Net
 
 	public class FtpStateChangedEventArgs : EventArgs
 	{
-		private FtpState _oldState;
 		private FtpState _newState;
 
 		public FtpStateChangedEventArgs(FtpState oldState, FtpState newState)
 		{
-			_oldState = oldState;
 			_newState = newState;
-		}
-
-		public FtpState OldState
-		{
-			get
-			{
-				return _oldState;
-			}
 		}
 
 		public FtpState NewState

@@ -27,11 +27,6 @@ namespace Multimedia
         {
         }
 
-        public Timer(IContainer container) : this()
-        {
-            container.Add(this);
-        }
-
         public int Period
         {
             get { return period; }
