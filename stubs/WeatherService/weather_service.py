@@ -47,7 +47,7 @@ def get_weather(p, ip):
     now = datetime.datetime.now()
     d0 = c["days"][0]
     res = [r["name"] + " " + c["name"], c["name"], c["code"], now.strftime("%Y/%m/%d %H:%M:%S"),
-           "今日天气实况：气温：%d℃；风向/风力：%s；湿度：60%%" % ((d0[2] + d0[3]) // 2, d0[4]),
+           "今日天气实况：气温：%d℃；风向/风力：%s；湿度：%s" % ((d0[2] + d0[3]) // 2, d0[4], c["hum"]),
            "空气质量：%s；紫外线强度：%s。" % (c["air"], c["uv"]), c["life"]]
     for i, (sky, icon, lo, hi, wind) in enumerate(c["days"]):
         day = now + datetime.timedelta(days=i)
