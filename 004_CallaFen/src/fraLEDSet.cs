@@ -16,25 +16,26 @@ namespace CallaFen
         {
             // 两列排放, 放得进设置对话框中较矮的选项卡; 放不下时可滚动
             AutoScroll = true;
-            bool zh = System.Globalization.CultureInfo.CurrentUICulture.Name.StartsWith("zh");
-            numX = AddNum("numX", "X:", 0, 0, -32768, 32767);
-            numY = AddNum("numY", "Y:", 0, 1, -32768, 32767);
-            numW = AddNum("numW", zh ? "宽度:" : "Width:", 1, 0, 8, 32767);
-            numH = AddNum("numH", zh ? "高度:" : "Height:", 1, 1, 8, 32767);
-            numRotate = AddNum("numRotate", zh ? "旋转角度:" : "Rotation:", 2, 0, 0, 359);
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(fraLEDSet));
+            numX = AddNum(resources, "numX", "lblX", 0, 0, -32768, 32767);
+            numY = AddNum(resources, "numY", "lblY", 0, 1, -32768, 32767);
+            numW = AddNum(resources, "numW", "lblW", 1, 0, 8, 32767);
+            numH = AddNum(resources, "numH", "lblH", 1, 1, 8, 32767);
+            numRotate = AddNum(resources, "numRotate", "lblRotate", 2, 0, 0, 359);
             chkEnbChange = new CheckBox();
             chkEnbChange.Name = "chkEnbChange";
-            chkEnbChange.Text = zh ? "锁定位置和大小" : "Lock position and size";
+            resources.ApplyResources(chkEnbChange, "chkEnbChange");
             chkEnbChange.AutoSize = true;
             chkEnbChange.Location = new Point(12 + 200, 12 + 2 * 28);
             Controls.Add(chkEnbChange);
             window.BindLEDSet(this);
         }
 
-        private NumericUpDown AddNum(string name, string caption, int row, int col, int min, int max)
+        private NumericUpDown AddNum(System.ComponentModel.ComponentResourceManager resources, string name, string label, int row, int col, int min, int max)
         {
             Label lbl = new Label();
-            lbl.Text = caption;
+            lbl.Name = label;
+            resources.ApplyResources(lbl, label);
             lbl.AutoSize = true;
             lbl.Location = new Point(12 + col * 200, 16 + row * 28);
             Controls.Add(lbl);

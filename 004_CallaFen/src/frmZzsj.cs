@@ -24,6 +24,7 @@ namespace CallaFen
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmZzsj));
             this.dtpTw = new DateTimePicker();
             this.dtpZz = new DateTimePicker();
             this.lblTw = new Label();
@@ -36,7 +37,7 @@ namespace CallaFen
             this.lblTw.AutoSize = true;
             this.lblTw.Location = new Point(12, 18);
             this.lblTw.Name = "lblTw";
-            this.lblTw.Text = "本机时间:";
+            resources.ApplyResources(this.lblTw, "lblTw");
 
             this.dtpTw.CustomFormat = "yyyy-MM-dd HH:mm:ss";
             this.dtpTw.Format = DateTimePickerFormat.Custom;
@@ -47,7 +48,7 @@ namespace CallaFen
             this.lblZz.AutoSize = true;
             this.lblZz.Location = new Point(12, 50);
             this.lblZz.Name = "lblZz";
-            this.lblZz.Text = "校正时间:";
+            resources.ApplyResources(this.lblZz, "lblZz");
 
             this.dtpZz.CustomFormat = "yyyy-MM-dd HH:mm:ss";
             this.dtpZz.Format = DateTimePickerFormat.Custom;
@@ -58,20 +59,20 @@ namespace CallaFen
             this.btnNow.Location = new Point(12, 84);
             this.btnNow.Name = "btnNow";
             this.btnNow.Size = new Size(75, 25);
-            this.btnNow.Text = "当前时间";
+            resources.ApplyResources(this.btnNow, "btnNow");
             this.btnNow.Click += new EventHandler(this.btnNow_Click);
 
             this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.Location = new Point(94, 84);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new Size(75, 25);
-            this.btnOk.Text = "确定";
+            resources.ApplyResources(this.btnOk, "btnOk");
 
             this.btnCancel.DialogResult = DialogResult.Cancel;
             this.btnCancel.Location = new Point(176, 84);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(75, 25);
-            this.btnCancel.Text = "取消";
+            resources.ApplyResources(this.btnCancel, "btnCancel");
 
             this.AcceptButton = this.btnOk;
             this.CancelButton = this.btnCancel;
@@ -89,7 +90,7 @@ namespace CallaFen
             this.Name = "frmZzsj";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "时钟校正";
+            resources.ApplyResources(this, "$this");
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -22,6 +22,7 @@ namespace CallaFen
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(txProp));
             this.chkEnableProp = new CheckBox();
             this.dtpProp = new DateTimePicker();
             this.lblDate = new Label();
@@ -32,12 +33,12 @@ namespace CallaFen
             this.chkEnableProp.AutoSize = true;
             this.chkEnableProp.Location = new Point(16, 16);
             this.chkEnableProp.Name = "chkEnableProp";
-            this.chkEnableProp.Text = "启用";
+            resources.ApplyResources(this.chkEnableProp, "chkEnableProp");
 
             this.lblDate.AutoSize = true;
             this.lblDate.Location = new Point(16, 50);
             this.lblDate.Name = "lblDate";
-            this.lblDate.Text = "日期:";
+            resources.ApplyResources(this.lblDate, "lblDate");
 
             this.dtpProp.Format = DateTimePickerFormat.Short;
             this.dtpProp.Location = new Point(70, 46);
@@ -48,13 +49,13 @@ namespace CallaFen
             this.btnOk.Location = new Point(54, 86);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new Size(75, 25);
-            this.btnOk.Text = "确定";
+            resources.ApplyResources(this.btnOk, "btnOk");
 
             this.btnCancel.DialogResult = DialogResult.Cancel;
             this.btnCancel.Location = new Point(136, 86);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(75, 25);
-            this.btnCancel.Text = "取消";
+            resources.ApplyResources(this.btnCancel, "btnCancel");
 
             this.AcceptButton = this.btnOk;
             this.CancelButton = this.btnCancel;
@@ -70,7 +71,7 @@ namespace CallaFen
             this.Name = "txProp";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "属性";
+            resources.ApplyResources(this, "$this");
             this.ResumeLayout(false);
             this.PerformLayout();
         }
