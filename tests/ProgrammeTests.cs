@@ -2,75 +2,121 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Xml.Serialization;
+using System.Windows.Forms;
 using CallaFen;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// The player's programmes (issue 7): the .lsp and leds.cfg files as MainForm writes and reads
-    /// them (XmlSerializer of LED and of List&lt;LEDWindow&gt;), a page's item order, the frame
-    /// LED.Draw composes and the transition effects' frames.
+    /// The player's programmes: new/open/save and the save prompt through MainForm's own menu handlers, editing and
+    /// copying pages and items in the page tree, playing and stopping, a page's item order, the frame LED.Draw
+    /// composes and the transition effects' frames.
     /// </summary>
-    public class ProgrammeTests : IDisposable
+    public class ProgrammeTests : PlayerTest
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "prog_" + Guid.NewGuid().ToString("N"));
 
         public ProgrammeTests() { Directory.CreateDirectory(dir); }
-        public void Dispose() { Servers.ClosePlayers(); Directory.Delete(dir, true); }
+        public override void Dispose() { base.Dispose(); Directory.Delete(dir, true); }
 
-        static T RoundTrip<T>(T obj, string file)
+        /// <summary>A new page with a clock on it, added through the page and item menus.</summary>
+        static Page AddPageWithClock(MainForm mf)
         {
-            XmlSerializer xs = new XmlSerializer(typeof(T));
-            using (FileStream fs = new FileStream(file, FileMode.Create))
-                xs.Serialize(fs, obj);
-            using (FileStream fs = new FileStream(file, FileMode.Open))
-                return (T)xs.Deserialize(fs);
+            Click(mf, "NormalPageClick");
+            Get<ContextMenuStrip>(mf, "AddPlayMenu").Items[4].PerformClick();
+            return mf.LEDs[0].GetCurrentPage();
         }
 
-        // Jobs 1, 2, 5: a programme of a global page and a page with an image file item is saved as
-        // .lsp and read back with its pages, items and properties.
+        static TreeView Tree(MainForm mf) { return Get<TreeView>(mf, "PageList"); }
+
+        // A programme saved through File > Save comes back through File > Open after File > New emptied the screen.
         [Fact]
-        public void ProgrammeSavedAndOpenedKeepsPagesItemsAndProperties()
+        public void NewSaveOpenThroughMenus()
         {
-            string eff = new List<string>(Effect.Effects.Keys)[1];
-            LED led = new LED();
-            led.GlobalPage = new Page { Name = "G" };
-            Page page = new Page { Name = "Intro", Length = "7", WaitComplete = true, BgColor = Color.Blue };
-            FileItem item = new FileItem { Name = "Pic", Left = 46, Top = 5, Width = 80, Height = 60, BgColor = Color.Red };
-            item.Items.Add(new ImageFileItem { FileName = "/tmp/a.jpg", EffectName = eff, StayTime = "3" });
-            page.Items.Add(item);
-            led.Pages.Add(page);
-
-            LED back = RoundTrip(led, Path.Combine(dir, "p.lsp"));
-
-            Assert.Equal("G", back.GlobalPage.Name);
-            Page p = Assert.Single(back.Pages);
-            Assert.Equal(new object[] { "Intro", "7", true, Color.Blue.ToArgb() },
-                new object[] { p.Name, p.Length, p.WaitComplete, p.BgColor.ToArgb() });
-            FileItem f = Assert.IsType<FileItem>(Assert.Single(p.Items));
-            Assert.Equal(new object[] { "Pic", 46, 5, 80, 60, Color.Red.ToArgb() },
-                new object[] { f.Name, f.Left, f.Top, f.Width, f.Height, f.BgColor.ToArgb() });
-            ImageFileItem img = Assert.IsType<ImageFileItem>(Assert.Single(f.Items));
-            Assert.Equal(new object[] { "/tmp/a.jpg", eff, "3" },
-                new object[] { img.FileName, img.EffectName, img.StayTime });
+            MainForm mf = Open();
+            AddPageWithClock(mf).Length = "7";
+            string file = Path.Combine(dir, "p.lsp");
+            Answer(file);
+            Click(mf, "SaveMenu_Click");
+            Click(mf, "menuNewPrg_Click");
+            Assert.Empty(mf.LEDs[0].GetLED().Pages);
+            Answer(file);
+            Click(mf, "OpenLed_Click");
+            Page p = Assert.Single(mf.LEDs[0].GetLED().Pages);
+            Assert.Equal("7", p.Length);
+            Assert.IsType<TimerItem>(Assert.Single(p.Items));
         }
 
-        // Job 3: the screens' position, size, rotation and lock survive leds.cfg.
+        // Closing the player with an unsaved programme asks to save it, and Yes saves it where the user says.
         [Fact]
-        public void LedWindowsSavedInLedsCfgComeBack()
+        public void ExitAsksToSaveNewProgramme()
         {
-            List<LEDWindow> list = new List<LEDWindow>
-            {
-                new LEDWindow { Name = "LED1", Left = 0, Top = 0, Width = 256, Height = 192 },
-                new LEDWindow { Name = "LED2", Left = 300, Top = 40, Width = 128, Height = 64, Degree = 90, Locked = true },
-            };
-            List<LEDWindow> back = RoundTrip(list, Path.Combine(dir, "leds.cfg"));
-            Assert.Equal(2, back.Count);
-            LEDWindow w = back[1];
-            Assert.Equal(new object[] { "LED2", 300, 40, 128, 64, 90, true },
-                new object[] { w.Name, w.Left, w.Top, w.Width, w.Height, w.Degree, w.Locked });
+            MainForm mf = Open();
+            AddPageWithClock(mf);
+            string file = Path.Combine(dir, "exit.lsp");
+            Answer(DialogResult.Yes, file);
+            mf.Close();
+            Assert.Contains("TimerItem", File.ReadAllText(file));
+        }
+
+        // Copy and paste of a page, then of an item, through the page tree's buttons.
+        [Fact]
+        public void CopyPastePageAndItem()
+        {
+            MainForm mf = Open();
+            Page page = AddPageWithClock(mf);
+            Tree(mf).SelectedNode = Tree(mf).Nodes[0];
+            Click(mf, "btnCopyItem_Click");
+            Click(mf, "btnPasteItem_Click");
+            List<Page> pages = mf.LEDs[0].GetLED().Pages;
+            Assert.Equal(new[] { page.Name, page.Name + "(Copy)" }, pages.ConvertAll(p => p.Name));
+            Assert.IsType<TimerItem>(Assert.Single(pages[1].Items));
+
+            Tree(mf).SelectedNode = Tree(mf).Nodes[0].Nodes[0];
+            Click(mf, "btnCopyItem_Click");
+            Click(mf, "btnPasteItem_Click");
+            Assert.Equal(new[] { page.Items[0].Name, page.Items[0].Name + "(Copy)" }, page.Items.ConvertAll(i => i.Name));
+        }
+
+        // An edit in the page panel goes to the selected page only, not to the page selected before it.
+        [Fact]
+        public void PanelEditLandsInSelectedPageOnly()
+        {
+            MainForm mf = Open();
+            Page first = AddPageWithClock(mf), second = AddPageWithClock(mf);
+            Tree(mf).SelectedNode = Tree(mf).Nodes[0];
+            Tree(mf).SelectedNode = Tree(mf).Nodes[1];
+            Get<TextBox>(mf, "Page_Name").Text = "Second";
+            mf.ValidateChildren();
+            Assert.Equal("Second", second.Name);
+            Assert.NotEqual("Second", first.Name);
+        }
+
+        // A playing screen keeps its page when the page tree is refilled (a screen tab click).
+        [Fact]
+        public void PlayingScreenKeepsItsPageWhenTreeIsRefilled()
+        {
+            MainForm mf = Open();
+            AddPageWithClock(mf);
+            AddPageWithClock(mf);
+            Tree(mf).SelectedNode = Tree(mf).Nodes[0];
+            Click(mf, "PlayMenu_Click");
+            Page playing = mf.LEDs[0].GetCurrentPage();
+            Click(mf, "LEDTab_SelectedIndexChanged");
+            Assert.Same(playing, mf.LEDs[0].GetCurrentPage());
+        }
+
+        // Stop all returns every screen to editing, also when the current page has no items.
+        [Fact]
+        public void StopAllStopsScreenWithEmptyPage()
+        {
+            MainForm mf = Open();
+            Click(mf, "NormalPageClick");
+            Click(mf, "btnPlayAll_Click");
+            Assert.True(mf.LEDs[0].Playing);
+            Click(mf, "btnStopAll_Click");
+            Assert.False(mf.LEDs[0].Playing);
         }
 
         // Jobs 8, 9: z-order moves keep the page's item list (the drawing order) as the menu says.

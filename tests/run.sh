@@ -17,7 +17,8 @@ RUNNER=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9
 RUN=$(mktemp -d); cp -r "$(dirname "$RUNNER")/." "$RUN"; RUNNER=$RUN/xunit.console.exe
 export TEST_SERVERS="$SRV" MONO_IOMAP=all
 umask 000   # the FTP user writes into the folders the tests make
-xvfb-run -a -s "-screen 0 1280x800x24" mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -xml "$RUN.xml" -parallel none "$@"
+# two monitors (Xinerama), as for the player's play on the second monitor
+xvfb-run -a -s "+xinerama -screen 0 1280x800x24 -screen 1 1280x800x24" mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -xml "$RUN.xml" -parallel none "$@"
 RC=$?
 rm -rf "$RUN"
 python3 - "$RUN.xml" <<'PY'

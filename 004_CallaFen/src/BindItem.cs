@@ -266,6 +266,8 @@ namespace CallaFen
 
             foreach (Binding bind in binds)
             {
+                // Mono's removed binding still writes the control's later edits into this item.
+                bind.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                 // This clears every binding on that control, including any not made here.
                 if (bind.Control != null)
                     bind.Control.DataBindings.Clear();

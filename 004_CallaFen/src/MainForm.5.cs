@@ -104,12 +104,11 @@ namespace CallaFen
             if (_led != null)
             {
                 // Looks for the tree node whose Tag is the selected window's current page and
-                // selects its first child node, so a page node is expected to have at least one
-                // child.
+                // selects its first child node, if the page has one.
                 foreach (TreeNode m in PageList.Nodes)
                 {
                     p = m.Tag as Page;
-                    if ((p != null) && p.Equals(_led.GetCurrentPage()))
+                    if ((p != null) && p.Equals(_led.GetCurrentPage()) && m.Nodes.Count > 0)
                     {
                         // Assigning the node that is already selected raises no selection event,
                         // so the item state is reset and the selection is rebound directly.

@@ -555,6 +555,8 @@ namespace CallaFen
 
         private void CloseLED()
         {
+            // Mono selects a neighbour of a removed selected node, which would swap a playing page.
+            PageList.SelectedNode = null;
             PageList.Nodes.Clear();
             LED led = _led.GetLED();
             if (led.GlobalPage != null)

@@ -1176,7 +1176,6 @@ namespace CallaFen
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "PlayForm";
-            this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Load += new System.EventHandler(this.PlayForm_Load);
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.PlayForm_Paint);
