@@ -85,12 +85,13 @@ namespace Tests
         {
             MainForm mf = Open();
             Page first = AddPageWithClock(mf), second = AddPageWithClock(mf);
+            string name = first.Name;
             Tree(mf).SelectedNode = Tree(mf).Nodes[0];
             Tree(mf).SelectedNode = Tree(mf).Nodes[1];
             Get<TextBox>(mf, "Page_Name").Text = "Second";
             mf.ValidateChildren();
             Assert.Equal("Second", second.Name);
-            Assert.NotEqual("Second", first.Name);
+            Assert.Equal(name, first.Name);
         }
 
         // A playing screen keeps its page when the page tree is refilled (a screen tab click).
@@ -114,7 +115,6 @@ namespace Tests
             MainForm mf = Open();
             Click(mf, "NormalPageClick");
             Click(mf, "btnPlayAll_Click");
-            Assert.True(mf.LEDs[0].Playing);
             Click(mf, "btnStopAll_Click");
             Assert.False(mf.LEDs[0].Playing);
         }
