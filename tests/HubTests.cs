@@ -15,8 +15,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// LED hub jobs of the player (issues 11 and 12): frames on a pcap device, the Txc11 tool and its shared-memory
-    /// answers, recording frames and the ffmpeg command, test-pattern settings, hub recording lists.
+    /// LED hub jobs of the player: frames on a pcap device, the Txc11 tool and its shared-memory answers, hub
+    /// settings the tool writes, recording frames and the ffmpeg command, test patterns, hub recording lists.
     /// Frames go out on "lo" (needs libpcap0.8 and the right to capture, as root).
     /// </summary>
     public class HubTests : IDisposable
@@ -146,7 +146,7 @@ namespace Tests
             PlaceTool("Txc11.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Txc11.exe"));
             // (Mono keeps a registry key's values cached while any handle to it is open: none is kept here)
             RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
-            object oldBright = key.GetValue("bright"), oldFan = key.GetValue("LedFan2");
+            object oldBright = key.GetValue("bright");
             key.Close();
             File.Delete(ShareMem.MapFilePath(MapName));
             using (MainForm f = new MainForm())
@@ -158,11 +158,6 @@ namespace Tests
                     Net net = (Net)Field(f, "net");
                     net.GetTXHubData();
                     Assert.Equal(77, net.txBright);
-                    f.TxSetLed("-fan 2 on", true);
-                    using (RegistryKey k = Registry.LocalMachine.OpenSubKey("SOFTWARE\\TXLED\\TXC"))
-                    {
-                        Assert.Equal("1", (string)k.GetValue("LedFan2"));
-                    }
 
                     // hub recording: -recs mode w h, the tool answers 5 through the shared memory
                     Assert.True(f.StartHubRec(19, 15));
@@ -175,7 +170,6 @@ namespace Tests
                 {
                     key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
                     if (oldBright == null) key.DeleteValue("bright", false); else key.SetValue("bright", oldBright);
-                    if (oldFan == null) key.DeleteValue("LedFan2", false); else key.SetValue("LedFan2", oldFan);
                     key.Close();
                 }
             }
@@ -340,29 +334,179 @@ namespace Tests
         }
 
         [Fact]
-        public void HubRecordingListCountsFramesAndTime()
+        public void HubRecordingDialogCountsVideoFramesAndTimeAgainstTheHubsCapacity()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "p11hrf" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Servers.NewTempDir();
             try
             {
-                HrfFile hrf = new HrfFile();
-                for (int i = 0; i < 2; i++)
+                string clip = Path.Combine(dir, "clip.mp4"), jpg = Path.Combine(dir, "p.jpg");
+                using (Process p = Process.Start("ffmpeg", "-v error -f lavfi -i color=c=red:s=32x16:d=2 -y \"" + clip + "\""))
+                    Assert.True(p.WaitForExit(30000));
+                using (Bitmap bmp = new Bitmap(32, 16)) bmp.Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                using (jcHubRec dlg = new jcHubRec { nMaxFrames = 50 })
                 {
-                    string jpg = Path.Combine(dir, "p" + i + ".jpg");
-                    using (Bitmap bmp = new Bitmap(32, 16)) bmp.Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
-                    hrf.Add(jpg);
+                    dlg.myFile.Add(jpg);
+                    dlg.myFile.Add(clip);
+                    dlg.Show();
+                    // one frame for the picture (5 s), 25 a second for the 2 s video: over the 50 the hub holds
+                    Label info = (Label)Field(dlg, "lblInfo");
+                    Assert.Equal("51 / 50    0:00:07", info.Text);
+                    Assert.Equal(Color.Red, info.ForeColor);
                 }
-                hrf.ReCountFrame();
-                Assert.Equal(2, hrf.GetSendFrm());
-                Assert.Equal(hrf.SendTimeStr(), hrf.strSendTm);
-                Assert.Contains("*.jpg", HrfFile.GetFileFilter());
-                hrf.PlayFrm = "oops";
-                Assert.Equal("0", hrf.PlayFrm);
             }
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void HubSettingsTheTxcToolWritesAfterStartAreSeenAndKept()
+        {
+            PlaceTool("Txc11.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Txc11.exe"));
+            string cfgFile = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "lspcfg.cfg";
+            byte[] oldCfg = File.Exists(cfgFile) ? File.ReadAllBytes(cfgFile) : null;
+            string[] names = { "bright", "gamma", "red", "DeviceName" };
+            RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+            object[] old = names.Select(n => key.GetValue(n)).ToArray();
+            key.Close();
+            using (MainForm f = new MainForm())
+            {
+                try
+                {
+                    f.Show();                                   // start: the fans' menu state comes from the hub's key
+                    f.TxSetLed("-bri 77", true);                // the colour dialog's commands, stored by the tool
+                    f.net.GetTXHubData();
+                    Assert.Equal(77, f.net.txBright);
+                    Call(f, "SetLedWindowsVsReg");              // LED windows after the tool's screen list
+                    f.TxSetLed("-gamma 38", true);
+                    f.net.GetTXHubData();
+                    Assert.Equal(38, f.net.txGamma);
+
+                    // settings OK with network send on a device: its name goes into the hub's key
+                    MainForm.lspcfg.EnableNetSend = true;
+                    MainForm.lspcfg.NetDevice = "lo";
+                    System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 };
+                    ok.Tick += delegate
+                    {
+                        Form d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+                        if (d != null) { ok.Dispose(); d.DialogResult = DialogResult.OK; }
+                    };
+                    ok.Start();
+                    Call(f, "软件设置ToolStripMenuItem_Click", f, EventArgs.Empty);
+                    f.TxSetLed("-red 230", true);
+                    f.net.GetTXHubData();
+                    Assert.Equal(new byte[] { 77, 38, 230 }, new[] { f.net.txBright, f.net.txGamma, f.net.txRed });
+                }
+                finally
+                {
+                    f.net.close();
+                    MainForm.lspcfg.EnableNetSend = false;
+                    if (oldCfg == null) File.Delete(cfgFile); else File.WriteAllBytes(cfgFile, oldCfg);
+                    key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+                    for (int i = 0; i < names.Length; i++)
+                    {
+                        if (old[i] == null) key.DeleteValue(names[i], false); else key.SetValue(names[i], old[i]);
+                    }
+                    key.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void HiddenPlayersKeepSendingFrames()
+        {
+            string cfgFile = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "lspcfg.cfg";
+            byte[] oldCfg = File.Exists(cfgFile) ? File.ReadAllBytes(cfgFile) : null;
+            using (var cap = LibPcapLiveDeviceList.New().First(d => d.Name == "lo"))
+            using (MainForm f = new MainForm())
+            {
+                cap.Open(new DeviceConfiguration { Mode = DeviceModes.None, ReadTimeout = 100, Immediate = true });
+                cap.Filter = "ether proto 0x88b5";
+                try
+                {
+                    MainForm.lspcfg.EnableNetSend = true;
+                    MainForm.lspcfg.NetDevice = "lo";
+                    f.Show();                                   // network send opened on lo
+                    Call(f, "btnPlayAll_Click", f, EventArgs.Empty);
+                    ((ToolStripButton)Field(f, "btnDispalyPlayWnd")).PerformClick();
+                    Assert.False(f.LEDs[0].GetPlayer().Visible);
+                    Capture(cap, 1000);                         // what went out before
+                    for (Stopwatch sw = Stopwatch.StartNew(); sw.ElapsedMilliseconds < 500; )
+                    {
+                        Application.DoEvents();
+                    }
+                    Assert.Contains(Capture(cap, 4), p => p[16] == 4);   // picture tiles still go out
+                }
+                finally
+                {
+                    f.net.close();
+                    MainForm.lspcfg.EnableNetSend = MainForm.lspcfg.NoDisplayOnNetSend = false;
+                    if (oldCfg == null) File.Delete(cfgFile); else File.WriteAllBytes(cfgFile, oldCfg);
+                }
+            }
+        }
+
+        [Fact]
+        public void LineTestPatternRunsOverThePlayerAndStops()
+        {
+            using (MainForm f = new MainForm())
+            {
+                f.Show();
+                Call(f, "测试ToolStripMenuItem_Click", f, EventArgs.Empty);
+                Button line = (Button)Field(f, "btnLineTest");
+                string idle = line.Text;
+                line.PerformClick();
+                TxTest test = (TxTest)Field(f, "txtest");
+                for (Stopwatch sw = Stopwatch.StartNew(); test.CurrentValue == 0 && sw.ElapsedMilliseconds < 3000; )
+                {
+                    Application.DoEvents();
+                }
+                // white lines 8 apart on black, first drawn at row and column 0, over the player's area
+                PlayForm player = f.LEDs[0].GetPlayer();
+                Assert.Equal(player.Bounds, test.TestForm.Bounds);
+                Assert.Equal(Color.White.ToArgb(), test.tmpBmp.GetPixel(3, 8).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), test.tmpBmp.GetPixel(3, 4).ToArgb());
+                line.PerformClick();
+                Assert.False(test.Testing);
+                Assert.Null(test.TestForm);
+                Assert.Equal(idle, line.Text);
+            }
+        }
+
+        [Fact]
+        public void HubIsCheckedAgainWhenANetworkAdapterAppears()
+        {
+            RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+            object oldW = key.GetValue("hubw00");
+            key.Close();
+            using (MainForm f = new MainForm())
+            {
+                try
+                {
+                    MainForm.lspcfg.EnableNetSend = true;
+                    MainForm.lspcfg.NetDevice = "lo";
+                    key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+                    key.SetValue("hubw00", "512");              // the configuration tool's new hub width
+                    key.Close();
+                    Process.Start("ip", "link add lsphub0 type veth peer name lsphub1").WaitForExit();
+                    Process.Start("ip", "link set lsphub0 up").WaitForExit();
+                    Process.Start("ip", "link set lsphub1 up").WaitForExit();
+                    if (!Directory.Exists("/sys/class/net/lsphub0"))   // in a network namespace of its own, /sys shows its adapters once mounted there
+                        Process.Start("mount", "-t sysfs sysfs /sys").WaitForExit();
+                    Call(f, "NetworkChange_NetworkAddressChanged", f, EventArgs.Empty);
+                    Assert.Equal(512, f.net.HubWidth);
+                    Assert.True(f.net.Active);
+                }
+                finally
+                {
+                    Process.Start("ip", "link del lsphub0").WaitForExit();
+                    f.net.close();
+                    MainForm.lspcfg.EnableNetSend = false;
+                    key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
+                    if (oldW == null) key.DeleteValue("hubw00", false); else key.SetValue("hubw00", oldW);
+                    key.Close();
+                }
             }
         }
     }

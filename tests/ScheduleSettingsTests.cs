@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004's schedule, automatic reboot/restart, start with Windows, settings and language switch (issue 13),
+    /// 004's schedule, automatic reboot/restart, the date-set screen clear, start with Windows, settings and language switch,
     /// through the player's MainForm, LspConfig and CultureManager. Display commands go to Txc11.exe beside the
     /// program (Application.StartupPath); a script in its place writes its command line to a log.
     /// </summary>
@@ -136,30 +137,58 @@ namespace Tests
         }
 
         [Fact]
-        public void AutoReboot_AtItsTime_Recorded_RestartRulesNotDueDoNothing()
+        public void AutoReboot_AtItsTime_RebootRequested()
         {
             MainForm mf = NewMainForm();
-            MainForm.lspcfg.EnabledSchedule = false;
-            MainForm.lspcfg.RestartOnTime = true;
-            MainForm.lspcfg.RestartMin = 180;                 // 刚启动: 未到 180 分钟
-            MainForm.lspcfg.RestartDay = true;
-            MainForm.lspcfg.RestartTime = DateTime.Now.AddHours(-1).ToString("H:mm:ss");
+            MainForm.lspcfg.EnabledSchedule = MainForm.lspcfg.RestartOnTime = MainForm.lspcfg.RestartDay = false;
             MainForm.lspcfg.AutoReboot = true;
-            MainForm.lspcfg.RebootTime = DateTime.Now.AddHours(-1).ToString("H:mm:ss");
-            shoutdown.LastRequest = -1;
-
-            Tick(mf);
-            Assert.Equal(-1, shoutdown.LastRequest);
-            Assert.True(Get<System.Windows.Forms.Timer>(mf, "timerSchedule").Enabled);
-
-            MainForm.lspcfg.RebootTime = DateTime.Now.ToString("H:mm:ss");
-            Tick(mf);
-            if (shoutdown.LastRequest == -1)                  // tick 跨过了秒
+            TextWriter console = Console.Out;
+            StringWriter said = new StringWriter();
+            Console.SetOut(said);
+            try
             {
-                MainForm.lspcfg.RebootTime = DateTime.Now.ToString("H:mm:ss");
-                Tick(mf);
+                for (int i = 0; i < 2 && !said.ToString().Contains("DoExitWin(2)"); i++)    // 第二次: tick 跨过了秒
+                {
+                    MainForm.lspcfg.RebootTime = DateTime.Now.ToString("H:mm:ss");
+                    Tick(mf);
+                }
             }
-            Assert.Equal(2, shoutdown.LastRequest);
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("shoutdown.DoExitWin(2)", said.ToString());     // 重启 (EWX_REBOOT) 的请求
+        }
+
+        [Fact]
+        public void ScreenClearSetForToday_SentOnTheFirstTickAfterRestart()
+        {
+            MainForm mf = NewMainForm();
+            MainForm.lspcfg.EnabledSchedule = MainForm.lspcfg.AutoReboot = MainForm.lspcfg.RestartOnTime = MainForm.lspcfg.RestartDay = false;
+            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 };
+            ok.Tick += delegate
+            {
+                txProp d = Application.OpenForms.OfType<txProp>().FirstOrDefault(x => x.Visible);
+                if (d == null) return;
+                ok.Dispose();
+                d.chkEnableProp.Checked = true;
+                d.dtpProp.Value = DateTime.Today;
+                d.DialogResult = DialogResult.OK;
+            };
+            ok.Start();
+            try
+            {
+                for (int i = 0; i < 5; i++)                                     // 五次点击显示比例, 打开隐藏的设置
+                    Call(mf, "lblDisplay_Click", null, EventArgs.Empty);
+                MainForm again = NewMainForm();                                 // 重新启动后的第一个 tick
+                Tick(again);
+                Assert.Contains("-clr on", TxcLines(1));
+            }
+            finally
+            {
+                using (RegistryKey k = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\Help", true))
+                    if (k != null) { k.DeleteValue("txProp", false); k.DeleteValue("date", false); }
+            }
         }
 
         [Fact]

@@ -126,7 +126,7 @@ namespace CallaFen
                 notify.Tick();
 
             PlayForm player = GetPlayer();
-            if (player != null && !player.IsDisposed && player.Visible)
+            if (player != null && !player.IsDisposed)
                 player.Draw();
         }
 

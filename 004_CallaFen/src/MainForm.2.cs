@@ -972,6 +972,7 @@ namespace CallaFen
                     if (Key0 != null)
                     {
                         Key0.SetValue("DeviceName", myname);
+                        Key0.Close();
                     }
                 }
                 catch (UnauthorizedAccessException ex)

@@ -89,7 +89,7 @@ namespace CallaFen
                             i++;
                         }
                     }
-
+                    root.Close();
                 }
             }
             catch

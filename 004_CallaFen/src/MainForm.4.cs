@@ -885,7 +885,7 @@ namespace CallaFen
                 {
                     风扇2ToolStripMenuItem.Checked = false;
                 }
-
+                line.Close();
             }
         }
         private void 风扇1ToolStripMenuItem_Click(object sender, EventArgs e)

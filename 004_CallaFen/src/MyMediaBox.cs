@@ -106,32 +106,12 @@ namespace CallaFen
         }
 
         /// <summary>
-        /// 用 ffprobe 读出时长，读不到时按 10 秒
+        /// 读出时长（100 纳秒），读不到时按 10 秒
         /// </summary>
-        private static long ProbeDuration(string file)
+        internal static long ProbeDuration(string file)
         {
-            try
-            {
-                ProcessStartInfo psi = new ProcessStartInfo("ffprobe",
-                    "-v error -show_entries format=duration -of default=nw=1:nk=1 \"" + file + "\"");
-                psi.UseShellExecute = false;
-                psi.RedirectStandardOutput = true;
-                psi.RedirectStandardError = true;
-                psi.CreateNoWindow = true;
-                using (Process p = Process.Start(psi))
-                {
-                    string s = p.StandardOutput.ReadToEnd();
-                    p.WaitForExit(5000);
-                    double sec;
-                    if (double.TryParse(s.Trim(), System.Globalization.NumberStyles.Float,
-                        System.Globalization.CultureInfo.InvariantCulture, out sec) && sec > 0)
-                        return (long)(sec * 10000000);
-                }
-            }
-            catch (Exception)
-            {
-            }
-            return 10L * 10000000;
+            double sec = DirectShowLib.MediaFile.Duration(file);
+            return sec > 0 ? (long)(sec * 10000000) : 10L * 10000000;
         }
 
         public void Play()

@@ -67,6 +67,7 @@ namespace CallaFen
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(jcHubRec));
             this.lstFiles = new ListBox();
             this.btnAdd = new Button();
             this.btnRemove = new Button();
@@ -85,32 +86,32 @@ namespace CallaFen
             this.btnAdd.Location = new Point(320, 12);
             this.btnAdd.Size = new Size(75, 25);
             this.btnAdd.Name = "btnAdd";
-            this.btnAdd.Text = "增加";
+            resources.ApplyResources(this.btnAdd, "btnAdd");
             this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
 
             this.btnRemove.Location = new Point(320, 44);
             this.btnRemove.Size = new Size(75, 25);
             this.btnRemove.Name = "btnRemove";
-            this.btnRemove.Text = "删除";
+            resources.ApplyResources(this.btnRemove, "btnRemove");
             this.btnRemove.Click += new EventHandler(this.btnRemove_Click);
 
             this.btnReview.Location = new Point(320, 76);
             this.btnReview.Size = new Size(75, 25);
             this.btnReview.Name = "btnReview";
-            this.btnReview.Text = "预览";
+            resources.ApplyResources(this.btnReview, "btnReview");
             this.btnReview.Click += new EventHandler(this.btnReview_Click);
 
             this.btnSend.Location = new Point(320, 108);
             this.btnSend.Size = new Size(75, 25);
             this.btnSend.Name = "btnSend";
-            this.btnSend.Text = "发送";
+            resources.ApplyResources(this.btnSend, "btnSend");
             this.btnSend.Click += new EventHandler(this.btnSend_Click);
 
             this.btnClose.DialogResult = DialogResult.Cancel;
             this.btnClose.Location = new Point(320, 187);
             this.btnClose.Size = new Size(75, 25);
             this.btnClose.Name = "btnClose";
-            this.btnClose.Text = "关闭";
+            resources.ApplyResources(this.btnClose, "btnClose");
 
             this.lblInfo.Location = new Point(12, 218);
             this.lblInfo.Size = new Size(383, 36);
@@ -135,7 +136,7 @@ namespace CallaFen
             this.Name = "jcHubRec";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "接收卡录像";
+            resources.ApplyResources(this, "$this");
             this.Load += new EventHandler(this.jcHubRec_Load);
             this.FormClosing += new FormClosingEventHandler(this.jcHubRec_FormClosing);
             this.ResumeLayout(false);
@@ -152,6 +153,10 @@ namespace CallaFen
             foreach (FileItemBase item in myFile.Items)
             {
                 lstFiles.Items.Add(Path.GetFileName(item.FileName));
+                // 视频的长度在加入时读出 (未打开过的视频 EndPos 为 0), 帧数和时长才算得上它
+                MediaFileItem media = item as MediaFileItem;
+                if (media != null && media.EndPos == 0)
+                    media.EndPos = MyMediaBox.ProbeDuration(item.FileName);
             }
             myFile.ReCountFrame();
             long frames = myFile.GetSendFrm();
@@ -205,7 +210,7 @@ namespace CallaFen
                 myFile.state = BindItem.State.Playing;
                 myFile.Select(lstFiles.SelectedIndex >= 0 ? lstFiles.SelectedIndex : 0);
                 tmrReview.Start();
-                btnReview.Text = "停止";
+                btnReview.Text = ZjStr.str_Tingzhi;
             }
             catch (Exception ex)
             {
@@ -235,7 +240,7 @@ namespace CallaFen
                 myFile.Select(-1);
                 myFile.state = BindItem.State.Idle;
             }
-            btnReview.Text = "预览";
+            new System.ComponentModel.ComponentResourceManager(typeof(jcHubRec)).ApplyResources(btnReview, "btnReview");
         }
 
         private void btnSend_Click(object sender, EventArgs e)
@@ -277,12 +282,12 @@ namespace CallaFen
                 ImageFileItem img = item as ImageFileItem;
                 if (img != null)
                 {
-                    // 特效和停留按帧走完 (不等真实时间), 发出最后的画面, 停留由接收卡按秒数重复
+                    // 特效和停留按帧走完 (不等真实时间; 每帧都画, 特效才一步步画上), 发出最后的画面, 停留由接收卡按秒数重复
                     for (int n = 0; n < 100000 && item.state != BindItem.State.Idle; n++)
                     {
                         myFile.Tick();
+                        frmView.Draw();
                     }
-                    frmView.Draw();
                     frmView.gdi_dc.Send(net, (ushort)(img.tmStayTime / TimeSpan.TicksPerSecond), 10);
                     sent++;
                 }

@@ -1,5 +1,5 @@
 // 代替 Windows Media Player 的 COM 互操作 (WMPLib), 只有 PlayForm 的背景声音用到的成员.
-// 设置 URL 即开始播放 (长度从文件头读出), 位置随时间前进, 放到长度后变为停止; 不输出声音.
+// 设置 URL 即开始播放 (长度由 ffprobe 读出), 位置随时间前进, 放到长度后变为停止; 不输出声音.
 using System.IO;
 using DirectShowLib;
 
@@ -41,13 +41,7 @@ namespace WMPLib
                 if (!File.Exists(_url))
                     return;
                 _media = new WMPMedia();
-                try
-                {
-                    _media.length = System.Math.Max(0, MediaFile.Duration(_url));
-                }
-                catch (IOException)
-                {
-                }
+                _media.length = System.Math.Max(0, MediaFile.Duration(_url));
                 _clock.Run();
                 _state = WMPPlayState.wmppsPlaying;
             }
