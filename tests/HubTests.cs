@@ -310,19 +310,24 @@ namespace Tests
                             b.Save(bmp, System.Drawing.Imaging.ImageFormat.Bmp);
                         }
                         dlg.myFile.Add(bmp);
+                        // boxes in random order: the picture is whole only when every step was drawn
+                        dlg.myFile.Items[i].EffectName = Effect.Effects.First(e => e.Value == typeof(RandEffectBox)).Key;
                     }
                     Assert.Equal(2, dlg.SendToHub());
                     string[] log = File.ReadAllLines(Path.Combine(RunnerDir, "Txc.log"));
                     Assert.Contains("Txc11 -recs 19 " + f.net.HubWidth + " " + f.net.HubHeight, log);
                     Assert.Contains("Txc11 -rece 2 3 " + f.net.HubWidth + " " + f.net.HubHeight, log);
 
-                    // each picture: a frame header holding its stay (5 s = 125 frames), the hub position, two tiles
+                    // each picture, whole: a frame header holding its stay (5 s = 125 frames), the hub position, two tiles
                     List<byte[]> pk = Capture(cap, 8).Where(p => p[16] != 5 || p[18] == 125).ToList();
                     for (int i = 0; i < 2; i++)
                     {
                         Assert.Equal(new byte[] { 5, 0, 125, 0 }, pk[i * 4].Skip(16).Take(4));
                         Assert.Equal(new byte[] { 4, 1, 0 }, new[] { pk[i * 4 + 3][16], pk[i * 4 + 3][19], pk[i * 4 + 3][20] });
-                        Assert.Equal(new byte[] { colours[i].B, colours[i].G, colours[i].R }, pk[i * 4 + 3].Skip(21).Take(3));
+                        for (int k = 0; k < 512; k++)
+                        {
+                            Assert.Equal(new byte[] { colours[i].B, colours[i].G, colours[i].R }, pk[i * 4 + 2 + k / 256].Skip(21 + k % 256 * 4).Take(3));
+                        }
                     }
                 }
                 finally

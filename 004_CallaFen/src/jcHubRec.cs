@@ -285,9 +285,10 @@ namespace CallaFen
                     // 特效和停留按帧走完 (不等真实时间; 每帧都画, 特效才一步步画上), 发出最后的画面, 停留由接收卡按秒数重复
                     for (int n = 0; n < 100000 && item.state != BindItem.State.Idle; n++)
                     {
-                        myFile.Tick();
                         frmView.Draw();
+                        myFile.Tick();
                     }
+                    frmView.Draw();
                     frmView.gdi_dc.Send(net, (ushort)(img.tmStayTime / TimeSpan.TicksPerSecond), 10);
                     sent++;
                 }
