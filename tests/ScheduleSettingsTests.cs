@@ -178,7 +178,7 @@ namespace Tests
             ok.Start();
             try
             {
-                for (int i = 0; i < 5; i++)                                     // 五次点击显示比例, 打开隐藏的设置
+                for (int i = 0; i < 5; i++)                                     // 五次点击 "显示器:" 标签, 打开隐藏的设置
                     Call(mf, "lblDisplay_Click", null, EventArgs.Empty);
                 MainForm again = NewMainForm();                                 // 重新启动后的第一个 tick
                 Tick(again);
