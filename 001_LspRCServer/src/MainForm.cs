@@ -413,31 +413,32 @@ namespace LspRCServer
 
         private void tvLEDList_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            // Setting the parent's Checked below raises AfterCheck again for the parent. This flag
-            // makes that nested call return at once, so the parent's change is not pushed back
-            // down to all its children.
+            // Setting other nodes' Checked below raises AfterCheck again for them (Mono only on a
+            // change). This flag makes those nested calls return at once: this call sets every
+            // descendant and every ancestor itself.
             if (nodeautocheck)
             {
-                nodeautocheck = false;
                 return;
             }
+            nodeautocheck = true;
             TreeNode tn = e.Node;
             bool bChecked = tn.Checked;
-            if (tn.Nodes.Count > 0)
+            List<TreeNode> nodes = new List<TreeNode>(new TreeNode[] { tn });
+            for (int i = 0; i < nodes.Count; i++)
             {
-                foreach (TreeNode item in tn.Nodes)
+                foreach (TreeNode item in nodes[i].Nodes)
                 {
-                    // Each child's Checked assignment raises AfterCheck for that child, so the new
-                    // state cascades down through all levels.
+                    // The new state cascades down through all levels.
                     item.Checked = bChecked;
+                    nodes.Add(item);
                 }
             }
-            if (tn.Level > 0)
+            while (tn.Level > 0)
             {
                 bool bNeedchk = false;
                 tn = tn.Parent;
                 // A parent ends up checked only when every child has the same state as the node
-                // just changed. Any mismatch unchecks the parent.
+                // just changed. Any mismatch unchecks the parent, and so on up to the root.
                 foreach (TreeNode item in tn.Nodes)
                 {
                     if (item.Checked != bChecked)
@@ -446,16 +447,10 @@ namespace LspRCServer
                         break;
                     }
                 }
-                // The parent is set only when its state changes: Mono raises AfterCheck only on a
-                // change, and a flag left set would swallow the user's next check.
                 if (bNeedchk) bChecked = false;
-                if (tn.Checked != bChecked)
-                {
-                    nodeautocheck = true;
-                    tn.Checked = bChecked;
-                }
-
+                tn.Checked = bChecked;
             }
+            nodeautocheck = false;
         }
 
         private void btnDelNode_Click(object sender, EventArgs e)
@@ -491,6 +486,7 @@ namespace LspRCServer
                     netcfg.FtpUser = frm.edtFtpUser.Text;
                     netcfg.FtpPwd = frm.edtFtpPwd.Text;
                     netcfg.LedOwner = frm.edtOwner.Text;
+                    Processor.SetOwner(netcfg.LedOwner);
                     netcfg.RefreshTime = (int)frm.nudRereshTime.Value;
                     netcfg.BreakLinkTime = (int)frm.nudBreakTime.Value;
                     netcfg.FtpEncoding = frm.cbbEncoding.Text;
@@ -612,6 +608,7 @@ namespace LspRCServer
                 splFtp.Dock = DockStyle.Fill;
                 SetStatusMessage(2, "FTP服务器: " + netcfg.FtpIp);
                 progressBar1.Text = "";
+                progressBar1.Visible = true;
                 splFtp.Show();
                 InfoTimer.Enabled = true;
             }

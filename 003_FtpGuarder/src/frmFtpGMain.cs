@@ -87,12 +87,8 @@ namespace FtpGuarder
             {
                 config = new FGCfg();
             }
-            else
-            {
-                // Owner and root are set only from a loaded file. Fresh defaults skip this.
-                Processor.SetOwner(config.grpName1);
-                Processor.SetRoot(config.LocalPath, false);
-            }
+            Processor.SetOwner(config.grpName1);
+            Processor.SetRoot(config.LocalPath, false);
 
             timer1.Enabled = true;
         }
@@ -422,6 +418,8 @@ namespace FtpGuarder
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     config = frm.config;
+                    Processor.SetOwner(config.grpName1);
+                    Processor.SetRoot(config.LocalPath, false);
                 }
             }
             finally

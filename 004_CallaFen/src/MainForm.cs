@@ -834,6 +834,10 @@ namespace CallaFen
             {
                 foreach (string fileName in dialog.FileNames)
                 {
+                    // A file that FileItem.Add ignores is not listed either.
+                    Selected.Add(fileName);
+                    if (Selected is FileItem && ((FileItem)Selected).Items.Count == FileList.Items.Count)
+                        continue;
                     if (ShowFilePath.Checked)
                     {
                         FileList.Items.Add(fileName);
@@ -844,7 +848,6 @@ namespace CallaFen
                     }
                     // The full path is always stored on the item; the list shows either the full
                     // path or only the file name.
-                    Selected.Add(fileName);
                     CurrentFileList.Add(fileName);
                 }
                 FileList.SelectedIndex = FileList.Items.Count - 1;

@@ -40,10 +40,13 @@ namespace CallaFen
         public List<string> BgSounds = new List<string>();
 
         #region 属性
+        /// <summary>
+        /// 新建的页名称为空串：保存的页总带 Name 属性（服务器导入时读它）
+        /// </summary>
         [XmlAttribute]
         public override string Name
         {
-            get { return _Name; }
+            get { return _Name ?? ""; }
             set
             {
                 _Name = value;
