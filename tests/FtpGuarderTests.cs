@@ -24,12 +24,6 @@ namespace Tests
             o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
         }
 
-        static string LastMessage(frmFtpGMain form)
-        {
-            ListBox l = (ListBox)form.GetType().GetField("lstbMsg", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-            return (string)l.Items[l.Items.Count - 1];
-        }
-
         static T WaitFor<T>(Func<T> get) where T : class
         {
             for (int i = 0; i < 200 && get() == null; i++)
@@ -74,44 +68,62 @@ namespace Tests
             return args;
         }
 
-        static FGCfg FtpConfig(string password = Servers.Password)
+        static T Get<T>(object o, string field)
         {
-            FGCfg c = new FGCfg();
-            c.LocalPath = Servers.NewTempDir() + "/";
-            c.FtpPort = Servers.FtpPort.ToString();
-            c.FtpUsr = Servers.User;
-            c.FtpPsw = password;
-            c.grpName1 = "u" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            return c;
+            return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
+        // The settings dialog's values are saved in fg.cfg and are there at the next start.
         [Fact]
-        public void ConfigSurvivesSaveAndLoad()
+        public void SettingsDialogSavesFgCfgForTheNextStart()
         {
             string file = Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "fg.cfg");
             File.Delete(file);
-            using (frmFtpGMain form = new frmFtpGMain())
-            {
-                Call(form, "frmFtpGMain_Load", form, EventArgs.Empty);
-                Assert.Equal("127.0.0.1", form.config.FtpHost);
-                form.config.LedName = "L9";
-                form.config.FtpPort = "2221";
-                form.config.JhUpdate = "updDay|62|9:05:00";
-                Call(form, "SaveCfg");
-            }
             try
             {
                 using (frmFtpGMain form = new frmFtpGMain())
                 {
                     Call(form, "frmFtpGMain_Load", form, EventArgs.Empty);
-                    Assert.Equal("L9", form.config.LedName);
-                    Assert.Equal("2221", form.config.FtpPort);
-                    Assert.Equal("updDay|62|9:05:00", form.config.JhUpdate);
+                    LspRCServerTests.Answer(f =>
+                    {
+                        Get<TextBox>(f, "txtLed").Text = "L9";
+                        Get<TextBox>(f, "txtPort").Text = "2221";
+                        Get<ComboBox>(f, "cbbUpd").SelectedIndex = 2;       // on some days of the week
+                        for (int d = 1; d <= 5; d++)
+                            Get<CheckBox[]>(f, "chkUpdWeek")[d].Checked = true;
+                        Get<TextBox>(f, "txtUpdTime").Text = "9:05";
+                        Call(f, "btnOK_Click", null, EventArgs.Empty);
+                    });
+                    Call(form, "miConfig_Click", null, EventArgs.Empty);
+                }
+                using (frmFtpGMain form = new frmFtpGMain())
+                {
+                    Call(form, "frmFtpGMain_Load", form, EventArgs.Empty);
+                    Assert.Equal(new[] { "L9", "2221", "updDay|62|9:05:00" }, new[] { form.config.LedName, form.config.FtpPort, form.config.JhUpdate });
                 }
             }
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        // The junk clean-up runs on its day of the week, once that day.
+        [Fact]
+        public void CleanUpRunsOnItsDayOnce()
+        {
+            using (frmFtpGMain form = new frmFtpGMain())
+            {
+                int today = (int)DateTime.Now.DayOfWeek;
+                form.config = new FGCfg { bJhStatus = false, nJhUpdate = 0, nJhClear = 2, JhClear = "clrWeek|" + (today + 1) % 7 };
+                Func<int> cleanups = () => Get<ListBox>(form, "lstbMsg").Items.Cast<string>().Count(m => m.Contains("清除垃圾文件成功"));
+                Call(form, "timer1_Tick", null, EventArgs.Empty);
+                Assert.Equal(0, cleanups());
+                form.config.JhClear = "clrWeek|" + today;
+                Call(form, "timer1_Tick", null, EventArgs.Empty);
+                Assert.Equal(1, cleanups());
+                Call(form, "timer1_Tick", null, EventArgs.Empty);
+                Assert.Equal(1, cleanups());
             }
         }
 
@@ -136,64 +148,6 @@ namespace Tests
                 Assert.False(check("clrMon|" + (now.Day % 28 + 1)));
                 Assert.False(check("none|1|1"));
                 Assert.ThrowsAny<Exception>(() => check("updMin"));
-            }
-        }
-
-        [Fact]
-        public void StatusFileIsUploaded()
-        {
-            using (frmFtpGMain form = new frmFtpGMain())
-            {
-                form.config = FtpConfig();
-                Call(form, "ShowMyMessage", "player running", 3);
-                Assert.True((bool)Call(form, "SendStatusToFtp"));
-                string uploaded = Path.Combine(Servers.FtpRoot, "Status", form.config.grpName1 + "_01_Status.txt");
-                Assert.Contains("player running", File.ReadAllText(uploaded));
-
-                form.config.FtpPsw = "wrong";
-                Assert.False((bool)Call(form, "SendStatusToFtp"));
-            }
-        }
-
-        [Fact]
-        public void NewProgrammeIsDownloadedAndPlayerRestartedWithIt()
-        {
-            using (frmFtpGMain form = new frmFtpGMain())
-            {
-                form.config = FtpConfig();
-                form.config.grpName2 = "g";
-                form.config.LedName = "led";
-                string owner = form.config.grpName1;
-                form.config.LspPath = PlayerStandIn();
-
-                // the server side (001) lays a programme with one image out for this player
-                string src = Servers.NewTempDir(), name = owner + "prog.lsp";
-                byte[] image = Enumerable.Range(0, 200000).Select(i => (byte)(i * 7)).ToArray();
-                File.WriteAllBytes(Path.Combine(src, "a.png"), image);
-                File.WriteAllText(Path.Combine(src, name),
-                    "<?xml version=\"1.0\"?>\r\n<LED xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><GlobalPage><BgImage /></GlobalPage>" +
-                    "<Pages><Page Name=\"p1\"><BgImage /><BgSounds /><Items><PlayItem xsi:type=\"FileItem\"><Items><FileItemBase xsi:type=\"ImageFileItem\">" +
-                    "<FileName>" + Path.Combine(src, "a.png") + "</FileName></FileItemBase></Items></PlayItem></Items></Page></Pages></LED>");
-                Processor.SetOwner(owner);
-                Processor.SetRoot(Servers.NewTempDir() + "/", false);
-                Processor.LoadLSP(Path.Combine(src, name), true);
-                Processor server = new Processor("127.0.0.1", Servers.FtpPort, Servers.User, Servers.Password, "utf-8");
-                server.OnTransfer = (total, value, m) => { };
-                server.FtpSendLSP(name, new List<string> { owner + "_g_led" });
-                server.Stop();
-
-                Processor.SetRoot(form.config.LocalPath, false);     // as frmFtpGMain_Load does with a loaded fg.cfg
-                Assert.True((bool)Call(form, "CheckNewPrg"));
-                string lsp = form.config.LocalPath + owner + "_g_led.lsp";
-                Assert.Equal(lsp, PlayerArgs(form.config.LspPath));
-                Assert.Equal(image, File.ReadAllBytes(form.config.LocalPath + "ImageFileItem/" + owner + "_a.png"));
-                Assert.Contains("LspPro6", LastMessage(form));
-
-                Assert.True((bool)Call(form, "CheckNewPrg"));       // nothing newer: the player is left alone
-                Assert.Contains("没有更新的节目文件", LastMessage(form));
-
-                form.config.FtpPsw = "wrong";
-                Assert.False((bool)Call(form, "CheckNewPrg"));
             }
         }
 

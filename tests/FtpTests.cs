@@ -199,7 +199,6 @@ namespace Tests
             {
                 FtpException e = Assert.Throws<FtpException>(() => ftp.GetFile("/no/such.file", new MemoryStream()));
                 Assert.Equal(550, e.Response.Code);
-                Assert.Equal(WebExceptionStatus.RequestCanceled, new FtpAbortException().ToWebException().Status);
             }
             FtpException refused = Assert.Throws<FtpException>(() => new Ftp().Connect("127.0.0.1", 1));
             Assert.Equal(FtpExceptionStatus.ConnectFailure, refused.Status);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -53,9 +55,9 @@ namespace Tests
     }
 
     /// <summary>
-    /// The three programs together (issue 14): LspRCServer's MainForm with LSPPro6's MainForm over TCP, and
-    /// with FtpGuarder's form through the FTP server. Files the forms keep beside the test runner are
-    /// saved first and put back at the end.
+    /// The three programs together: LspRCServer's MainForm with LSPPro6's MainForm over TCP, and with
+    /// FtpGuarder's form through the FTP server. Files the forms keep beside the test runner are saved
+    /// first and put back at the end.
     /// </summary>
     public class IntegrationTests : IDisposable
     {
@@ -66,7 +68,7 @@ namespace Tests
 
         public IntegrationTests()
         {
-            foreach (string f in new[] { Base + "leds.cfg", Base + "lspcfg.cfg", Base + "Timming.cfg", Start + "servernet.cfg", Start + "remoteleds.cfg" })
+            foreach (string f in new[] { Base + "leds.cfg", Base + "lspcfg.cfg", Base + "Timming.cfg", Base + "fg.cfg", Start + "servernet.cfg", Start + "remoteleds.cfg" })
             {
                 saved[f] = File.Exists(f) ? File.ReadAllBytes(f) : null;
                 File.Delete(f);
@@ -114,6 +116,32 @@ namespace Tests
             Assert.True(ok);
         }
 
+        static IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        /// <summary>
+        /// The next file dialog gets the names typed into its file name box and its Open/Save button
+        /// pressed, as a user does.
+        /// </summary>
+        static void TypeFileNames(params string[] names)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+                if (f == null) return;
+                t.Dispose();
+                ComboBox box = All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                box.Text = "/";         // out of the dialog's first folder, which may not exist here
+                f.AcceptButton.PerformClick();
+                box.Text = "\"" + string.Join("\" \"", names) + "\"";
+                f.AcceptButton.PerformClick();
+            };
+            t.Start();
+        }
+
         MainForm OpenServer(int mode, int port = 0)
         {
             return LspRCServerTests.Open(owner, mode, port);
@@ -133,8 +161,9 @@ namespace Tests
             return Path.GetFileName(lsp);
         }
 
-        // Job 1: the player's MainForm connects to the server's Listener, is listed with its state, gets a
-        // programme with its media into data\ and plays it; pause and stop from the server act on it.
+        // The player's MainForm connects to the server's Listener and is listed with its state; a programme
+        // dragged onto it arrives with its media in data\ and plays; a send to the checked players sends
+        // only what the player lacks; pause, play and stop from the server act on it.
         [Fact]
         public void LivePlayerConnectsGetsProgrammePlaysAndObeysServer()
         {
@@ -154,23 +183,24 @@ namespace Tests
                 player.Start(port);
                 Pump(() => list(server).Nodes.Count == 1, player);
                 Assert.Equal("g1[] - 停止播放", poll());
+                Assert.Contains("(1 台计算机已连接)", Get<ToolStripStatusLabel>(server, "lblStatus2").Text);
 
                 TreeNode node = list(server).Nodes[0];
-                node.Checked = true;
-                System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 };
-                bool sent = false;
-                ok.Tick += delegate     // "发送完成。" comes as a message box
-                {
-                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
-                    if (box != null) { ok.Dispose(); sent = true; box.DialogResult = DialogResult.OK; }
-                };
-                ok.Start();
-                Click(server, "btnSend_Click");
-                Pump(() => sent, player);
+                Rectangle b = node.Bounds;
+                Point at = list(server).PointToScreen(new Point(b.X + b.Width / 2, b.Y + b.Height / 2));
+                Call(server, "LEDList_DragDrop", list(server), new DragEventArgs(new DataObject(DataFormats.Text, name), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
                 Pump(() => player.Playing(), player);
                 Assert.Equal(File.ReadAllBytes(Start + "data/root/Sound/" + owner + "_tone.wav"), File.ReadAllBytes(Start + "data/Sound/" + owner + "_tone.wav"));
                 Assert.EndsWith(name, player.Title());
                 Assert.Equal("g1[" + name + "] - 正在播放", poll());
+
+                Click(server, "button1_Click");     // check all
+                bool sent = false;
+                LspRCServerTests.Answer(f => sent = true);           // "发送完成。"
+                Click(server, "btnSend_Click");
+                Pump(() => sent, player);
+                Processor p = ((LED)node.Tag).GetProcessor();
+                Assert.Equal((ulong)new FileInfo(Start + "data/root/" + name).Length, p.uSendedBytes);     // the media were there
 
                 list(server).SelectedNode = node;
                 Click(server, "Pause_Click");
@@ -189,48 +219,105 @@ namespace Tests
             }
         }
 
+        // A programme made in the player as a user makes it (a page from the menu, a file window given two
+        // images and a file of a type it doesn't play, File > Save) lists only the files the window took,
+        // and the server imports it with its media.
+        [Fact]
+        public void ProgrammeMadeInPlayerIsImportedByServer()
+        {
+            string src = Servers.NewTempDir(), lsp = src + "/" + owner + "made.lsp";
+            foreach (string f in new[] { "a.jpg", "b.jpg", "c.png" })
+                using (Bitmap b = new Bitmap(16, 16))
+                    b.Save(src + "/" + f, f.EndsWith("png") ? ImageFormat.Png : ImageFormat.Jpeg);
+            CallaFen.MainForm player = new CallaFen.MainForm();
+            try
+            {
+                player.Show();
+                CallaFen.MainForm.lspcfg.NoSaveNotify = true;
+                Click(player, "NormalPageClick");
+                ToolStripItem fileWindow = Get<ContextMenuStrip>(player, "AddPlayMenu").Items.Cast<ToolStripItem>()
+                    .First(i => player.PlayTypes[i.Text] == typeof(CallaFen.FileItem));
+                Call(player, "AddItemClick", fileWindow, EventArgs.Empty);
+                TypeFileNames(src + "/a.jpg", src + "/b.jpg", src + "/c.png");
+                Click(player, "AddButton_Click");
+                Assert.Equal(new[] { "a.jpg", "b.jpg" }, Get<ListBox>(player, "FileList").Items.Cast<string>());
+                TypeFileNames(lsp);
+                Click(player, "SaveMenu_Click");
+            }
+            finally
+            {
+                player.Close();
+                Servers.ClosePlayers();
+            }
+            MainForm server = OpenServer(1);
+            try
+            {
+                TypeFileNames(lsp);
+                Click(server, "Import_Click_1");
+                Assert.Contains(Path.GetFileName(lsp), Get<ListBox>(server, "LSPList").Items.Cast<string>());
+                Assert.Equal(File.ReadAllBytes(src + "/b.jpg"), File.ReadAllBytes(Start + "data/root/ImageFileItem/" + owner + "_b.jpg"));
+            }
+            finally { server.Close(); }
+        }
+
         static TreeView list(MainForm f) { return Get<TreeView>(f, "LEDList"); }
 
-        // Job 2: the server sends a programme by FTP to a player in its tree; the player's FtpGuarder fetches
-        // it with its media and restarts the player with it; the guarder's status file turns the player green.
+        // The server sends a programme by FTP to the players ticked in its tree; FtpGuarder, set up in its
+        // settings dialog, fetches the one meant for its player with the media into its LocalPath and
+        // restarts the player with it; its status file turns that player green in the server's tree, and
+        // a stale status file or none red.
         [Fact]
         public void FtpProgrammeReachesGuarderAndItsStatusColoursServerTree()
         {
             MainForm server = OpenServer(1);
             try
             {
-                string name = Import(server);
-                TreeNode root = Get<TreeView>(server, "tvLEDList").Nodes[0];
-                TreeNode g = root.Nodes.Add("G"), p = g.Nodes.Add("P");
-                p.Checked = true;
+                string name = Import(server), ftp = Servers.FtpRoot + "/";
+                TreeView tv = Get<TreeView>(server, "tvLEDList");
+                TreeNode g1 = tv.Nodes[0].Nodes.Add("G1"), g2 = tv.Nodes[0].Nodes.Add("G2");
+                TreeNode p1 = g1.Nodes.Add("P1"), p2 = g1.Nodes.Add("P2"), q1 = g2.Nodes.Add("Q1");
+                tv.Nodes[0].Checked = true;
+                p2.Checked = false;                 // P1 alone in G1, all of G2
                 Click(server, "btnSendFtp_Click");
+                Assert.Equal(File.ReadAllText(Start + "data/root/" + name), File.ReadAllText(ftp + owner + "_G1_P1.lsp"));
+                Assert.True(File.Exists(ftp + owner + "_G2_ALL.lsp"));
+                Assert.False(File.Exists(ftp + owner + "_ALL.lsp") || File.Exists(ftp + owner + "_G1_P2.lsp"));
 
                 using (frmFtpGMain guarder = new frmFtpGMain())
                 {
-                    FGCfg c = guarder.config = new FGCfg();
-                    c.FtpPort = Servers.FtpPort.ToString();
-                    c.FtpUsr = Servers.User;
-                    c.FtpPsw = Servers.Password;
-                    c.ftpEncoding = "UTF-8";
-                    c.grpName1 = owner;
-                    c.grpName2 = "G";
-                    c.LedName = "P";
-                    c.LocalPath = Servers.NewTempDir() + "/";
-                    c.LspPath = Servers.NewTempDir() + "/player.sh";
-                    File.WriteAllText(c.LspPath, "#!/bin/sh\necho \"$@\" > \"$0.args\"\n");
-                    Process.Start("chmod", "+x " + c.LspPath).WaitForExit();
+                    string local = Servers.NewTempDir() + "/", player = Servers.NewTempDir() + "/player.sh";
+                    File.WriteAllText(player, "#!/bin/sh\necho \"$@\" > \"$0.args\"\n");
+                    Process.Start("chmod", "+x " + player).WaitForExit();
+                    LspRCServerTests.Answer(f =>
+                    {
+                        string[] boxes = { "txtGrp1", "txtGrp2", "txtLed", "txtLocal", "txtLsp", "txtPort", "txtUsr", "txtPsw" };
+                        string[] values = { owner, "G2", "Q1", local, player, Servers.FtpPort.ToString(), Servers.User, Servers.Password };
+                        for (int i = 0; i < boxes.Length; i++)
+                            Get<TextBox>(f, boxes[i]).Text = values[i];
+                        Get<ComboBox>(f, "cbbEncoding").Text = "UTF-8";
+                        Click(f, "btnOK_Click");
+                    });
+                    Click(guarder, "miConfig_Click");
                     // ReStartLspPro kills every process named LSPPro6 on the machine: go on only when none runs
                     Pump(() => Process.GetProcessesByName("LSPPro6").Length == 0);
-                    Processor.SetRoot(c.LocalPath, false);
-                    Assert.True((bool)Call(guarder, "CheckNewPrg"));
-                    Pump(() => File.Exists(c.LspPath + ".args"));
-                    Assert.Equal(c.LocalPath + owner + "_G_ALL.lsp", File.ReadAllText(c.LspPath + ".args").Trim());
-                    Assert.Equal(File.ReadAllBytes(Start + "data/root/Sound/" + owner + "_tone.wav"), File.ReadAllBytes(c.LocalPath + "Sound/" + owner + "_tone.wav"));
+                    Assert.True((bool)Call(guarder, "CheckNewPrg"));     // Q1 has none of its own: G2's
+                    Pump(() => File.Exists(player + ".args"));
+                    Assert.Equal(local + owner + "_G2_ALL.lsp", File.ReadAllText(player + ".args").Trim());
+                    Assert.Equal(File.ReadAllBytes(Start + "data/root/Sound/" + owner + "_tone.wav"), File.ReadAllBytes(local + "Sound/" + owner + "_tone.wav"));
+                    Assert.True((bool)Call(guarder, "CheckNewPrg"));     // nothing newer: the player is left alone
+                    Assert.Contains("没有更新的节目文件", (string)Get<ListBox>(guarder, "lstbMsg").Items.Cast<object>().Last());
                     Assert.True((bool)Call(guarder, "SendStatusToFtp"));
+                    guarder.config.FtpPsw = "wrong";
+                    Assert.False((bool)Call(guarder, "CheckNewPrg"));
                 }
+                // the two programs share Processor's statics only in this test process: the server's root again
                 Processor.SetRoot(Application.StartupPath + "\\data\\root\\", false);
+                File.WriteAllText(ftp + "Status/" + owner + "_G1_P2_Status.txt", "P2 was playing");
+                File.SetLastWriteTimeUtc(ftp + "Status/" + owner + "_G1_P2_Status.txt", DateTime.UtcNow.AddMinutes(-30));
                 Click(server, "PingTimer_Tick");
-                Assert.Equal(1, p.ImageIndex);
+                Assert.Equal(new[] { 2, 2, 1 }, new[] { p1.ImageIndex, p2.ImageIndex, q1.ImageIndex });
+                tv.SelectedNode = q1;
+                Assert.Contains("成功下载了新节目文件", Get<TextBox>(server, "txtInfo").Text);
             }
             finally { server.Close(); }
         }

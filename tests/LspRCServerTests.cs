@@ -60,7 +60,7 @@ namespace Tests
         }
 
         /// <summary>The next modal dialog (input box, settings, message box) gets fill(dialog) and then OK.</summary>
-        static void Answer(Action<Form> fill)
+        internal static void Answer(Action<Form> fill)
         {
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
             t.Tick += delegate
@@ -97,24 +97,21 @@ namespace Tests
             return form;
         }
 
-        /// <summary>Imports a programme of one page with a background image, as the import button does.</summary>
-        string Import(MainForm form)
+        /// <summary>Imports a programme of a page for each background image, as the import button does.</summary>
+        string Import(MainForm form, string prog, params string[] images)
         {
-            string src = Servers.NewTempDir();
-            File.WriteAllBytes(Path.Combine(src, "bg.png"), Enumerable.Range(0, 150000).Select(i => (byte)i).ToArray());
-            string lsp = Path.Combine(src, owner + "prog.lsp");
-            File.WriteAllText(lsp, "<LED><GlobalPage /><Pages><Page Name=\"p1\"><BgImage>" + src + "/bg.png</BgImage></Page></Pages></LED>");
+            string src = Servers.NewTempDir(), pages = "";
+            foreach (string image in images)
+            {
+                File.WriteAllBytes(Path.Combine(src, image), Enumerable.Range(0, 150000).Select(i => (byte)i).ToArray());
+                pages += "<Page Name=\"" + image + "\"><BgImage>" + src + "/" + image + "</BgImage></Page>";
+            }
+            string lsp = Path.Combine(src, owner + prog + ".lsp");
+            File.WriteAllText(lsp, "<LED><GlobalPage /><Pages>" + pages + "</Pages></LED>");
             Processor.LoadLSP(lsp, true);
             Call(form, "RefreshLSPList");
             Get<ListBox>(form, "LSPList").SelectedItem = Path.GetFileName(lsp);
             return Path.GetFileName(lsp);
-        }
-
-        static TreeNode Add(TreeNode parent, string text, int image)
-        {
-            TreeNode n = parent.Nodes.Add(text);
-            n.ImageIndex = n.SelectedImageIndex = image;
-            return n;
         }
 
         // ---------- start, settings, tree (FTP mode) ----------
@@ -125,9 +122,11 @@ namespace Tests
             MainForm form = Open(1);
             TreeView tv = Get<TreeView>(form, "tvLEDList");
             TreeNode root = tv.Nodes[0];
-            Answer(f => { ((frmNetCfg)f).nudBreakTime.Value = 7; Click(f, "btnOK_Click"); });
+            Answer(f => { ((frmNetCfg)f).nudBreakTime.Value = 7; ((frmNetCfg)f).edtOwner.Text = owner + "b"; Click(f, "btnOK_Click"); });
             Click(form, "btnConfig_Click");
             Assert.Equal(7, form.netcfg.BreakLinkTime);
+            Import(form, "prog", "bg.png");     // media are named after the new owner
+            Assert.True(File.Exists(Start + "data/root/Image/" + owner + "b_bg.png"));
 
             tv.SelectedNode = root;
             Answer(f => ((frmInput)f).edtValue.Text = " G1 ");
@@ -144,11 +143,10 @@ namespace Tests
             Assert.Equal(new[] { "P1", "P2", "P3" }, g1.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { 4, 3 }, new[] { g1.ImageIndex, g1.Nodes[0].ImageIndex });
 
-            g1.Checked = true;                  // cascades down
-            Assert.True(g1.Nodes.Cast<TreeNode>().All(n => n.Checked));
-            g1.Nodes[1].Checked = false;        // a mixed group is unchecked
-            Assert.False(g1.Checked);
-            Assert.True(g1.Nodes[0].Checked);
+            root.Checked = true;                // cascades down through every level
+            Assert.True(g1.Checked && g1.Nodes.Cast<TreeNode>().All(n => n.Checked));
+            g1.Nodes[1].Checked = false;        // a mixed group is unchecked, and so is every node above it
+            Assert.Equal(new[] { false, false, true }, new[] { root.Checked, g1.Checked, g1.Nodes[0].Checked });
             tv.SelectedNode = g1.Nodes[2];
             Click(form, "btnDelNode_Click");
             form.Close();
@@ -167,122 +165,60 @@ namespace Tests
             finally { form.Close(); }
         }
 
-        // ---------- FTP relay mode ----------
+        // ---------- programmes, status bar ----------
 
+        // A deleted programme leaves the list and the disk with the media that no other programme uses.
         [Fact]
-        public void FtpModeSendsToCheckedTargetsAndColoursTreeFromStatusFiles()
+        public void DeletedProgrammeTakesMediaUsedByNoOtherWithIt()
         {
             MainForm form = Open(1);
             try
             {
-                string name = Import(form);
-                TreeNode root = Get<TreeView>(form, "tvLEDList").Nodes[0];
-                TreeNode g1 = Add(root, "G1", 4), g2 = Add(root, "G2", 4);
-                TreeNode p1 = Add(g1, "P1", 3), p2 = Add(g1, "P2", 3), p3 = Add(g1, "P3", 3);
-                Add(g2, "Q1", 3);
-                p1.Checked = true;
-                g2.Checked = true;
-                Click(form, "btnSendFtp_Click");
-                string ftp = Servers.FtpRoot + "/";
-                Assert.Equal(File.ReadAllText(Start + "data/root/" + name), File.ReadAllText(ftp + owner + "_G1_P1.lsp"));
-                Assert.True(File.Exists(ftp + owner + "_G2_ALL.lsp"));
-                Assert.False(File.Exists(ftp + owner + "_G1_P2.lsp"));
-                Assert.Equal(150000, new FileInfo(ftp + "Image/" + owner + "_bg.png").Length);
+                string kept = Import(form, "kept", "bg.png"), gone = Import(form, "gone", "bg.png", "own.png");
+                Click(form, "btnDelFile_Click");
+                Assert.False(File.Exists(Start + "data/root/" + gone));
+                Assert.False(File.Exists(Start + "data/root/Image/" + owner + "_own.png"));
+                Assert.True(File.Exists(Start + "data/root/Image/" + owner + "_bg.png"));
+                Call(form, "RefreshLSPList");
+                Assert.DoesNotContain(gone, Get<ListBox>(form, "LSPList").Items.Cast<string>());
 
-                // status files on the server: P1 fresh, P2 older than BreakLinkTime (10 minutes), P3 none
-                string status = ftp + "Status/" + owner + "_G1_";
-                Directory.CreateDirectory(ftp + "Status");
-                File.WriteAllText(status + "P1_Status.txt", "P1 is playing");
-                File.WriteAllText(status + "P2_Status.txt", "P2 was playing");
-                File.SetLastWriteTimeUtc(status + "P2_Status.txt", DateTime.UtcNow.AddMinutes(-30));
-                Click(form, "PingTimer_Tick");      // first fetch: all status files of the owner
-                Assert.Equal(new[] { 1, 2, 2 }, new[] { p1.ImageIndex, p2.ImageIndex, p3.ImageIndex });
-                Assert.Equal(new[] { Color.Lime, Color.Red, Color.Red }, new[] { p1.ForeColor, p2.ForeColor, p3.ForeColor });
-                Get<TreeView>(form, "tvLEDList").SelectedNode = p1;
-                Assert.Equal("P1 is playing", Get<TextBox>(form, "txtInfo").Text);
-
-                // later fetches: the listed players' files that are newer, or new
-                File.WriteAllText(status + "P2_Status.txt", "P2 is back");
-                File.WriteAllText(status + "P3_Status.txt", "P3 was playing");
-                File.SetLastWriteTimeUtc(status + "P3_Status.txt", DateTime.UtcNow.AddMinutes(-30));
-                Click(form, "PingTimer_Tick");
-                Assert.Equal(new[] { 1, 1, 2 }, new[] { p1.ImageIndex, p2.ImageIndex, p3.ImageIndex });
-                Get<TreeView>(form, "tvLEDList").SelectedNode = p2;
-                Assert.Equal("P2 is back", Get<TextBox>(form, "txtInfo").Text);
-                foreach (string f in Directory.GetFiles(ftp + "Status", owner + "_*"))
-                    File.Delete(f);
+                Get<ListBox>(form, "LSPList").SelectedItem = kept;
+                Click(form, "btnDelFile_Click");
+                Assert.False(File.Exists(Start + "data/root/Image/" + owner + "_bg.png"));
             }
             finally { form.Close(); }
         }
 
-        // ---------- live mode ----------
-
+        // The status bar shows the mode and how long the server has run, the days only from one full day on.
         [Fact]
-        public void LiveModeAcceptsPlayerPollsItAndSendsProgrammes()
+        public void StatusBarShowsModeAndUptime()
+        {
+            MainForm form = Open(1);
+            try
+            {
+                form.GetType().GetField("timeRun", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, DateTime.Now - new TimeSpan(1, 2, 3, 4));
+                Click(form, "InfoTimer_Tick");
+                Assert.Matches("^中转模式  已运行: 1天2小时3分钟[45]秒$", Get<ToolStripStatusLabel>(form, "lblStatus1").Text);
+            }
+            finally { form.Close(); }
+        }
+
+        // The send progress bar, hidden in live mode, is back in FTP mode.
+        [Fact]
+        public void SwitchToFtpModeShowsSendProgressBar()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             MainForm form = Open(0, port);
-            AppDomain domain = AppDomain.CreateDomain("player", null, AppDomain.CurrentDomain.SetupInformation);
-            Player player = (Player)domain.CreateInstanceAndUnwrap(typeof(Player).Assembly.FullName, typeof(Player).FullName);
             try
             {
-                // the 1 s poll is run by hand: a poll that meets a starting send would mix up their frames
-                System.Windows.Forms.Timer ping = Get<System.Windows.Forms.Timer>(form, "PingTimer");
-                Action tick = () => { Click(form, "PingTimer_Tick"); ping.Enabled = false; };
-                ping.Enabled = false;
-                string name = Import(form), proot = Servers.NewTempDir() + "/";
-                TreeView list = Get<TreeView>(form, "LEDList");
-                Pump(() => player.Start(proot, port, "g1led1"));
-                Pump(() => list.Nodes.Count == 1);
-                TreeNode node = list.Nodes[0];
-                tick();
-                Assert.Equal("g1led1[] - 正在播放", node.Text);
-                Assert.Contains("(1 台计算机已连接)", Get<ToolStripStatusLabel>(form, "lblStatus2").Text);
-
-                list.SelectedNode = node;
-                Assert.Equal(new[] { false, true, true }, new[] { "btnPlay", "btnPause", "btnStop" }.Select(n => Get<Button>(form, n).Enabled));
-                Click(form, "Play_Click");
-                Click(form, "Pause_Click");
-                Click(form, "Stop_Click");
-                Pump(() => player.Log().Length == 3);
-                Assert.Equal(new[] { "play|0", "pause", "stop" }, player.Log());
-
-                // drag the programme onto the player
-                Rectangle b = node.Bounds;
-                Point at = list.PointToScreen(new Point(b.X + b.Width / 2, b.Y + b.Height / 2));
-                Call(form, "LEDList_DragDrop", list, new DragEventArgs(new DataObject(DataFormats.Text, name), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
-                Pump(() => player.Log().Contains("play|" + name));
-                Assert.Equal(File.ReadAllBytes(Start + "data/root/Image/" + owner + "_bg.png"), File.ReadAllBytes(proot + "Image/" + owner + "_bg.png"));
-                Assert.Equal(File.ReadAllText(Start + "data/root/" + name), File.ReadAllText(proot + name));
-
-                // check all, send, "发送完成。" once the checked player is done
-                Click(form, "button1_Click");
-                Assert.True(node.Checked);
-                bool done = false;
-                Answer(f => done = true);
-                Click(form, "btnSend_Click");
-                Pump(() => done);
-                Assert.Equal(2, player.Log().Count(s => s == "play|" + name));
-                Processor p = ((LED)node.Tag).GetProcessor();
-                Assert.Equal(p.uSumSendBytes, p.uSendedBytes);     // the media were there: only the programme went
-                Assert.Equal((ulong)new FileInfo(proot + name).Length, p.uSendedBytes);
-                Click(form, "button2_Click");
-                Assert.False(node.Checked);
-
-                player.Stop();      // a player that does not answer is shown as disconnected
-                Pump(() => { tick(); return node.Text.EndsWith("已断开连接"); });
-                Assert.Equal("g1led1[" + name + "] - 已断开连接", node.Text);
-                Assert.Contains("(0 台计算机已连接)", Get<ToolStripStatusLabel>(form, "lblStatus2").Text);
+                Assert.False(Get<ToolStripProgressBar>(form, "progressBar1").Visible);
+                Get<RadioButton>(form, "rbtnFtp").Checked = true;
+                Assert.True(Get<ToolStripProgressBar>(form, "progressBar1").Visible);
             }
-            finally
-            {
-                form.Close();
-                player.Stop();
-                AppDomain.Unload(domain);
-            }
+            finally { form.Close(); }
         }
     }
 }
