@@ -77,13 +77,14 @@ namespace Tests
         [Fact]
         public void SettingsDialogSavesFgCfgForTheNextStart()
         {
-            string file = Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "fg.cfg");
+            string file = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "fg.cfg";     // as the form names it
             File.Delete(file);
             try
             {
                 using (frmFtpGMain form = new frmFtpGMain())
                 {
                     Call(form, "frmFtpGMain_Load", form, EventArgs.Empty);
+                    Assert.Equal(form.config.LocalPath, Processor.root);    // no fg.cfg: the defaults apply
                     LspRCServerTests.Answer(f =>
                     {
                         Get<TextBox>(f, "txtLed").Text = "L9";
