@@ -124,6 +124,23 @@ namespace Tests
         }
 
         [Fact]
+        public void TextEditor_EntryOpenedAgainKeepsItsFormatting()
+        {
+            TextItemItem item = new TextItemItem();
+            item.Rtf = EditorRtf("Bold yellow", 16).Replace("\\red255\\green255\\blue255", "\\red255\\green255\\blue0");
+            // Edit on an entry: the editor opens with the entry's RTF and writes it back on close.
+            using (TextEditor ed = new TextEditor(item))
+            {
+                ed.Show();
+                Application.DoEvents();
+                ed.Close();
+            }
+            Assert.Contains("\\fs32", item.Rtf);
+            Assert.Contains("\\b\\", item.Rtf);
+            Assert.Contains("\\red255\\green255\\blue0;", item.Rtf);
+        }
+
+        [Fact]
         public void Table_MergedCellIsDrawnAcrossColumns()
         {
             using (MyTable table = new MyTable())

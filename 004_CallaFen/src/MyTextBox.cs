@@ -54,12 +54,27 @@ namespace CallaFen
             get { return IsMono ? BuildRtf() : base.Rtf; }
             set
             {
+                _rtf = null;
                 // 与 .NET 一致：null 当作空文本，不是 RTF 的内容按纯文本放入
                 if (value == null || !value.StartsWith("{\\rtf"))
                     Text = value ?? "";
                 else
+                {
                     base.Rtf = value;
+                    if (!IsHandleCreated)
+                        _rtf = value;
+                }
             }
+        }
+
+        // Mono 建句柄时丢掉之前给的 RTF 格式：记下，句柄建好后再放一次
+        private string _rtf;
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (_rtf != null)
+                Rtf = _rtf;
         }
 
         private string BuildRtf()
