@@ -76,7 +76,9 @@ namespace Tests
         {
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Web.dll.config");
             File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, config, true);
-            AppDomain domain = AppDomain.CreateDomain("weather", null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ApplicationBase += "/";                // 如程序的域: 程序目录 (myAppPath) 以 / 结尾
+            AppDomain domain = AppDomain.CreateDomain("weather", null, setup);
             try
             {
                 WeatherDomain w = (WeatherDomain)domain.CreateInstanceAndUnwrap(typeof(WeatherDomain).Assembly.FullName, typeof(WeatherDomain).FullName);
@@ -339,6 +341,23 @@ namespace Tests
             DVDItem dvd = Add(new DVDItem());
             dvd.Play();                                                // 没有光盘
             Assert.True(((MyMediaBox)Ctl(dvd)).bStop);
+        }
+
+        [Fact]
+        public void SingleLineText_ColourMaskReadFromItsFile()
+        {
+            InWeatherDomain(nameof(ColourMask));
+        }
+
+        public void ColourMask()
+        {
+            SLTextItem sl = Add(new SLTextItem());
+            TextItemItem t = new TextItemItem();
+            t.Rtf = "MASK";
+            t.MColorMode = new System.Collections.Generic.List<string>(PlayItem.TextMasks.Keys)[2];   // 彩虹: res\mskCaihong.png
+            sl.Items.Add(t);
+            sl.Select(0);
+            Assert.NotNull(typeof(PlayItem).GetField("_mask_dc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sl));
         }
 
         [Fact]

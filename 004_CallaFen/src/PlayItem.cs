@@ -538,7 +538,7 @@ namespace CallaFen
                 _mask_dc = new GDIDC();
                 _mask_dc.CreateBitmap(Width, Height);
                 Graphics graph = Graphics.FromHdc(_mask_dc.hDC);
-                graph.DrawImage(new Bitmap(sMaskFileName), new Rectangle(0, 0, Width, Height));
+                graph.DrawImage(new Bitmap(sMaskFileName.Replace('\\', '/')), new Rectangle(0, 0, Width, Height));
                 graph.Dispose();
             }
             else
