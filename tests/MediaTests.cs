@@ -344,6 +344,32 @@ namespace Tests
         }
 
         [Fact]
+        public void PageSounds_ListedWhenPageSelected_RemovedFromTheFileList()
+        {
+            MainForm mf = new MainForm();
+            try
+            {
+                mf.Show();
+                Application.DoEvents();
+                Action<string> call = name => typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { null, EventArgs.Empty });
+                call("NormalPageClick");                                   // 两个页面, 第一个带背景音乐 (如打开的节目)
+                call("NormalPageClick");
+                Page first = mf.LEDs[0].GetLED().Pages[0];
+                first.BgSounds.AddRange(new[] { Path.Combine(tmp, "a.mp3"), Path.Combine(tmp, "b.mp3") });
+                mf.Select(first);
+                ListBox list = Field<ListBox>(mf, "FileList");
+                Assert.Equal(new object[] { "a.mp3", "b.mp3" }, new System.Collections.ArrayList(list.Items).ToArray());
+                list.SelectedIndex = 0;
+                call("RemoveButton_Click");
+                Assert.Equal(new[] { Path.Combine(tmp, "b.mp3") }, first.BgSounds);
+            }
+            finally
+            {
+                mf.Dispose();
+            }
+        }
+
+        [Fact]
         public void SingleLineText_ColourMaskReadFromItsFile()
         {
             InWeatherDomain(nameof(ColourMask));

@@ -182,6 +182,7 @@ namespace CallaFen
             if (item is Page)
             {
                 show.Add(panel_Page);
+                show.Add(panel_FileList);
                 bind.Add(panel_Page);
             }
             else if (item is FileItemBase)
@@ -249,7 +250,7 @@ namespace CallaFen
             ShowPanel(show);
             item.Bind(bind);
 
-            if (item is FileItem)
+            if (item is FileItem || item is Page)
             {
                 SetFileList();
             }
@@ -272,21 +273,25 @@ namespace CallaFen
         }
 
         /// <summary>
-        /// 文件列表: 显示选中文件窗口的文件 (全路径或只有文件名)
+        /// 文件列表: 显示选中文件窗口的文件或选中页面的背景音乐 (全路径或只有文件名)
         /// </summary>
         private void SetFileList()
         {
             FileItem fi = Selected as FileItem;
             FileList.Items.Clear();
             CurrentFileList.Clear();
-            if (fi == null)
+            List<string> files = Selected is Page ? (Selected as Page).BgSounds : new List<string>();
+            if (fi != null)
             {
-                return;
+                foreach (FileItemBase it in fi.Items)
+                {
+                    files.Add(it.FileName);
+                }
             }
-            foreach (FileItemBase it in fi.Items)
+            foreach (string f in files)
             {
-                CurrentFileList.Add(it.FileName);
-                FileList.Items.Add(ShowFilePath.Checked ? it.FileName : Path.GetFileName(it.FileName));
+                CurrentFileList.Add(f);
+                FileList.Items.Add(ShowFilePath.Checked ? f : Path.GetFileName(f));
             }
         }
 
