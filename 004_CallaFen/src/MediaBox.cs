@@ -1205,7 +1205,11 @@ namespace CallaFen
             // The editor binding follows the new selection only while the player is not playing
             // and not recording.
             if (bBinding && !Parent.GetPlayer().Playing && !MainForm.bRecing)
+            {
+                // 编辑时选中的仍是文件列表的那一行, 即使 Open 跳过了已不在磁盘上的文件: 删除/上移/下移对的是它
+                Selected = index;
                 Parent.GetMain().Bind(CurrentItem);
+            }
         }
         
         public override void Remove()
