@@ -40,7 +40,7 @@ namespace Tests
         }
 
         // Counts pixels of a GDIDC that are neither black nor the colour key.
-        static int Lit(GDIDC dc, Rectangle r)
+        internal static int Lit(GDIDC dc, Rectangle r)
         {
             string fn = Path.Combine(Path.GetTempPath(), "itemtests_" + Guid.NewGuid().ToString("N") + ".png");
             try

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -424,13 +425,34 @@ namespace Tests
         }
 
         [Fact]
-        public void WebPage_AddressHandedToWebBox()
+        public void WebPage_FetchedAndItsTextShownVisibly()
         {
-            WebItem wi = Add(new WebItem());
-            wi.Open();
-            MyWebBox box = (MyWebBox)Ctl(wi);
-            Assert.Equal("www.sina.com.cn", box.Url.Host);  // 浏览器没有引擎: 地址交给 MyWebBox, 不访问
-            Assert.True(box.bDocOk);
+            // 网页项的地址是代码里的; servers.sh 让这个主机名指向 127.0.0.1, 这里在 80 端口给出网页
+            HttpListener http = new HttpListener();
+            http.Prefixes.Add("http://*:80/");
+            http.Start();
+            try
+            {
+                http.BeginGetContext(ar =>
+                {
+                    HttpListenerContext c = http.EndGetContext(ar);
+                    byte[] page = System.Text.Encoding.UTF8.GetBytes("<html><head><title>t</title></head><body><p>今日头条 headline</p></body></html>");
+                    c.Response.OutputStream.Write(page, 0, page.Length);
+                    c.Response.Close();
+                }, null);
+                WebItem wi = Add(new WebItem());
+                wi.Open();
+                MyWebBox box = (MyWebBox)Ctl(wi);
+                Assert.Equal("今日头条 headline", Field<string>(box, "_text"));
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(wi.Width, wi.Height);
+                box.DrawToDC(dc);                                      // 黑底上的字看得见
+                Assert.True(ItemTests.Lit(dc, new Rectangle(0, 0, wi.Width, wi.Height)) > 0);
+            }
+            finally
+            {
+                http.Close();
+            }
         }
     }
 }

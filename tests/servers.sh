@@ -6,6 +6,8 @@
 D=$1; mkdir -p "$D/ftp"; chmod 755 "$D"
 # proxies are skipped for loopback names: the proxy tests name the FTP server by this alias
 grep -q "ftp.lsp.test" /etc/hosts || echo "127.0.0.1 ftp.lsp.test" >> /etc/hosts
+# the web-page item fetches its own address: that host is served on 127.0.0.1 by the test
+grep -q "www.sina.com.cn" /etc/hosts || echo "127.0.0.1 www.sina.com.cn" >> /etc/hosts
 # vsftpd logs in the system user ftptest (password test) into $D/ftp
 # vsftpd changes into the user's home before local_root, so the home must exist
 id ftptest >/dev/null 2>&1 || useradd -M -s /bin/bash ftptest; mkdir -p ~ftptest; echo ftptest:test | chpasswd

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ namespace CallaFen
 {
     /// <summary>
     /// 网页/Word/Excel（转换成的 HTML）显示框。绘制时把本地 HTML 文档的文字排版到播放区，
-    /// 按高度分页；Inverse 时用浅色文字（适合黑底的显示屏）。网络地址只显示地址本身。
+    /// 按高度分页；Inverse 或深色底时用浅色文字（适合黑底的显示屏）。http 网址取回网页，同样显示其文字。
     /// </summary>
     public class MyWebBox : WebBrowser, MyDrawControl
     {
@@ -23,7 +24,7 @@ namespace CallaFen
         private int _text_height;
 
         /// <summary>
-        /// 记下地址并交给浏览器；本地文件读出其文字供绘制。
+        /// 记下地址并交给浏览器；本地文件和 http 网页读出其文字供绘制。
         /// </summary>
         public new Uri Url
         {
@@ -41,6 +42,21 @@ namespace CallaFen
                     }
                     catch (IOException)
                     {
+                    }
+                }
+                else if (value != null && value.Scheme == Uri.UriSchemeHttp)
+                {
+                    try
+                    {
+                        using (WebClient wc = new WebClient())
+                        {
+                            wc.Encoding = Encoding.UTF8;
+                            _text = HtmlToText(wc.DownloadString(value));
+                        }
+                    }
+                    catch (WebException)
+                    {
+                        // 取不到网页时显示地址
                     }
                 }
                 try
@@ -74,7 +90,7 @@ namespace CallaFen
             if (dc.hDC == IntPtr.Zero)
                 return;
             using (Graphics g = Graphics.FromHdc(dc.hDC))
-            using (SolidBrush br = new SolidBrush(Inverse ? Color.White : Color.Black))
+            using (SolidBrush br = new SolidBrush(Inverse || BgColor.GetBrightness() < 0.5f ? Color.White : Color.Black))
             {
                 g.Clear(BgColor);
                 int w = Math.Max(Width, 1);
