@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -39,8 +40,8 @@ namespace Tests
             return (int)typeof(MyTextBox).GetField("_pos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tb);
         }
 
-        // Counts pixels of a GDIDC that are neither black nor the colour key.
-        internal static int Lit(GDIDC dc, Rectangle r)
+        // Counts pixels of a GDIDC that are neither black nor the colour key (or those that which picks).
+        internal static int Lit(GDIDC dc, Rectangle r, Func<Color, bool> which = null)
         {
             string fn = Path.Combine(Path.GetTempPath(), "itemtests_" + Guid.NewGuid().ToString("N") + ".png");
             try
@@ -50,7 +51,7 @@ namespace Tests
                 using (Bitmap b = new Bitmap(fn))
                     for (int y = r.Top; y < r.Bottom; y++)
                         for (int x = r.Left; x < r.Right; x++)
-                            if (b.GetPixel(x, y).GetBrightness() > 0.5f)
+                            if (which != null ? which(b.GetPixel(x, y)) : b.GetPixel(x, y).GetBrightness() > 0.5f)
                                 n++;
                 return n;
             }
@@ -226,39 +227,64 @@ namespace Tests
             Assert.InRange(ticks, 2 * 50, 2 * 200 / 4 + 100);
         }
 
-        [Fact]
-        public void CopyWindow_FindsThisProgramsWindowAndItsRectangle()
+        static void Click(MainForm mf, string handler, object sender = null)
         {
-            using (Form f = new Form())
+            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { sender, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void CopyWindow_AnotherProgramsWindowPicked_Mirrored_StartedWhenNotRunning()
+        {
+            MainForm mf = new MainForm();
+            Process app = null;
+            try
             {
-                f.Text = "ItemTests target " + Guid.NewGuid().ToString("N");
-                f.StartPosition = FormStartPosition.Manual;
-                f.Bounds = new Rectangle(30, 40, 300, 200);
-                f.Show();
+                mf.Show();
                 Application.DoEvents();
+                Click(mf, "NormalPageClick");
+                foreach (KeyValuePair<string, Type> kv in mf.PlayTypes)
+                    if (kv.Value == typeof(LspCopyBox))
+                        Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));      // 添加项目菜单: 复制窗口
+                LspCopyBox cb = (LspCopyBox)mf.LEDs[0].GetLED().Pages[0].Items[0];
+                mf.Select(cb);
+                cb.DestType = new List<string>(LspCopyBox.dictCBDestType.Keys)[1];    // 来源: 窗口
 
-                // frmCapture lists the visible top-level windows it may copy from.
-                using (frmCapture cap = new frmCapture())
-                {
-                    FieldInfo hw = typeof(frmCapture).GetField("hwnds", BindingFlags.NonPublic | BindingFlags.Instance);
-                    System.Collections.IList list = (System.Collections.IList)hw.GetValue(cap);
-                    list.Clear();
-                    WinApi.EnumWindows(cap.enumwindowfunc, IntPtr.Zero);
-                    Assert.Contains(f.Handle, (IEnumerable<IntPtr>)list);
-                    f.Hide();
-                    list.Clear();
-                    WinApi.EnumWindows(cap.enumwindowfunc, IntPtr.Zero);
-                    Assert.DoesNotContain(f.Handle, (IEnumerable<IntPtr>)list);
-                    f.Show();
-                }
+                // 另一个程序的红色窗口 (wish); 多数工具包把进程号写进 _NET_WM_PID, Tk 不写, 这里代它写
+                ProcessStartInfo si = new ProcessStartInfo("wish");
+                si.UseShellExecute = false;
+                si.RedirectStandardInput = true;
+                app = Process.Start(si);
+                app.StandardInput.WriteLine("wm title . TkWin; wm geometry . 200x100+600+300; . configure -bg red");
+                app.StandardInput.Flush();
+                IntPtr h = IntPtr.Zero;
+                for (int i = 0; i < 50 && (h = WinApi.FindWindow("TkWin")) == IntPtr.Zero; i++)
+                    Thread.Sleep(100);
+                Process.Start("xprop", "-id " + h + " -f _NET_WM_PID 32c -set _NET_WM_PID " + app.Id).WaitForExit();
 
-                // LspCopyBox finds the window by its title and copies from its rectangle.
-                IntPtr h = WinApi.FindWindow(f.Text);
-                Assert.Equal(f.Handle, h);
-                Rectangle r = WinApi.GetWindowRect(h);
-                Assert.Equal(new Size(300, 200), r.Size);
-                Assert.Equal(IntPtr.Zero, WinApi.FindWindow("no such window " + Guid.NewGuid()));
-                Assert.Equal(1, WinApi.GetWindowRect(new IntPtr(12345)).Width);
+                // 选择窗口: 选择画面盖住屏幕, 用户把鼠标移到那个窗口上点一下
+                new Thread(() => Process.Start("xdotool", "sleep 2 mousemove 650 340 sleep 0.5 mousemove 700 350 sleep 0.5 click 1").WaitForExit()).Start();
+                Click(mf, "btnCBGetOtherWnd_Click");
+                Assert.Equal("TkWin", cb.DestWndName);
+                Assert.Equal(app.ProcessName, cb.destProName);
+
+                cb.Open();                                                  // 程序在运行: 找到窗口, 复制它的像素
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(cb.Width, cb.Height);
+                cb.Draw(dc);
+                Assert.True(Lit(dc, new Rectangle(0, 0, cb.Width, cb.Height), c => c.R > 200 && c.G < 60) > cb.Width * cb.Height / 2);
+
+                app.Kill();
+                app.WaitForExit();
+                cb.Open();                                                  // 程序没在运行: 启动它
+                Process[] started = Process.GetProcessesByName(cb.destProName);
+                Assert.Single(started);
+                started[0].Kill();
+            }
+            finally
+            {
+                if (app != null && !app.HasExited)
+                    app.Kill();
+                mf.Dispose();
             }
         }
 
