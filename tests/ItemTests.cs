@@ -22,7 +22,7 @@ namespace Tests
         static readonly Color Key = Color.FromArgb(255, 1, 1, 1);
 
         // RTF as TextEditor hands it to the item: typed into an editor box, then read back.
-        static string EditorRtf(string text, float size)
+        internal static string EditorRtf(string text, float size)
         {
             using (MyTextBox ed = new MyTextBox())
             {

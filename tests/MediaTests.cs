@@ -408,6 +408,29 @@ namespace Tests
         }
 
         [Fact]
+        public void SingleLineText_NoSpaceRepeatsShortText_OutlineDrawsOnlyEdges()
+        {
+            SLTextItem sl = Add(new SLTextItem());
+            TextItemItem t = new TextItemItem();
+            t.Rtf = ItemTests.EditorRtf("AB", 28);
+            sl.Items.Add(t);
+            sl.Select(0);
+            Func<int> drawn = () =>
+            {
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(sl.Width, sl.Height);
+                ((MyTextBox)Ctl(sl)).DrawToDC(dc);
+                return ItemTests.Lit(dc, new Rectangle(0, 0, sl.Width, sl.Height));
+            };
+            int plain = drawn();
+            t.NoSpace = true;                                      // 首尾相接: 短文字后面紧接着再画一遍
+            int joined = drawn();
+            Assert.InRange(joined, plain * 3 / 2, plain * 3);
+            t.Outline = true;                                      // 描边: 只画字的轮廓
+            Assert.InRange(drawn(), 1, joined * 3 / 4);
+        }
+
+        [Fact]
         public void SingleLineText_ColourMaskReadFromItsFile()
         {
             InWeatherDomain(nameof(ColourMask));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Text;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ namespace CallaFen
 {
     /// <summary>
     /// 文本项目的 RTF 绘制器：把 RichTextBox 的内容（字体、颜色、对齐）排版到一张缓冲图上，
-    /// 多行时按高度分页，单行时排成一行按宽度分屏（bNoSpace 时首尾相接）。也用作文本编辑框。
+    /// 多行时按高度分页，单行时排成一行按宽度分屏（bNoSpace 时首尾相接，可描边）。也用作文本编辑框。
     /// </summary>
     public class MyTextBox : RichTextBox, MyDrawControl
     {
@@ -115,8 +116,14 @@ namespace CallaFen
             return sb.ToString();
         }
 
+        // 描边：只画字的轮廓（单行文字项的选项，由 SetItem 设定）
+        private bool _outline;
+
         public void SetItem(TextItemItem item)
         {
+            // 单行文字项的首尾相接（只有一条时）和描边
+            bNoSpace = item.NoSpace && ((SLTextItem)item.GetParent()).Items.Count == 1;
+            _outline = item.Outline;
             try
             {
                 if (string.IsNullOrEmpty(item.Rtf))
@@ -264,9 +271,22 @@ namespace CallaFen
                         }
                         foreach (KeyValuePair<Run, float> kv in lines[i])
                         {
-                            using (SolidBrush br = new SolidBrush(kv.Key.Color))
-                                g.DrawString(kv.Key.Text, kv.Key.Font, br, off + kv.Value,
-                                    y + heights[i] - kv.Key.Font.GetHeight() - 1, StringFormat.GenericTypographic);
+                            PointF at = new PointF(off + kv.Value, y + heights[i] - kv.Key.Font.GetHeight() - 1);
+                            if (_outline)
+                            {
+                                using (GraphicsPath path = new GraphicsPath())
+                                using (Pen pen = new Pen(kv.Key.Color))
+                                {
+                                    path.AddString(kv.Key.Text, kv.Key.Font.FontFamily, (int)kv.Key.Font.Style,
+                                        kv.Key.Font.SizeInPoints * g.DpiY / 72, at, StringFormat.GenericTypographic);
+                                    g.DrawPath(pen, path);
+                                }
+                            }
+                            else
+                            {
+                                using (SolidBrush br = new SolidBrush(kv.Key.Color))
+                                    g.DrawString(kv.Key.Text, kv.Key.Font, br, at, StringFormat.GenericTypographic);
+                            }
                         }
                         _lineTops.Add((int)y);
                         y += heights[i];
