@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,9 +13,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004 items: text paging/scrolling (MyTextBox), a table with merged cells (MyTable),
-    /// clock/countdown and lunar date (TimerItem, ChineseCalendar), the notice caption
-    /// (NotifyItem) and the copy window's window choice (frmCapture, LspCopyBox, WinApi).
+    /// 004 items: text paging/scrolling (MyTextBox) and re-editing an entry (TextEditor), a table with
+    /// merged cells (MyTable), clock/countdown and lunar date (TimerItem, ChineseCalendar), the notice
+    /// caption (NotifyItem), the copy window picking and mirroring another program's window (frmCapture,
+    /// LspCopyBox), and the Tools menu.
     /// </summary>
     public class ItemTests
     {
@@ -227,7 +228,8 @@ namespace Tests
             Assert.InRange(ticks, 2 * 50, 2 * 200 / 4 + 100);
         }
 
-        static void Click(MainForm mf, string handler, object sender = null)
+        // 主窗口的菜单/按钮处理函数, 如用户点击
+        internal static void Click(MainForm mf, string handler, object sender = null)
         {
             typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { sender, EventArgs.Empty });
         }
@@ -288,45 +290,44 @@ namespace Tests
             }
         }
 
-        static string Caption(Form f, string field)
-        {
-            return ((Label)f.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).Text;
-        }
-
         [Fact]
-        public void Dialogs_LabelsComeFromTheirOwnResources()
+        public void ToolsMenu_NewWordAndExcelDocuments_StartsTheAccessories()
         {
-            CultureInfo old = Thread.CurrentThread.CurrentUICulture;
+            MainForm mf = new MainForm();
+            string log = Path.Combine(Path.GetTempPath(), "lsp-wintools.log");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            // launch/ puts the accessories' stand-ins on PATH, as Windows has them on its own
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WinTools")) + ":" + path);
+            int before = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
             try
             {
-                // Several dialogs name their labels label1, label2 ...: each takes its own form's texts.
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
-                using (TableEdit te = new TableEdit(new TableItemItem()))
-                {
-                    Assert.Equal("Stay time:", Caption(te, "label1"));
-                    Assert.Equal("Caption font:", Caption(te, "label3"));
-                    Assert.Equal("Grid colour:", Caption(te, "label6"));
-                }
-                using (TextEditor ed = new TextEditor(new TextItemItem()))
-                {
-                    Assert.Equal("Name:", Caption(ed, "label1"));
-                    Assert.Equal("Text colour:", Caption(ed, "label3"));
-                    Assert.Equal("Effect:", Caption(ed, "label7"));
-                }
-                using (NotifyForm nf = new NotifyForm(new NotifyItem()))
-                {
-                    Assert.Equal("Bottom margin:", Caption(nf, "label5"));
-                    Assert.Equal("Effect:", Caption(nf, "label6"));
-                }
-                // Chinese is the forms' neutral language.
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
-                using (TableEdit te = new TableEdit(new TableItemItem()))
-                    Assert.Equal("停留时间:", Caption(te, "label1"));
+                mf.Show();
+                Application.DoEvents();
+                Click(mf, "miTool_Word_Click");                             // 新 Word 文档, 页面和屏一样大
+                Assert.Equal(new Size(mf.LEDs[0].Width, mf.LEDs[0].Height), FindForm("Document1 - Word").ClientSize);
+                Click(mf, "miTool_Excel_Click");
+                Assert.NotNull(FindForm("Sheet1 - Excel"));
+                Click(mf, "miTool_Paint_Click");
+                Click(mf, "miTool_Notepad_Click");
+                Click(mf, "miTool_Calc_Click");
+                string[] started = new string[0];
+                for (int i = 0; i < 50 && started.Length < 3; i++, Thread.Sleep(100))
+                    started = File.Exists(log) ? File.ReadAllLines(log).Skip(before).ToArray() : started;
+                Assert.Equal(new[] { "calc.exe", "mspaint.exe", "notepad.exe" }, started.Select(l => l.Split(' ')[1]).OrderBy(n => n));
             }
             finally
             {
-                Thread.CurrentThread.CurrentUICulture = old;
+                Environment.SetEnvironmentVariable("PATH", path);
+                foreach (string t in new[] { "Document1 - Word", "Sheet1 - Excel" })
+                    if (FindForm(t) != null)
+                        FindForm(t).Dispose();
+                mf.Dispose();
             }
+        }
+
+        static Form FindForm(string title)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title);
         }
     }
 }

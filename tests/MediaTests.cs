@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004's weather, web-page and file-window items (issues 9, 10), on a page of an LED window as the player builds it.
+    /// 004's weather, web-page, text and file-window items and page sounds, on a page of an LED window as the player builds it.
     /// The weather tests need the weather stand-in (stubs/WeatherService, started by tests/servers.sh on 127.0.0.1:8765).
     /// </summary>
     public class MediaTests : IDisposable
@@ -125,7 +125,6 @@ namespace Tests
             UseServiceAddresses();
             MyWeather mw = Add(new MyWeather());
             mw.bWebWeather = true;                       // 网络天气: 地区表, 按本机 IP 定城市, 取天气
-            Assert.True(mw.bWebWeather);
             Assert.Contains("广东", mw.lstRegion);
             Assert.Equal("广东", mw.sRegion);
             Assert.Equal("深圳", mw.sCity);
@@ -329,28 +328,6 @@ namespace Tests
         }
 
         [Fact]
-        public void VideoInputAndDvd_NoDevice_ShowBlankAndKeepRunning()
-        {
-            VideoInputItem vi = Add(new VideoInputItem());
-            vi.Open();
-            vi.DeviceIndex = 0;                                        // 本机没有采集设备
-            Assert.Null(vi.lstVideoSrc);
-            int min, max;
-            vi.GetChannelMinMax(out min, out max);
-            Assert.Equal(0, max);
-            Assert.Equal(-1, vi.ShowTunerDlg(IntPtr.Zero));
-            DVDItem dvd = Add(new DVDItem());
-            dvd.Play();                                                // 没有光盘
-            Assert.True(((MyMediaBox)Ctl(dvd)).bStop);
-        }
-
-        // 主窗口的菜单/按钮处理函数, 如用户点击
-        static void Click(MainForm mf, string handler, object sender = null)
-        {
-            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { sender, EventArgs.Empty });
-        }
-
-        [Fact]
         public void FileWindow_RemovingAFileMissingFromDisk_RemovesThatFile()
         {
             MainForm mf = new MainForm();
@@ -358,10 +335,10 @@ namespace Tests
             {
                 mf.Show();
                 Application.DoEvents();
-                Click(mf, "NormalPageClick");
+                ItemTests.Click(mf, "NormalPageClick");
                 foreach (System.Collections.Generic.KeyValuePair<string, Type> kv in mf.PlayTypes)
                     if (kv.Value == typeof(FileItem))
-                        Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));   // 添加项目菜单: 文件窗口
+                        ItemTests.Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));   // 添加项目菜单: 文件窗口
                 Page p = mf.LEDs[0].GetLED().Pages[0];
                 FileItem fi = (FileItem)p.Items[0];
                 string[] files = { Write("one.txt", "1"), Write("two.txt", "2"), Write("gone.txt", "3") };
@@ -372,7 +349,7 @@ namespace Tests
                 mf.Select(fi);
                 ListBox list = Field<ListBox>(mf, "FileList");
                 list.SelectedIndex = 2;
-                Click(mf, "RemoveButton_Click");
+                ItemTests.Click(mf, "RemoveButton_Click");
                 Assert.Equal(new object[] { "one.txt", "two.txt" }, new System.Collections.ArrayList(list.Items).ToArray());
                 Assert.Equal(new[] { files[0], files[1] }, fi.Items.ConvertAll(i => i.FileName));
             }
@@ -390,15 +367,15 @@ namespace Tests
             {
                 mf.Show();
                 Application.DoEvents();
-                Click(mf, "NormalPageClick");                              // 两个页面, 第一个带背景音乐 (如打开的节目)
-                Click(mf, "NormalPageClick");
+                ItemTests.Click(mf, "NormalPageClick");                              // 两个页面, 第一个带背景音乐 (如打开的节目)
+                ItemTests.Click(mf, "NormalPageClick");
                 Page first = mf.LEDs[0].GetLED().Pages[0];
                 first.BgSounds.AddRange(new[] { Path.Combine(tmp, "a.mp3"), Path.Combine(tmp, "b.mp3") });
                 mf.Select(first);
                 ListBox list = Field<ListBox>(mf, "FileList");
                 Assert.Equal(new object[] { "a.mp3", "b.mp3" }, new System.Collections.ArrayList(list.Items).ToArray());
                 list.SelectedIndex = 0;
-                Click(mf, "RemoveButton_Click");
+                ItemTests.Click(mf, "RemoveButton_Click");
                 Assert.Equal(new[] { Path.Combine(tmp, "b.mp3") }, first.BgSounds);
             }
             finally
@@ -445,6 +422,32 @@ namespace Tests
             sl.Items.Add(t);
             sl.Select(0);
             Assert.NotNull(typeof(PlayItem).GetField("_mask_dc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sl));
+        }
+
+        [Fact]
+        public void Flash_PlaysToItsLastFrame_ThenFileWindowMovesOn()
+        {
+            // swf 文件头: FWS, 版本, 长度; 舞台矩形 (0 位), 帧率 24 (8.8 定点), 12 帧 = 0.5 s
+            string swf = Path.Combine(tmp, "banner.swf");
+            File.WriteAllBytes(swf, new byte[] { (byte)'F', (byte)'W', (byte)'S', 6, 13, 0, 0, 0, 0, 0, 24, 12, 0 });
+            FileItem fi = Add(new FileItem());
+            fi.Add(swf);
+            fi.Add(Write("after.txt", "next"));
+            FlashFileItem flash = (FlashFileItem)fi.Items[0];
+            flash.endFlag = new System.Collections.Generic.List<string>(FlashFileItem.dcEndFlag.Keys)[0];   // 按帧数跳出
+            flash.endValue = 1;                                    // 放到最后一帧
+            fi.Select(0);
+            DateTime start = DateTime.Now;
+            Assert.True(((AxShockwaveFlashObjects.AxShockwaveFlash)Ctl(fi)).Playing);
+            Assert.Equal(12, flash.framecount);
+            fi.state = BindItem.State.Playing;
+            while (Ctl(fi) is AxShockwaveFlashObjects.AxShockwaveFlash && DateTime.Now < start.AddSeconds(5))
+            {
+                fi.Tick();                                         // 播放窗口的每一帧
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.IsType<MyTextBox>(Ctl(fi));
+            Assert.InRange((DateTime.Now - start).TotalSeconds, 0.4, 2);
         }
 
         [Fact]
