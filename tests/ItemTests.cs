@@ -294,11 +294,11 @@ namespace Tests
         public void ToolsMenu_NewWordAndExcelDocuments_StartsTheAccessories()
         {
             MainForm mf = new MainForm();
-            string log = Path.Combine(Path.GetTempPath(), "lsp-wintools.log");
-            string path = Environment.GetEnvironmentVariable("PATH");
-            // launch/ puts the accessories' stand-ins on PATH, as Windows has them on its own
+            string dir = Servers.NewTempDir(), log = Path.Combine(dir, "lsp-wintools.log");
+            string path = Environment.GetEnvironmentVariable("PATH"), tmpdir = Environment.GetEnvironmentVariable("TMPDIR");
+            // launch/ puts the accessories' stand-ins on PATH, as Windows has them on its own; they log their start in TMPDIR
             Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WinTools")) + ":" + path);
-            int before = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
+            Environment.SetEnvironmentVariable("TMPDIR", dir);
             try
             {
                 mf.Show();
@@ -312,12 +312,14 @@ namespace Tests
                 Click(mf, "miTool_Calc_Click");
                 string[] started = new string[0];
                 for (int i = 0; i < 50 && started.Length < 3; i++, Thread.Sleep(100))
-                    started = File.Exists(log) ? File.ReadAllLines(log).Skip(before).ToArray() : started;
+                    started = File.Exists(log) ? File.ReadAllLines(log) : started;
                 Assert.Equal(new[] { "calc.exe", "mspaint.exe", "notepad.exe" }, started.Select(l => l.Split(' ')[1]).OrderBy(n => n));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("TMPDIR", tmpdir);
+                Directory.Delete(dir, true);
                 foreach (string t in new[] { "Document1 - Word", "Sheet1 - Excel" })
                     if (FindForm(t) != null)
                         FindForm(t).Dispose();

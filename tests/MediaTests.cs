@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -58,6 +59,7 @@ namespace Tests
         /// 从域目录下的 "入口程序集名.config" 读 (程序里是 LSPPro6.exe.config); xunit 的域没有入口程序集, 名字成了
         /// System.Web.dll.config, 读不到时代理类落到代码里的公网地址. 测试时把 Tests.dll.config 放成这个名字,
         /// 在新域里跑 (配置系统和它缓存的设置是每个域一份的, 不受之前测试的影响), 跑完删掉.
+        /// 新域的程序目录如程序里一样以 / 结尾, 拼在它后面的资源路径 (如颜色遮罩 res\msk*.png) 才找得到.
         /// </summary>
         public class WeatherDomain : MarshalByRefObject
         {
@@ -78,7 +80,7 @@ namespace Tests
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Web.dll.config");
             File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, config, true);
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
-            setup.ApplicationBase += "/";                // 如程序的域: 程序目录 (myAppPath) 以 / 结尾
+            setup.ApplicationBase += "/";
             AppDomain domain = AppDomain.CreateDomain("weather", null, setup);
             try
             {
@@ -336,7 +338,7 @@ namespace Tests
                 mf.Show();
                 Application.DoEvents();
                 ItemTests.Click(mf, "NormalPageClick");
-                foreach (System.Collections.Generic.KeyValuePair<string, Type> kv in mf.PlayTypes)
+                foreach (KeyValuePair<string, Type> kv in mf.PlayTypes)
                     if (kv.Value == typeof(FileItem))
                         ItemTests.Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));   // 添加项目菜单: 文件窗口
                 Page p = mf.LEDs[0].GetLED().Pages[0];
@@ -418,7 +420,7 @@ namespace Tests
             SLTextItem sl = Add(new SLTextItem());
             TextItemItem t = new TextItemItem();
             t.Rtf = "MASK";
-            t.MColorMode = new System.Collections.Generic.List<string>(PlayItem.TextMasks.Keys)[2];   // 彩虹: res\mskCaihong.png
+            t.MColorMode = new List<string>(PlayItem.TextMasks.Keys)[2];   // 彩虹: res\mskCaihong.png
             sl.Items.Add(t);
             sl.Select(0);
             Assert.NotNull(typeof(PlayItem).GetField("_mask_dc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sl));
@@ -434,7 +436,7 @@ namespace Tests
             fi.Add(swf);
             fi.Add(Write("after.txt", "next"));
             FlashFileItem flash = (FlashFileItem)fi.Items[0];
-            flash.endFlag = new System.Collections.Generic.List<string>(FlashFileItem.dcEndFlag.Keys)[0];   // 按帧数跳出
+            flash.endFlag = new List<string>(FlashFileItem.dcEndFlag.Keys)[0];   // 按帧数跳出
             flash.endValue = 1;                                    // 放到最后一帧
             fi.Select(0);
             DateTime start = DateTime.Now;
