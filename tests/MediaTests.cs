@@ -392,6 +392,7 @@ namespace Tests
             SLTextItem sl = Add(new SLTextItem());
             TextItemItem t = new TextItemItem();
             t.Rtf = ItemTests.EditorRtf("AB", 28);
+            t.MColorMode = new List<string>(PlayItem.TextMasks.Keys)[0];   // 无遮罩 (表建在先前测试的界面语言下)
             sl.Items.Add(t);
             sl.Select(0);
             Func<int> drawn = () =>
