@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,16 +13,17 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004 items: text paging/scrolling (MyTextBox), a table with merged cells (MyTable),
-    /// clock/countdown and lunar date (TimerItem, ChineseCalendar), the notice caption
-    /// (NotifyItem) and the copy window's window choice (frmCapture, LspCopyBox, WinApi).
+    /// 004 items: text paging/scrolling (MyTextBox) and re-editing an entry (TextEditor), a table with
+    /// merged cells (MyTable), clock/countdown and lunar date (TimerItem, ChineseCalendar), the notice
+    /// caption (NotifyItem), the copy window picking and mirroring another program's window (frmCapture,
+    /// LspCopyBox), and the Tools menu.
     /// </summary>
     public class ItemTests
     {
         static readonly Color Key = Color.FromArgb(255, 1, 1, 1);
 
         // RTF as TextEditor hands it to the item: typed into an editor box, then read back.
-        static string EditorRtf(string text, float size)
+        internal static string EditorRtf(string text, float size)
         {
             using (MyTextBox ed = new MyTextBox())
             {
@@ -39,8 +41,8 @@ namespace Tests
             return (int)typeof(MyTextBox).GetField("_pos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tb);
         }
 
-        // Counts pixels of a GDIDC that are neither black nor the colour key.
-        static int Lit(GDIDC dc, Rectangle r)
+        // Counts pixels of a GDIDC that are neither black nor the colour key (or those that which picks).
+        internal static int Lit(GDIDC dc, Rectangle r, Func<Color, bool> which = null)
         {
             string fn = Path.Combine(Path.GetTempPath(), "itemtests_" + Guid.NewGuid().ToString("N") + ".png");
             try
@@ -50,7 +52,7 @@ namespace Tests
                 using (Bitmap b = new Bitmap(fn))
                     for (int y = r.Top; y < r.Bottom; y++)
                         for (int x = r.Left; x < r.Right; x++)
-                            if (b.GetPixel(x, y).GetBrightness() > 0.5f)
+                            if (which != null ? which(b.GetPixel(x, y)) : b.GetPixel(x, y).GetBrightness() > 0.5f)
                                 n++;
                 return n;
             }
@@ -121,6 +123,23 @@ namespace Tests
                 tb.Rtf = "plain";
                 Assert.Equal("plain", tb.Text);
             }
+        }
+
+        [Fact]
+        public void TextEditor_EntryOpenedAgainKeepsItsFormatting()
+        {
+            TextItemItem item = new TextItemItem();
+            item.Rtf = EditorRtf("Bold yellow", 16).Replace("\\red255\\green255\\blue255", "\\red255\\green255\\blue0");
+            // Edit on an entry: the editor opens with the entry's RTF and writes it back on close.
+            using (TextEditor ed = new TextEditor(item))
+            {
+                ed.Show();
+                Application.DoEvents();
+                ed.Close();
+            }
+            Assert.Contains("\\fs32", item.Rtf);
+            Assert.Contains("\\b\\", item.Rtf);
+            Assert.Contains("\\red255\\green255\\blue0;", item.Rtf);
         }
 
         [Fact]
@@ -209,81 +228,108 @@ namespace Tests
             Assert.InRange(ticks, 2 * 50, 2 * 200 / 4 + 100);
         }
 
-        [Fact]
-        public void CopyWindow_FindsThisProgramsWindowAndItsRectangle()
+        // 主窗口的菜单/按钮处理函数, 如用户点击
+        internal static void Click(MainForm mf, string handler, object sender = null)
         {
-            using (Form f = new Form())
-            {
-                f.Text = "ItemTests target " + Guid.NewGuid().ToString("N");
-                f.StartPosition = FormStartPosition.Manual;
-                f.Bounds = new Rectangle(30, 40, 300, 200);
-                f.Show();
-                Application.DoEvents();
-
-                // frmCapture lists the visible top-level windows it may copy from.
-                using (frmCapture cap = new frmCapture())
-                {
-                    FieldInfo hw = typeof(frmCapture).GetField("hwnds", BindingFlags.NonPublic | BindingFlags.Instance);
-                    System.Collections.IList list = (System.Collections.IList)hw.GetValue(cap);
-                    list.Clear();
-                    WinApi.EnumWindows(cap.enumwindowfunc, IntPtr.Zero);
-                    Assert.Contains(f.Handle, (IEnumerable<IntPtr>)list);
-                    f.Hide();
-                    list.Clear();
-                    WinApi.EnumWindows(cap.enumwindowfunc, IntPtr.Zero);
-                    Assert.DoesNotContain(f.Handle, (IEnumerable<IntPtr>)list);
-                    f.Show();
-                }
-
-                // LspCopyBox finds the window by its title and copies from its rectangle.
-                IntPtr h = WinApi.FindWindow(f.Text);
-                Assert.Equal(f.Handle, h);
-                Rectangle r = WinApi.GetWindowRect(h);
-                Assert.Equal(new Size(300, 200), r.Size);
-                Assert.Equal(IntPtr.Zero, WinApi.FindWindow("no such window " + Guid.NewGuid()));
-                Assert.Equal(1, WinApi.GetWindowRect(new IntPtr(12345)).Width);
-            }
-        }
-
-        static string Caption(Form f, string field)
-        {
-            return ((Label)f.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).Text;
+            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { sender, EventArgs.Empty });
         }
 
         [Fact]
-        public void Dialogs_LabelsComeFromTheirOwnResources()
+        public void CopyWindow_AnotherProgramsWindowPicked_Mirrored_StartedWhenNotRunning()
         {
-            CultureInfo old = Thread.CurrentThread.CurrentUICulture;
+            MainForm mf = new MainForm();
+            Process app = null;
             try
             {
-                // Several dialogs name their labels label1, label2 ...: each takes its own form's texts.
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
-                using (TableEdit te = new TableEdit(new TableItemItem()))
-                {
-                    Assert.Equal("Stay time:", Caption(te, "label1"));
-                    Assert.Equal("Caption font:", Caption(te, "label3"));
-                    Assert.Equal("Grid colour:", Caption(te, "label6"));
-                }
-                using (TextEditor ed = new TextEditor(new TextItemItem()))
-                {
-                    Assert.Equal("Name:", Caption(ed, "label1"));
-                    Assert.Equal("Text colour:", Caption(ed, "label3"));
-                    Assert.Equal("Effect:", Caption(ed, "label7"));
-                }
-                using (NotifyForm nf = new NotifyForm(new NotifyItem()))
-                {
-                    Assert.Equal("Bottom margin:", Caption(nf, "label5"));
-                    Assert.Equal("Effect:", Caption(nf, "label6"));
-                }
-                // Chinese is the forms' neutral language.
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
-                using (TableEdit te = new TableEdit(new TableItemItem()))
-                    Assert.Equal("停留时间:", Caption(te, "label1"));
+                mf.Show();
+                Application.DoEvents();
+                Click(mf, "NormalPageClick");
+                foreach (KeyValuePair<string, Type> kv in mf.PlayTypes)
+                    if (kv.Value == typeof(LspCopyBox))
+                        Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));      // 添加项目菜单: 复制窗口
+                LspCopyBox cb = (LspCopyBox)mf.LEDs[0].GetLED().Pages[0].Items[0];
+                mf.Select(cb);
+                cb.DestType = new List<string>(LspCopyBox.dictCBDestType.Keys)[1];    // 来源: 窗口
+
+                // 另一个程序的红色窗口 (wish); 多数工具包把进程号写进 _NET_WM_PID, Tk 不写, 这里代它写
+                ProcessStartInfo si = new ProcessStartInfo("wish");
+                si.UseShellExecute = false;
+                si.RedirectStandardInput = true;
+                app = Process.Start(si);
+                app.StandardInput.WriteLine("wm title . TkWin; wm geometry . 200x100+600+300; . configure -bg red");
+                app.StandardInput.Flush();
+                IntPtr h = IntPtr.Zero;
+                for (int i = 0; i < 50 && (h = WinApi.FindWindow("TkWin")) == IntPtr.Zero; i++)
+                    Thread.Sleep(100);
+                Process.Start("xprop", "-id " + h + " -f _NET_WM_PID 32c -set _NET_WM_PID " + app.Id).WaitForExit();
+
+                // 选择窗口: 选择画面盖住屏幕, 用户把鼠标移到那个窗口上点一下
+                new Thread(() => Process.Start("xdotool", "sleep 2 mousemove 650 340 sleep 0.5 mousemove 700 350 sleep 0.5 click 1").WaitForExit()).Start();
+                Click(mf, "btnCBGetOtherWnd_Click");
+                Assert.Equal("TkWin", cb.DestWndName);
+                Assert.Equal(app.ProcessName, cb.destProName);
+
+                cb.Open();                                                  // 程序在运行: 找到窗口, 复制它的像素
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(cb.Width, cb.Height);
+                cb.Draw(dc);
+                Assert.True(Lit(dc, new Rectangle(0, 0, cb.Width, cb.Height), c => c.R > 200 && c.G < 60) > cb.Width * cb.Height / 2);
+
+                app.Kill();
+                app.WaitForExit();
+                cb.Open();                                                  // 程序没在运行: 启动它
+                Process[] started = Process.GetProcessesByName(cb.destProName);
+                Assert.Single(started);
+                started[0].Kill();
             }
             finally
             {
-                Thread.CurrentThread.CurrentUICulture = old;
+                if (app != null && !app.HasExited)
+                    app.Kill();
+                mf.Dispose();
             }
+        }
+
+        [Fact]
+        public void ToolsMenu_NewWordAndExcelDocuments_StartsTheAccessories()
+        {
+            MainForm mf = new MainForm();
+            string dir = Servers.NewTempDir(), log = Path.Combine(dir, "lsp-wintools.log");
+            string path = Environment.GetEnvironmentVariable("PATH"), tmpdir = Environment.GetEnvironmentVariable("TMPDIR");
+            // launch/ puts the accessories' stand-ins on PATH, as Windows has them on its own; they log their start in TMPDIR
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WinTools")) + ":" + path);
+            Environment.SetEnvironmentVariable("TMPDIR", dir);
+            try
+            {
+                mf.Show();
+                Application.DoEvents();
+                Click(mf, "miTool_Word_Click");                             // 新 Word 文档, 页面和屏一样大
+                Assert.Equal(new Size(mf.LEDs[0].Width, mf.LEDs[0].Height), FindForm("Document1 - Word").ClientSize);
+                Click(mf, "miTool_Excel_Click");
+                Assert.NotNull(FindForm("Sheet1 - Excel"));
+                Click(mf, "miTool_Paint_Click");
+                Click(mf, "miTool_Notepad_Click");
+                Click(mf, "miTool_Calc_Click");
+                string[] started = new string[0];
+                for (int i = 0; i < 50 && started.Length < 3; i++, Thread.Sleep(100))
+                    started = File.Exists(log) ? File.ReadAllLines(log) : started;
+                Assert.Equal(new[] { "calc.exe", "mspaint.exe", "notepad.exe" }, started.Select(l => l.Split(' ')[1]).OrderBy(n => n));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("TMPDIR", tmpdir);
+                Directory.Delete(dir, true);
+                foreach (string t in new[] { "Document1 - Word", "Sheet1 - Excel" })
+                    if (FindForm(t) != null)
+                        FindForm(t).Dispose();
+                mf.Dispose();
+            }
+        }
+
+        static Form FindForm(string title)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -11,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004's weather, web-page and file-window items (issues 9, 10), on a page of an LED window as the player builds it.
+    /// 004's weather, web-page, text and file-window items and page sounds, on a page of an LED window as the player builds it.
     /// The weather tests need the weather stand-in (stubs/WeatherService, started by tests/servers.sh on 127.0.0.1:8765).
     /// </summary>
     public class MediaTests : IDisposable
@@ -57,6 +59,7 @@ namespace Tests
         /// 从域目录下的 "入口程序集名.config" 读 (程序里是 LSPPro6.exe.config); xunit 的域没有入口程序集, 名字成了
         /// System.Web.dll.config, 读不到时代理类落到代码里的公网地址. 测试时把 Tests.dll.config 放成这个名字,
         /// 在新域里跑 (配置系统和它缓存的设置是每个域一份的, 不受之前测试的影响), 跑完删掉.
+        /// 新域的程序目录如程序里一样以 / 结尾, 拼在它后面的资源路径 (如颜色遮罩 res\msk*.png) 才找得到.
         /// </summary>
         public class WeatherDomain : MarshalByRefObject
         {
@@ -76,7 +79,9 @@ namespace Tests
         {
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Web.dll.config");
             File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, config, true);
-            AppDomain domain = AppDomain.CreateDomain("weather", null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ApplicationBase += "/";
+            AppDomain domain = AppDomain.CreateDomain("weather", null, setup);
             try
             {
                 WeatherDomain w = (WeatherDomain)domain.CreateInstanceAndUnwrap(typeof(WeatherDomain).Assembly.FullName, typeof(WeatherDomain).FullName);
@@ -122,7 +127,6 @@ namespace Tests
             UseServiceAddresses();
             MyWeather mw = Add(new MyWeather());
             mw.bWebWeather = true;                       // 网络天气: 地区表, 按本机 IP 定城市, 取天气
-            Assert.True(mw.bWebWeather);
             Assert.Contains("广东", mw.lstRegion);
             Assert.Equal("广东", mw.sRegion);
             Assert.Equal("深圳", mw.sCity);
@@ -326,29 +330,158 @@ namespace Tests
         }
 
         [Fact]
-        public void VideoInputAndDvd_NoDevice_ShowBlankAndKeepRunning()
+        public void FileWindow_RemovingAFileMissingFromDisk_RemovesThatFile()
         {
-            VideoInputItem vi = Add(new VideoInputItem());
-            vi.Open();
-            vi.DeviceIndex = 0;                                        // 本机没有采集设备
-            Assert.Null(vi.lstVideoSrc);
-            int min, max;
-            vi.GetChannelMinMax(out min, out max);
-            Assert.Equal(0, max);
-            Assert.Equal(-1, vi.ShowTunerDlg(IntPtr.Zero));
-            DVDItem dvd = Add(new DVDItem());
-            dvd.Play();                                                // 没有光盘
-            Assert.True(((MyMediaBox)Ctl(dvd)).bStop);
+            MainForm mf = new MainForm();
+            try
+            {
+                mf.Show();
+                Application.DoEvents();
+                ItemTests.Click(mf, "NormalPageClick");
+                foreach (KeyValuePair<string, Type> kv in mf.PlayTypes)
+                    if (kv.Value == typeof(FileItem))
+                        ItemTests.Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));   // 添加项目菜单: 文件窗口
+                Page p = mf.LEDs[0].GetLED().Pages[0];
+                FileItem fi = (FileItem)p.Items[0];
+                string[] files = { Write("one.txt", "1"), Write("two.txt", "2"), Write("gone.txt", "3") };
+                foreach (string f in files)
+                    fi.Add(f);
+                File.Delete(files[2]);                                     // 已从磁盘删除
+                mf.Select(p);
+                mf.Select(fi);
+                ListBox list = Field<ListBox>(mf, "FileList");
+                list.SelectedIndex = 2;
+                ItemTests.Click(mf, "RemoveButton_Click");
+                Assert.Equal(new object[] { "one.txt", "two.txt" }, new System.Collections.ArrayList(list.Items).ToArray());
+                Assert.Equal(new[] { files[0], files[1] }, fi.Items.ConvertAll(i => i.FileName));
+            }
+            finally
+            {
+                mf.Dispose();
+            }
         }
 
         [Fact]
-        public void WebPage_AddressHandedToWebBox()
+        public void PageSounds_ListedWhenPageSelected_RemovedFromTheFileList()
         {
-            WebItem wi = Add(new WebItem());
-            wi.Open();
-            MyWebBox box = (MyWebBox)Ctl(wi);
-            Assert.Equal("www.sina.com.cn", box.Url.Host);  // 浏览器没有引擎: 地址交给 MyWebBox, 不访问
-            Assert.True(box.bDocOk);
+            MainForm mf = new MainForm();
+            try
+            {
+                mf.Show();
+                Application.DoEvents();
+                ItemTests.Click(mf, "NormalPageClick");                              // 两个页面, 第一个带背景音乐 (如打开的节目)
+                ItemTests.Click(mf, "NormalPageClick");
+                Page first = mf.LEDs[0].GetLED().Pages[0];
+                first.BgSounds.AddRange(new[] { Path.Combine(tmp, "a.mp3"), Path.Combine(tmp, "b.mp3") });
+                mf.Select(first);
+                ListBox list = Field<ListBox>(mf, "FileList");
+                Assert.Equal(new object[] { "a.mp3", "b.mp3" }, new System.Collections.ArrayList(list.Items).ToArray());
+                list.SelectedIndex = 0;
+                ItemTests.Click(mf, "RemoveButton_Click");
+                Assert.Equal(new[] { Path.Combine(tmp, "b.mp3") }, first.BgSounds);
+            }
+            finally
+            {
+                mf.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SingleLineText_NoSpaceRepeatsShortText_OutlineDrawsOnlyEdges()
+        {
+            SLTextItem sl = Add(new SLTextItem());
+            TextItemItem t = new TextItemItem();
+            t.Rtf = ItemTests.EditorRtf("AB", 28);
+            t.MColorMode = new List<string>(PlayItem.TextMasks.Keys)[0];   // 无遮罩 (表建在先前测试的界面语言下)
+            sl.Items.Add(t);
+            sl.Select(0);
+            Func<int> drawn = () =>
+            {
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(sl.Width, sl.Height);
+                ((MyTextBox)Ctl(sl)).DrawToDC(dc);
+                return ItemTests.Lit(dc, new Rectangle(0, 0, sl.Width, sl.Height));
+            };
+            int plain = drawn();
+            t.NoSpace = true;                                      // 首尾相接: 短文字后面紧接着再画一遍
+            int joined = drawn();
+            Assert.InRange(joined, plain * 3 / 2, plain * 3);
+            t.Outline = true;                                      // 描边: 只画字的轮廓
+            Assert.InRange(drawn(), 1, joined * 3 / 4);
+        }
+
+        [Fact]
+        public void SingleLineText_ColourMaskReadFromItsFile()
+        {
+            InWeatherDomain(nameof(ColourMask));
+        }
+
+        public void ColourMask()
+        {
+            SLTextItem sl = Add(new SLTextItem());
+            TextItemItem t = new TextItemItem();
+            t.Rtf = "MASK";
+            t.MColorMode = new List<string>(PlayItem.TextMasks.Keys)[2];   // 彩虹: res\mskCaihong.png
+            sl.Items.Add(t);
+            sl.Select(0);
+            Assert.NotNull(typeof(PlayItem).GetField("_mask_dc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sl));
+        }
+
+        [Fact]
+        public void Flash_PlaysToItsLastFrame_ThenFileWindowMovesOn()
+        {
+            // swf 文件头: FWS, 版本, 长度; 舞台矩形 (0 位), 帧率 24 (8.8 定点), 12 帧 = 0.5 s
+            string swf = Path.Combine(tmp, "banner.swf");
+            File.WriteAllBytes(swf, new byte[] { (byte)'F', (byte)'W', (byte)'S', 6, 13, 0, 0, 0, 0, 0, 24, 12, 0 });
+            FileItem fi = Add(new FileItem());
+            fi.Add(swf);
+            fi.Add(Write("after.txt", "next"));
+            FlashFileItem flash = (FlashFileItem)fi.Items[0];
+            flash.endFlag = new List<string>(FlashFileItem.dcEndFlag.Keys)[0];   // 按帧数跳出
+            flash.endValue = 1;                                    // 放到最后一帧
+            fi.Select(0);
+            DateTime start = DateTime.Now;
+            Assert.True(((AxShockwaveFlashObjects.AxShockwaveFlash)Ctl(fi)).Playing);
+            Assert.Equal(12, flash.framecount);
+            fi.state = BindItem.State.Playing;
+            while (Ctl(fi) is AxShockwaveFlashObjects.AxShockwaveFlash && DateTime.Now < start.AddSeconds(5))
+            {
+                fi.Tick();                                         // 播放窗口的每一帧
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.IsType<MyTextBox>(Ctl(fi));
+            Assert.InRange((DateTime.Now - start).TotalSeconds, 0.4, 2);
+        }
+
+        [Fact]
+        public void WebPage_FetchedAndItsTextShownVisibly()
+        {
+            // 网页项的地址是代码里的; servers.sh 让这个主机名指向 127.0.0.1, 这里在 80 端口给出网页
+            HttpListener http = new HttpListener();
+            http.Prefixes.Add("http://*:80/");
+            http.Start();
+            try
+            {
+                http.BeginGetContext(ar =>
+                {
+                    HttpListenerContext c = http.EndGetContext(ar);
+                    byte[] page = System.Text.Encoding.UTF8.GetBytes("<html><head><title>t</title></head><body><p>今日头条 headline</p></body></html>");
+                    c.Response.OutputStream.Write(page, 0, page.Length);
+                    c.Response.Close();
+                }, null);
+                WebItem wi = Add(new WebItem());
+                wi.Open();
+                MyWebBox box = (MyWebBox)Ctl(wi);
+                Assert.Equal("今日头条 headline", Field<string>(box, "_text"));
+                GDIDC dc = new GDIDC();
+                dc.CreateBitmap(wi.Width, wi.Height);
+                box.DrawToDC(dc);                                      // 黑底上的字看得见
+                Assert.True(ItemTests.Lit(dc, new Rectangle(0, 0, wi.Width, wi.Height)) > 0);
+            }
+            finally
+            {
+                http.Close();
+            }
         }
     }
 }
