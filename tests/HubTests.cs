@@ -19,7 +19,7 @@ namespace Tests
     /// settings the tool writes, recording frames and the ffmpeg command, test patterns, hub recording lists.
     /// Frames go out on "lo" (needs libpcap0.8 and the right to capture, as root).
     /// </summary>
-    public class HubTests : IDisposable
+    public class HubTests : PlayerTest
     {
         const string MapName = "TXLED_TXConfig_WindEye_FileMap";
         static readonly string RunnerDir = Application.StartupPath;
@@ -37,7 +37,7 @@ namespace Tests
             }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Servers.ClosePlayers();
             foreach (string f in placed)
@@ -49,6 +49,7 @@ namespace Tests
                 if (File.Exists(f)) File.Delete(f);
                 if (Directory.Exists(f)) Directory.Delete(f, true);
             }
+            base.Dispose();
         }
 
         static object Field(object o, string name)
@@ -369,8 +370,6 @@ namespace Tests
         public void HubSettingsTheTxcToolWritesAfterStartAreSeenAndKept()
         {
             PlaceTool("Txc11.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Txc11.exe"));
-            string cfgFile = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "lspcfg.cfg";
-            byte[] oldCfg = File.Exists(cfgFile) ? File.ReadAllBytes(cfgFile) : null;
             string[] names = { "bright", "gamma", "red", "DeviceName" };
             RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
             object[] old = names.Select(n => key.GetValue(n)).ToArray();
@@ -407,7 +406,6 @@ namespace Tests
                 {
                     f.net.close();
                     MainForm.lspcfg.EnableNetSend = false;
-                    if (oldCfg == null) File.Delete(cfgFile); else File.WriteAllBytes(cfgFile, oldCfg);
                     key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
                     for (int i = 0; i < names.Length; i++)
                     {
@@ -421,8 +419,6 @@ namespace Tests
         [Fact]
         public void HiddenPlayersKeepSendingFrames()
         {
-            string cfgFile = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "lspcfg.cfg";
-            byte[] oldCfg = File.Exists(cfgFile) ? File.ReadAllBytes(cfgFile) : null;
             using (var cap = LibPcapLiveDeviceList.New().First(d => d.Name == "lo"))
             using (MainForm f = new MainForm())
             {
@@ -447,7 +443,6 @@ namespace Tests
                 {
                     f.net.close();
                     MainForm.lspcfg.EnableNetSend = MainForm.lspcfg.NoDisplayOnNetSend = false;
-                    if (oldCfg == null) File.Delete(cfgFile); else File.WriteAllBytes(cfgFile, oldCfg);
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace Tests
     /// caption (NotifyItem), the copy window picking and mirroring another program's window (frmCapture,
     /// LspCopyBox), and the Tools menu.
     /// </summary>
-    public class ItemTests
+    public class ItemTests : PlayerTest
     {
         static readonly Color Key = Color.FromArgb(255, 1, 1, 1);
 

@@ -16,7 +16,7 @@ namespace Tests
     /// 004's weather, web-page, text and file-window items and page sounds, on a page of an LED window as the player builds it.
     /// The weather tests need the weather stand-in (stubs/WeatherService, started by tests/servers.sh on 127.0.0.1:8765).
     /// </summary>
-    public class MediaTests : IDisposable
+    public class MediaTests : PlayerTest
     {
         readonly LEDWindow win;
         readonly Page page;
@@ -42,7 +42,7 @@ namespace Tests
             dataBefore = Directory.Exists(data) ? Directory.GetFiles(data) : new string[0];
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Servers.ClosePlayers();                      // 关闭的播放窗口撤下它的消息过滤器
             win.GetPlayer().Dispose();
@@ -52,6 +52,7 @@ namespace Tests
                 foreach (string f in Directory.GetFiles(data))
                     if (Array.IndexOf(dataBefore, f) < 0)
                         File.Delete(f);
+            base.Dispose();
         }
 
         /// <summary>

@@ -17,14 +17,12 @@ namespace Tests
     /// through the player's MainForm, LspConfig and CultureManager. Display commands go to Txc11.exe beside the
     /// program (Application.StartupPath); a script in its place writes its command line to a log.
     /// </summary>
-    public class ScheduleSettingsTests : IDisposable
+    public class ScheduleSettingsTests : PlayerTest
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
         readonly string tmp = Servers.NewTempDir();
         readonly string txcLog;
         readonly string txcExe = Path.Combine(Application.StartupPath, "Txc11.exe");
-        readonly string baseDir = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-        readonly Dictionary<string, byte[]> saved = new Dictionary<string, byte[]>();
         readonly List<Form> forms = new List<Form>();
 
         public ScheduleSettingsTests()
@@ -32,28 +30,17 @@ namespace Tests
             txcLog = Path.Combine(tmp, "txc.log");
             File.WriteAllText(txcExe, "#!/bin/sh\necho \"$*\" >> " + txcLog + "\n");
             System.Diagnostics.Process.Start("chmod", "+x " + txcExe).WaitForExit();
-            foreach (string f in new[] { "lspcfg.cfg", "Timming.cfg" })
-            {
-                string p = Path.Combine(baseDir, f);
-                saved[p] = File.Exists(p) ? File.ReadAllBytes(p) : null;
-            }
             CultureManager.ApplicationUICulture = new System.Globalization.CultureInfo("zh-CN");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Servers.ClosePlayers();
             foreach (Form f in forms)
                 f.Dispose();
             File.Delete(txcExe);
             Directory.Delete(tmp, true);
-            foreach (KeyValuePair<string, byte[]> kv in saved)
-            {
-                if (kv.Value == null)
-                    File.Delete(kv.Key);
-                else
-                    File.WriteAllBytes(kv.Key, kv.Value);
-            }
+            base.Dispose();
         }
 
         MainForm NewMainForm()
@@ -66,11 +53,6 @@ namespace Tests
         static object Call(object o, string name, params object[] args)
         {
             return o.GetType().GetMethod(name, Any).Invoke(o, args);
-        }
-
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, Any).GetValue(o);
         }
 
         static void Tick(MainForm mf)
