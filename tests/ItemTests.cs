@@ -237,12 +237,10 @@ namespace Tests
         [Fact]
         public void CopyWindow_AnotherProgramsWindowPicked_Mirrored_StartedWhenNotRunning()
         {
-            MainForm mf = new MainForm();
+            MainForm mf = Open();
             Process app = null;
             try
             {
-                mf.Show();
-                Application.DoEvents();
                 Click(mf, "NormalPageClick");
                 foreach (KeyValuePair<string, Type> kv in mf.PlayTypes)
                     if (kv.Value == typeof(LspCopyBox))
@@ -286,14 +284,13 @@ namespace Tests
             {
                 if (app != null && !app.HasExited)
                     app.Kill();
-                mf.Dispose();
             }
         }
 
         [Fact]
         public void ToolsMenu_NewWordAndExcelDocuments_StartsTheAccessories()
         {
-            MainForm mf = new MainForm();
+            MainForm mf = Open();
             string dir = Servers.NewTempDir(), log = Path.Combine(dir, "lsp-wintools.log");
             string path = Environment.GetEnvironmentVariable("PATH"), tmpdir = Environment.GetEnvironmentVariable("TMPDIR");
             // launch/ puts the accessories' stand-ins on PATH, as Windows has them on its own; they log their start in TMPDIR
@@ -301,8 +298,6 @@ namespace Tests
             Environment.SetEnvironmentVariable("TMPDIR", dir);
             try
             {
-                mf.Show();
-                Application.DoEvents();
                 Click(mf, "miTool_Word_Click");                             // 新 Word 文档, 页面和屏一样大
                 Assert.Equal(new Size(mf.LEDs[0].Width, mf.LEDs[0].Height), FindForm("Document1 - Word").ClientSize);
                 Click(mf, "miTool_Excel_Click");
@@ -323,7 +318,6 @@ namespace Tests
                 foreach (string t in new[] { "Document1 - Word", "Sheet1 - Excel" })
                     if (FindForm(t) != null)
                         FindForm(t).Dispose();
-                mf.Dispose();
             }
         }
 
