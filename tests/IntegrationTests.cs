@@ -116,32 +116,6 @@ namespace Tests
             Assert.True(ok);
         }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-        }
-
-        /// <summary>
-        /// The next file dialog gets the names typed into its file name box and its Open/Save button
-        /// pressed, as a user does.
-        /// </summary>
-        static void TypeFileNames(params string[] names)
-        {
-            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
-            t.Tick += delegate
-            {
-                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
-                if (f == null) return;
-                t.Dispose();
-                ComboBox box = All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                box.Text = "/";         // out of the dialog's first folder, which may not exist here
-                f.AcceptButton.PerformClick();
-                box.Text = "\"" + string.Join("\" \"", names) + "\"";
-                f.AcceptButton.PerformClick();
-            };
-            t.Start();
-        }
-
         MainForm OpenServer(int mode, int port = 0)
         {
             return LspRCServerTests.Open(owner, mode, port);
@@ -238,10 +212,10 @@ namespace Tests
                 ToolStripItem fileWindow = Get<ContextMenuStrip>(player, "AddPlayMenu").Items.Cast<ToolStripItem>()
                     .First(i => player.PlayTypes[i.Text] == typeof(CallaFen.FileItem));
                 Call(player, "AddItemClick", fileWindow, EventArgs.Empty);
-                TypeFileNames(src + "/a.jpg", src + "/b.jpg", src + "/c.png");
+                PlayerTest.Answer("\"" + src + "/a.jpg\" \"" + src + "/b.jpg\" \"" + src + "/c.png\"");
                 Click(player, "AddButton_Click");
                 Assert.Equal(new[] { "a.jpg", "b.jpg" }, Get<ListBox>(player, "FileList").Items.Cast<string>());
-                TypeFileNames(lsp);
+                PlayerTest.Answer(lsp);
                 Click(player, "SaveMenu_Click");
             }
             finally
@@ -252,7 +226,7 @@ namespace Tests
             MainForm server = OpenServer(1);
             try
             {
-                TypeFileNames(lsp);
+                PlayerTest.Answer(lsp);
                 Click(server, "Import_Click_1");
                 Assert.Contains(Path.GetFileName(lsp), Get<ListBox>(server, "LSPList").Items.Cast<string>());
                 Assert.Equal(File.ReadAllBytes(src + "/b.jpg"), File.ReadAllBytes(Start + "data/root/ImageFileItem/" + owner + "_b.jpg"));

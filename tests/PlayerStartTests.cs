@@ -84,10 +84,16 @@ namespace Tests
 
         /// <summary>
         /// The next modal dialogs get these answers in turn: a DialogResult is the button pressed in a message box; a
-        /// path is typed into a file dialog's name box before its Open/Save button is pressed.
+        /// path (several in quotes) is typed into a file dialog's name box before its Open/Save button is pressed.
         /// </summary>
-        protected static void Answer(params object[] answers)
+        internal static void Answer(params object[] answers)
         {
+            // Mono's file dialog opens in the folder it remembers unless the program names one, and makes thumbnails of
+            // the pictures listed there on a thread that holds a lock while it waits on the dialog's thread; Open stops
+            // that thread under the same lock, so an answer given meanwhile deadlocks. The dialogs start in an empty
+            // folder, as after a user's last visit to one without pictures.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue", new[] { typeof(string), typeof(string), typeof(object) })
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", Servers.NewTempDir() });
             Queue<object> left = new Queue<object>(answers);
             List<Form> done = new List<Form>();
             Timer t = new Timer { Interval = 50 };
