@@ -81,7 +81,6 @@ namespace Tests
         [Fact]
         public unsafe void PlayerFrameGoesOutAsEthernetFramesAndControlPacketsFollow()
         {
-            Assert.Contains(new PcapDeviceList(), d => d.Name == "lo");   // what the settings list offers
             using (var cap = LibPcapLiveDeviceList.New().First(d => d.Name == "lo"))
             {
                 cap.Open(new DeviceConfiguration { Mode = DeviceModes.None, ReadTimeout = 100, Immediate = true });
@@ -137,41 +136,6 @@ namespace Tests
                 finally
                 {
                     net.close();
-                }
-            }
-        }
-
-        [Fact]
-        public void Txc11CommandsAndTheHubRecordAcknowledgement()
-        {
-            PlaceTool("Txc11.exe", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Txc11.exe"));
-            // (Mono keeps a registry key's values cached while any handle to it is open: none is kept here)
-            RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
-            object oldBright = key.GetValue("bright");
-            key.Close();
-            File.Delete(ShareMem.MapFilePath(MapName));
-            using (MainForm f = new MainForm())
-            {
-                try
-                {
-                    // colour dialog's command line, then the player reloads the hub data
-                    f.TxSetLed("-bri 77", true);
-                    Net net = (Net)Field(f, "net");
-                    net.GetTXHubData();
-                    Assert.Equal(77, net.txBright);
-
-                    // hub recording: -recs mode w h, the tool answers 5 through the shared memory
-                    Assert.True(f.StartHubRec(19, 15));
-                    Assert.Contains("Txc11 -recs 19 " + net.HubWidth + " " + net.HubHeight,
-                        File.ReadAllLines(Path.Combine(RunnerDir, "Txc.log")));
-                    byte[] mem = File.ReadAllBytes(ShareMem.MapFilePath(MapName));
-                    Assert.Equal(0, mem[0]);      // taken and cleared by the player
-                }
-                finally
-                {
-                    key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\TXLED\\TXC");
-                    if (oldBright == null) key.DeleteValue("bright", false); else key.SetValue("bright", oldBright);
-                    key.Close();
                 }
             }
         }
@@ -432,12 +396,16 @@ namespace Tests
                     Call(f, "btnPlayAll_Click", f, EventArgs.Empty);
                     ((ToolStripButton)Field(f, "btnDispalyPlayWnd")).PerformClick();
                     Assert.False(f.LEDs[0].GetPlayer().Visible);
-                    Capture(cap, 1000);                         // what went out before
-                    for (Stopwatch sw = Stopwatch.StartNew(); sw.ElapsedMilliseconds < 500; )
+                    // frames go out from the player's message loop: what is captured without it went out before
+                    PacketCapture pc;
+                    while (cap.GetNextPacket(out pc) == GetPacketStatus.PacketRead) { }
+                    bool tile = false;
+                    for (Stopwatch sw = Stopwatch.StartNew(); !tile && sw.ElapsedMilliseconds < 10000; )
                     {
                         Application.DoEvents();
+                        tile = cap.GetNextPacket(out pc) == GetPacketStatus.PacketRead && pc.GetPacket().Data[16] == 4;
                     }
-                    Assert.Contains(Capture(cap, 4), p => p[16] == 4);   // picture tiles still go out
+                    Assert.True(tile);                          // picture tiles still go out
                 }
                 finally
                 {

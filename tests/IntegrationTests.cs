@@ -275,7 +275,7 @@ namespace Tests
                     // ReStartLspPro kills every process named LSPPro6 on the machine: go on only when none runs
                     Pump(() => Process.GetProcessesByName("LSPPro6").Length == 0);
                     Assert.True((bool)Call(guarder, "CheckNewPrg"));     // Q1 has none of its own: G2's
-                    Pump(() => File.Exists(player + ".args"));
+                    Pump(() => File.Exists(player + ".args") && File.ReadAllText(player + ".args").EndsWith("\n"));
                     Assert.Equal(local + owner + "_G2_ALL.lsp", File.ReadAllText(player + ".args").Trim());
                     Assert.Equal(File.ReadAllBytes(Start + "data/root/Sound/" + owner + "_tone.wav"), File.ReadAllBytes(local + "Sound/" + owner + "_tone.wav"));
                     Assert.True((bool)Call(guarder, "CheckNewPrg"));     // nothing newer: the player is left alone

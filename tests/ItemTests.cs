@@ -100,7 +100,7 @@ namespace Tests
         {
             using (MyTextBox tb = new MyTextBox())
             {
-                tb.Width = 100;
+                tb.Width = 70;
                 tb.Height = 16;
                 tb.bMultiline = false;
                 tb.bNoSpace = true;
@@ -108,12 +108,16 @@ namespace Tests
                 tb.Rtf = EditorRtf("Single-line scrolling notice over the whole screen", 8);
                 tb.ResetPos();
                 Assert.False(tb.NextPage());
-                Assert.Equal(100, Pos(tb));
-                int guard = 0;
+                Assert.Equal(70, Pos(tb));
+                int guard = 0, before = Pos(tb);
                 while (!tb.NextPage())
+                {
+                    before = Pos(tb);
                     Assert.True(++guard < 20);
-                // No space between the end and the start again: the position carries over.
-                Assert.InRange(Pos(tb), 0, 99);
+                }
+                // No space between the end and the start again: the step goes on past the end of the text.
+                int width = ((Bitmap)typeof(MyTextBox).GetField("_buf", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tb)).Width;
+                Assert.Equal(before + 70 - width, Pos(tb));
             }
             using (MyTextBox tb = new MyTextBox())
             {
@@ -234,6 +238,25 @@ namespace Tests
             typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { sender, EventArgs.Empty });
         }
 
+        /// <summary>Whether the copy window's picking screen is open and shown on the display (mapped, so it gets the mouse).</summary>
+        static bool PickingScreenShown()
+        {
+            try
+            {
+                frmCapture f = Application.OpenForms.OfType<frmCapture>().FirstOrDefault(x => x.Visible);
+                if (f == null)
+                    return false;
+                Process p = Process.Start(new ProcessStartInfo("xwininfo", "-id " + f.Handle) { UseShellExecute = false, RedirectStandardOutput = true });
+                string info = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return info.Contains("IsViewable");
+            }
+            catch (InvalidOperationException)
+            {
+                return false;                           // the list of forms changed while it was read
+            }
+        }
+
         [Fact]
         public void CopyWindow_AnotherProgramsWindowPicked_Mirrored_StartedWhenNotRunning()
         {
@@ -261,8 +284,13 @@ namespace Tests
                     Thread.Sleep(100);
                 Process.Start("xprop", "-id " + h + " -f _NET_WM_PID 32c -set _NET_WM_PID " + app.Id).WaitForExit();
 
-                // 选择窗口: 选择画面盖住屏幕, 用户把鼠标移到那个窗口上点一下
-                new Thread(() => Process.Start("xdotool", "sleep 2 mousemove 650 340 sleep 0.5 mousemove 700 350 sleep 0.5 click 1").WaitForExit()).Start();
+                // 选择窗口: 选择画面盖住屏幕后, 用户把鼠标移到那个窗口上点一下 (选择画面吞掉 WM_TIMER, 在另一个线程上等它)
+                new Thread(() =>
+                {
+                    for (int i = 0; i < 200 && !PickingScreenShown(); i++)
+                        Thread.Sleep(50);
+                    Process.Start("xdotool", "mousemove 650 340 mousemove 700 350 click 1").WaitForExit();
+                }).Start();
                 Click(mf, "btnCBGetOtherWnd_Click");
                 Assert.Equal("TkWin", cb.DestWndName);
                 Assert.Equal(app.ProcessName, cb.destProName);

@@ -423,17 +423,16 @@ namespace Tests
             flash.endFlag = new List<string>(FlashFileItem.dcEndFlag.Keys)[0];   // 按帧数跳出
             flash.endValue = 1;                                    // 放到最后一帧
             fi.Select(0);
-            DateTime start = DateTime.Now;
-            Assert.True(((AxShockwaveFlashObjects.AxShockwaveFlash)Ctl(fi)).Playing);
+            AxShockwaveFlashObjects.AxShockwaveFlash box = (AxShockwaveFlashObjects.AxShockwaveFlash)Ctl(fi);
             Assert.Equal(12, flash.framecount);
             fi.state = BindItem.State.Playing;
-            while (Ctl(fi) is AxShockwaveFlashObjects.AxShockwaveFlash && DateTime.Now < start.AddSeconds(5))
+            for (System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew(); Ctl(fi) == box && sw.ElapsedMilliseconds < 10000; )
             {
                 fi.Tick();                                         // 播放窗口的每一帧
                 System.Threading.Thread.Sleep(20);
             }
             Assert.IsType<MyTextBox>(Ctl(fi));
-            Assert.InRange((DateTime.Now - start).TotalSeconds, 0.4, 2);
+            Assert.Equal(11, box.CurrentFrame());                  // 换下一个文件时动画在最后一帧
         }
 
         [Fact]

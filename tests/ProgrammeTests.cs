@@ -119,7 +119,7 @@ namespace Tests
             Assert.False(mf.LEDs[0].Playing);
         }
 
-        // Jobs 8, 9: z-order moves keep the page's item list (the drawing order) as the menu says.
+        // Z-order moves keep the page's item list (the drawing order) as the menu says.
         [Fact]
         public void PageItemOrderFollowsMoves()
         {
@@ -142,7 +142,7 @@ namespace Tests
             Assert.Null(page.Select(new Point(200, 200), true));
         }
 
-        // Jobs 4, 22: LED.Draw composes the page background, the page's items and the global page's
+        // LED.Draw composes the page background, the page's items and the global page's
         // items into one frame.
         [Fact]
         public void LedDrawFrameHoldsBackgroundAndItems()
@@ -171,7 +171,7 @@ namespace Tests
             }
         }
 
-        // Job 22: every transition effect moves from the old picture to the new one in a bounded
+        // Every transition effect moves from the old picture to the new one in a bounded
         // number of ticks, showing a mixed frame on the way.
         [Fact]
         public void EachEffectRunsFromOldToNewPicture()

@@ -68,6 +68,27 @@ namespace Tests
             return File.Exists(txcLog) ? File.ReadAllLines(txcLog) : new string[0];
         }
 
+        /// <summary>
+        /// Whether a Txc11 that this process started still runs: a child of it running Txc11.exe, or forked and not yet
+        /// running it (Mono's Process.Start returns before the exec), so still a copy of this process.
+        /// </summary>
+        static bool TxcRunning()
+        {
+            string me = System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), self = File.ReadAllText("/proc/self/cmdline");
+            foreach (string d in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
+            {
+                try
+                {
+                    string stat = File.ReadAllText(d + "/stat"), cmd = File.ReadAllText(d + "/cmdline");
+                    string[] f = stat.Substring(stat.LastIndexOf(')') + 2).Split(' ');     // state, parent, ...
+                    if (f[1] == me && f[0] != "Z" && (cmd.Contains("Txc11.exe") || cmd == self))
+                        return true;
+                }
+                catch (IOException) { }                                         // ended meanwhile
+            }
+            return false;
+        }
+
         static MySchedule Entry(SchCommand cmd, string value, DateTime at)
         {
             MySchedule sc = new MySchedule();
@@ -111,9 +132,10 @@ namespace Tests
 
             Tick(mf);
 
+            // no other command: the log once every Txc11 the tick started has run
+            for (int i = 0; i < 200 && TxcRunning(); i++)
+                Thread.Sleep(50);
             string[] lines = TxcLines(2);
-            Thread.Sleep(200);
-            lines = TxcLines(2);
             Array.Sort(lines);
             Assert.Equal(new[] { "-fan 2 on", "-gamma 22" }, lines);
         }
