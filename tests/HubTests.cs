@@ -354,13 +354,7 @@ namespace Tests
                     // settings OK with network send on a device: its name goes into the hub's key
                     MainForm.lspcfg.EnableNetSend = true;
                     MainForm.lspcfg.NetDevice = "lo";
-                    System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 };
-                    ok.Tick += delegate
-                    {
-                        Form d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
-                        if (d != null) { ok.Dispose(); d.DialogResult = DialogResult.OK; }
-                    };
-                    ok.Start();
+                    Answer(DialogResult.OK);
                     Call(f, "软件设置ToolStripMenuItem_Click", f, EventArgs.Empty);
                     f.TxSetLed("-red 230", true);
                     f.net.GetTXHubData();

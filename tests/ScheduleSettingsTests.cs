@@ -169,17 +169,12 @@ namespace Tests
         {
             MainForm mf = NewMainForm();
             MainForm.lspcfg.EnabledSchedule = MainForm.lspcfg.AutoReboot = MainForm.lspcfg.RestartOnTime = MainForm.lspcfg.RestartDay = false;
-            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 };
-            ok.Tick += delegate
+            LspRCServerTests.Answer(f =>
             {
-                txProp d = Application.OpenForms.OfType<txProp>().FirstOrDefault(x => x.Visible);
-                if (d == null) return;
-                ok.Dispose();
+                txProp d = (txProp)f;
                 d.chkEnableProp.Checked = true;
                 d.dtpProp.Value = DateTime.Today;
-                d.DialogResult = DialogResult.OK;
-            };
-            ok.Start();
+            });
             try
             {
                 for (int i = 0; i < 5; i++)                                     // 五次点击 "显示器:" 标签, 打开隐藏的设置
