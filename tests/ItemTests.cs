@@ -232,12 +232,6 @@ namespace Tests
             Assert.InRange(ticks, 2 * 50, 2 * 200 / 4 + 100);
         }
 
-        // 主窗口的菜单/按钮处理函数, 如用户点击
-        internal static void Click(MainForm mf, string handler, object sender = null)
-        {
-            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mf, new object[] { sender, EventArgs.Empty });
-        }
-
         /// <summary>Whether the copy window's picking screen is open and shown on the display (mapped, so it gets the mouse).</summary>
         static bool PickingScreenShown()
         {

@@ -334,10 +334,10 @@ namespace Tests
         public void FileWindow_RemovingAFileMissingFromDisk_RemovesThatFile()
         {
             MainForm mf = Open();
-            ItemTests.Click(mf, "NormalPageClick");
+            Click(mf, "NormalPageClick");
             foreach (KeyValuePair<string, Type> kv in mf.PlayTypes)
                 if (kv.Value == typeof(FileItem))
-                    ItemTests.Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));   // 添加项目菜单: 文件窗口
+                    Click(mf, "AddItemClick", new ToolStripMenuItem(kv.Key));   // 添加项目菜单: 文件窗口
             Page p = mf.LEDs[0].GetLED().Pages[0];
             FileItem fi = (FileItem)p.Items[0];
             string[] files = { Write("one.txt", "1"), Write("two.txt", "2"), Write("gone.txt", "3") };
@@ -348,7 +348,7 @@ namespace Tests
             mf.Select(fi);
             ListBox list = Field<ListBox>(mf, "FileList");
             list.SelectedIndex = 2;
-            ItemTests.Click(mf, "RemoveButton_Click");
+            Click(mf, "RemoveButton_Click");
             Assert.Equal(new object[] { "one.txt", "two.txt" }, new System.Collections.ArrayList(list.Items).ToArray());
             Assert.Equal(new[] { files[0], files[1] }, fi.Items.ConvertAll(i => i.FileName));
         }
@@ -357,15 +357,15 @@ namespace Tests
         public void PageSounds_ListedWhenPageSelected_RemovedFromTheFileList()
         {
             MainForm mf = Open();
-            ItemTests.Click(mf, "NormalPageClick");                              // 两个页面, 第一个带背景音乐 (如打开的节目)
-            ItemTests.Click(mf, "NormalPageClick");
+            Click(mf, "NormalPageClick");                              // 两个页面, 第一个带背景音乐 (如打开的节目)
+            Click(mf, "NormalPageClick");
             Page first = mf.LEDs[0].GetLED().Pages[0];
             first.BgSounds.AddRange(new[] { Path.Combine(tmp, "a.mp3"), Path.Combine(tmp, "b.mp3") });
             mf.Select(first);
             ListBox list = Field<ListBox>(mf, "FileList");
             Assert.Equal(new object[] { "a.mp3", "b.mp3" }, new System.Collections.ArrayList(list.Items).ToArray());
             list.SelectedIndex = 0;
-            ItemTests.Click(mf, "RemoveButton_Click");
+            Click(mf, "RemoveButton_Click");
             Assert.Equal(new[] { Path.Combine(tmp, "b.mp3") }, first.BgSounds);
         }
 

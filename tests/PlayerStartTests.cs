@@ -76,10 +76,10 @@ namespace Tests
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
 
-        /// <summary>Calls a handler of the form as its button or menu does.</summary>
-        protected static void Click(object o, string handler)
+        /// <summary>Calls a handler of the form as its button or menu (the sender, where the handler reads it) does.</summary>
+        protected static void Click(object o, string handler, object sender = null)
         {
-            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
+            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { sender, EventArgs.Empty });
         }
 
         /// <summary>
