@@ -103,8 +103,8 @@ namespace Rebex.Net
 				FtpItemParseEventArgs e = new FtpItemParseEventArgs(rawLine, item);
 				ItemParse(null, e);
 				// A handler that replaces the item marks the new one as Custom. If a handler sets
-				// the item to null, this line throws NullReferenceException.
-				if (!ReferenceEquals(e.Item, item))
+				// the item to null, null is returned.
+				if (!ReferenceEquals(e.Item, item) && e.Item != null)
 				{
 					e.Item.ItemType = FtpItemSystem.Custom;
 				}
