@@ -38,6 +38,7 @@ namespace Tests
             FtpItem eplf = FtpItem.Parse("+i8388621.48594,m825718503,r,s280,\teplf.txt");
             Assert.Equal("eplf.txt", eplf.Name);
             Assert.Equal(280, eplf.Size);
+            Assert.Equal(3000000000L, FtpItem.Parse("+i8388621.48595,m825718503,r,s3000000000,\tdisk.iso").Size);
             Assert.True(FtpItem.Parse("+i8388621.50690,m824255907,/,\tepdir").IsDirectory);
             Assert.Equal("VMSFILE.TXT", FtpItem.Parse("VMSFILE.TXT;1    2/3    9-JAN-2020 10:11:12 [GRP,OWNER] (RWED,RWED,RE,)").Name);
 

@@ -264,7 +264,7 @@ namespace Rebex.Net
                             type = FtpItemType.File;
                             break;
                         case 's':	// file size
-                            size = GetInt(buf.Substring(i + 1, j - i - 1));
+                            size = GetLong(buf.Substring(i + 1, j - i - 1));
                             break;
                         default:
                             break;
