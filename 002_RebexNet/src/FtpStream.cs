@@ -148,16 +148,15 @@ namespace Rebex.Net
 		/// </summary>
 		public void WaitForTransfer(FtpTransferState state)
 		{
-			// When _timeout is 0 the end is 0, and the check below compares TickCount against it
-			// directly.
+			// When _timeout is 0 the end is 0, and the check below is skipped.
 			long end = (_timeout > 0) ? Environment.TickCount + _timeout : 0;
 
 			// wait for connection establishment
 			while (!TransferStarted)
 			{
-				// This tests _timeout >= 0, unlike the > 0 checks elsewhere. With _timeout of 0
-				// and end of 0, the wait gives up whenever TickCount is positive.
-				if ((_timeout >= 0) && (Environment.TickCount > end))
+				// This tests _timeout > 0, like the checks elsewhere, so a zero timeout waits
+				// without limit.
+				if ((_timeout > 0) && (Environment.TickCount > end))
 				{
 					Close();
 					throw new FtpException(Messages.GetString(typeof(FtpStrings), "Timeout"), FtpExceptionStatus.Timeout);
