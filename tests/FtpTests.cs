@@ -249,6 +249,26 @@ namespace Tests
             FtpProxy http = new FtpProxy(FtpProxyType.HttpConnect, "127.0.0.1", 8889);
             e = Assert.Throws<FtpException>(() => Open(true, http, Servers.HostName));
             Assert.Contains("407", e.Message);
+
+            // a proxy that sends less of its reply than the client reads and then closes the connection
+            System.Net.Sockets.TcpListener proxy = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            int port = ((IPEndPoint)proxy.LocalEndpoint).Port;
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                for (int i = 0; i < 2; i++)
+                    using (System.Net.Sockets.TcpClient c = proxy.AcceptTcpClient())
+                    {
+                        c.GetStream().Read(new byte[512], 0, 512);
+                        c.GetStream().Write(new byte[] { 0 }, 0, 1);
+                    }
+            });
+            foreach (FtpProxyType type in new[] { FtpProxyType.Socks4, FtpProxyType.Socks5 })
+            {
+                e = Assert.Throws<FtpException>(() => Open(true, new FtpProxy(type, "127.0.0.1", port), Servers.HostName));
+                Assert.Equal(FtpExceptionStatus.ConnectionClosed, e.Status);
+            }
+            proxy.Stop();
         }
     }
 }
