@@ -588,6 +588,7 @@ namespace FtpGuarder
                 ShowMyMessage(string.Format("成功下载了新节目文件{0}！", Path.GetFileName(filename)), 1);
                 ReStartLspPro(filename);
             }
+            pro.Stop();
             // Returns false only when the connection fails. A failed or empty download still
             // returns true.
             return true;
