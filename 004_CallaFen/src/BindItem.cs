@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Globalization;
 
 namespace CallaFen
 {
@@ -78,7 +79,7 @@ namespace CallaFen
 
         /// <summary>
         /// Builds the same comma-separated form MyFontPanel reads. The size can be fractional, as
-        /// in "Arial,10.5,-16777216,Italic", and goes through the current culture.
+        /// in "Arial,10.5,-16777216,Italic", and is written with the invariant culture.
         /// </summary>
         public static string GetFontText(Font font, Color fontColor)
         {
@@ -87,7 +88,7 @@ namespace CallaFen
 
             StringBuilder ss = new StringBuilder(font.Name);
             ss.Append(',');
-            ss.Append(font.Size);
+            ss.Append(font.Size.ToString(CultureInfo.InvariantCulture));
             ss.Append(',');
             ss.Append(fontColor.ToArgb());
 
@@ -125,9 +126,9 @@ namespace CallaFen
                 else if (s == "Underline")
                     fontStyle |= FontStyle.Underline;
             }
-            // The size is parsed with the current culture, and a string with fewer than two fields
+            // The size is parsed with the invariant culture, and a string with fewer than two fields
             // throws here.
-            return new Font(sl[0], float.Parse(sl[1]), fontStyle);
+            return new Font(sl[0], float.Parse(sl[1], CultureInfo.InvariantCulture), fontStyle);
         }
 
         public static Color GetFontColor(string TextFont)
@@ -200,9 +201,12 @@ namespace CallaFen
                 else if (child is TrackBar)
                     bind = new Binding("Value", this, name);
 
-                // A control that matches none of the types leaves bind null, so Add is given null.
-                child.DataBindings.Add(bind);
-                binds.Add(bind);
+                // A control that matches none of the types leaves bind null and is not bound.
+                if (bind != null)
+                {
+                    child.DataBindings.Add(bind);
+                    binds.Add(bind);
+                }
             }
         }
         /// <summary>
