@@ -433,6 +433,11 @@ namespace Tests
             }
             Assert.IsType<MyTextBox>(Ctl(fi));
             Assert.Equal(11, box.CurrentFrame());                  // 换下一个文件时动画在最后一帧
+
+            flash.endFlag = new List<string>(FlashFileItem.dcEndFlag.Keys)[1];   // 按时间跳出: 70 秒, 已放 75 秒
+            flash.endValue = 70;
+            typeof(FlashFileItem).GetField("tStartPlay", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(flash, DateTime.Now.AddSeconds(-75));
+            Assert.True(flash.IsPlayEnd());
         }
 
         [Fact]

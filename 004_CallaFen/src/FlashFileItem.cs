@@ -98,11 +98,11 @@ namespace CallaFen
             bool ret = false;
             if (_endFlag == 0)
             {
-                ret = (framecount - this.flash_box.CurrentFrame()) == endValue;
+                ret = framecount > 0 && (framecount - this.flash_box.CurrentFrame()) <= endValue;
             }
             else
             {
-                ret = DateTime.Now.Subtract(tStartPlay).Seconds >= endValue;
+                ret = DateTime.Now.Subtract(tStartPlay).TotalSeconds >= endValue;
             }
             return ret;
         }
