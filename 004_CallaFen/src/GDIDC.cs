@@ -85,9 +85,11 @@ namespace CallaFen {
             // Pen and brush share the color so the outline matches the fill.
             IntPtr pen = GdiApi.CreatePen(GdiApi.PS_SOLID,0,c);
             IntPtr brush = GdiApi.CreateSolidBrush(c);
-            GdiApi.SelectObject(dc,pen);
-            GdiApi.SelectObject(dc,brush);
+            IntPtr oldPen = GdiApi.SelectObject(dc,pen);
+            IntPtr oldBrush = GdiApi.SelectObject(dc,brush);
             GdiApi.DrawRectangle(dc,0,0,Width,Height);
+            GdiApi.SelectObject(dc,oldBrush);
+            GdiApi.SelectObject(dc,oldPen);
             GdiApi.DeleteObject(brush);
             GdiApi.DeleteObject(pen);
         }
@@ -98,12 +100,13 @@ namespace CallaFen {
             if(hDC == IntPtr.Zero) {return;}
             uint c = (uint)ColorTranslator.ToWin32(color);
             IntPtr pen = GdiApi.CreatePen(GdiApi.PS_SOLID,pen_size,c);
-            GdiApi.SelectObject(hDC,pen);
+            IntPtr oldPen = GdiApi.SelectObject(hDC,pen);
             GdiApi.MoveToEx(hDC,x,y,IntPtr.Zero);
             GdiApi.LineTo(hDC,x+w,y);
             GdiApi.LineTo(hDC,x+w,y+h);
             GdiApi.LineTo(hDC,x,y+h);
             GdiApi.LineTo(hDC,x,y);            
+            GdiApi.SelectObject(hDC,oldPen);
             GdiApi.DeleteObject(pen);            
         }
 
@@ -112,10 +115,12 @@ namespace CallaFen {
             uint c = (uint)ColorTranslator.ToWin32(color);
             IntPtr pen = GdiApi.CreatePen(GdiApi.PS_SOLID,0,c);
             IntPtr brush = GdiApi.CreateSolidBrush(c);
-            GdiApi.SelectObject(hDC,pen);
-            GdiApi.SelectObject(hDC,brush);
+            IntPtr oldPen = GdiApi.SelectObject(hDC,pen);
+            IntPtr oldBrush = GdiApi.SelectObject(hDC,brush);
             // The last two arguments are the right and bottom edges, not a size.
             GdiApi.DrawRectangle(hDC,x,y,x+w,y+h);
+            GdiApi.SelectObject(hDC,oldBrush);
+            GdiApi.SelectObject(hDC,oldPen);
             GdiApi.DeleteObject(brush);
             GdiApi.DeleteObject(pen);
         }
@@ -136,8 +141,8 @@ namespace CallaFen {
             GdiApi.BitBlt(hDC,0,0,Width,Height,dc_save,0,0,0x00660046);
             GdiApi.BitBlt(hDC,0,0,Width,Height,hSrc,0,0,0x008800C6);
             GdiApi.BitBlt(hDC,0,0,Width,Height,dc_save,0,0,0x00EE0086);
+            GdiApi.DeleteDC(dc_save);
             GdiApi.DeleteObject(bmp_save);
-            GdiApi.DeleteObject(dc_save);
         }
 
 
@@ -384,8 +389,8 @@ namespace CallaFen {
                     {
                         GdiApi.DeleteObject(ptr3);
                     }
-                    GdiApi.DeleteObject(hBitmap);
                     GdiApi.DeleteDC(hdc);
+                    GdiApi.DeleteObject(hBitmap);
                     bits = null;
                 }
                  
@@ -448,7 +453,7 @@ namespace CallaFen {
 			GdiApi.TransparentBlt(hDest,dest_x,dest_y,
                 Width-x,
                 Height-y,
-                hDC,x,y,Width,Height,(uint)ColorTranslator.ToWin32(keycolor));
+                hDC,x,y,Width-x,Height-y,(uint)ColorTranslator.ToWin32(keycolor));
 
         }
         public void GdiExcludeClipRect(int x,int y,int w,int h) {
@@ -469,13 +474,13 @@ namespace CallaFen {
                 if(old != IntPtr.Zero) {
                     GdiApi.DeleteObject(old);
                 }
+                GdiApi.DeleteDC(hDC);
                 if(hBmp != IntPtr.Zero) {
                     GdiApi.DeleteObject(hBmp);
                 }
                 if(bmp_data != null) {
                     bmp_data = null;
                 }
-                GdiApi.DeleteObject(hDC);
                 hDC = IntPtr.Zero;
             }
         }
