@@ -197,7 +197,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FileWindow_TypesFromFilter_LargeImageResavedAsJpeg_TextAndRtfShown()
+        public void FileWindow_TypesFromFilter_LargeImageShownScaledAsJpeg_TextAndRtfShown()
         {
             string filter = FileItem.GetFilter();
             Assert.Contains("*.bmp;*.jpg;*.jpeg;*.gif", filter);
@@ -215,15 +215,14 @@ namespace Tests
             string small = Path.Combine(tmp, "small.jpg");
             using (Bitmap b = new Bitmap(40, 30)) b.Save(small, ImageFormat.Jpeg);
             long smallLen = new FileInfo(small).Length;
-            fi.Add(big);                                           // 超过 1 MB: 按播放区大小另存为 JPEG, 名字不变
+            long bigLen = new FileInfo(big).Length;
+            fi.Add(big);                                           // 超过 1 MB: 按播放区大小缩成 JPEG 显示, 原文件不动
             fi.Select(0);
             Assert.IsType<ImageFileItem>(fi.Items[0]);
-            using (Image img = Image.FromFile(big))
-            {
-                Assert.Equal(ImageFormat.Jpeg.Guid, img.RawFormat.Guid);
-                Assert.Equal(new Size(160, 120), img.Size);
-            }
-            Assert.NotNull(((MyImageBox)Ctl(fi)).Image);
+            Assert.Equal(bigLen, new FileInfo(big).Length);
+            Image shown = ((MyImageBox)Ctl(fi)).Image;
+            Assert.Equal(ImageFormat.Jpeg.Guid, shown.RawFormat.Guid);
+            Assert.Equal(new Size(160, 120), shown.Size);
             fi.Add(small);                                         // 小图原样
             Assert.Equal(smallLen, new FileInfo(small).Length);
 

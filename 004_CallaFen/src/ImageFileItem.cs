@@ -133,9 +133,10 @@ namespace CallaFen
             System.Drawing.Imaging.EncoderParameters myEncoderParameters = new System.Drawing.Imaging.EncoderParameters(1);
             System.Drawing.Imaging.EncoderParameter myEncoderParameter = new System.Drawing.Imaging.EncoderParameter(myEncoder, lQuality);
             myEncoderParameters.Param[0] = myEncoderParameter;
-            orgBitmap.Save(fn, myImageCodecInfo, myEncoderParameters);
+            string outFn = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            orgBitmap.Save(outFn, myImageCodecInfo, myEncoderParameters);
             orgBitmap.Dispose();
-            return fn;
+            return outFn;
         }
         /// <summary>
         /// 图像文档载入完成
@@ -146,11 +147,18 @@ namespace CallaFen
             if (this.image_box != null && File.Exists(this.FileName))
             {
                 FileInfo fi = new FileInfo(this.FileName);
+                string loadName = this.FileName;
                 if (fi.Length > 1048576L)
                 {
-                    this.FileName = this.SaveAsToJpeg(this.FileName, 100);
+                    loadName = this.SaveAsToJpeg(this.FileName, 100);
                 }
-                this.image_box.Load(this.FileName);
+                this.image_box.Load(loadName);
+                // The scaled copy is only needed while loading; where the image box still holds
+                // it open, it stays in the temporary folder.
+                if (loadName != this.FileName)
+                {
+                    try { File.Delete(loadName); } catch (IOException) { }
+                }
                 this._parent.SetEffect(this._EffectName, float.Parse(this._EffectTime));
             }
             return true;
