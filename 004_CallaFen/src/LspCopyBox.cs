@@ -240,6 +240,7 @@ namespace CallaFen
                     proc = new Process();
                     proc.StartInfo.FileName = DestAppPath;
                     proc.Start();
+                    proc.WaitForInputIdle();
                 }
                 else
                 {
