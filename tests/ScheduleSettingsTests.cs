@@ -104,15 +104,28 @@ namespace Tests
         [Fact]
         public void Schedule_EntriesDueNow_CarriedOutByTick_WeekAndDateRulesApply()
         {
-            MainForm mf = NewMainForm();
+            MainForm mf = Open();                                           // 一个屏, 播放命令用得到
+            Get<System.Windows.Forms.Timer>(mf, "timerSchedule").Enabled = false;
             Call(mf, "FillSchCmds");
             MainForm.lspcfg.EnabledSchedule = true;
             MainForm.lspcfg.AutoReboot = MainForm.lspcfg.RestartDay = MainForm.lspcfg.RestartOnTime = false;
             List<MySchedule> sche = Get<List<MySchedule>>(mf, "SCHE");
             DateTime now = DateTime.Now;
             // 本秒和下一秒各一条, 无论 tick 落在哪一秒都只有一组到时
+            string broken = Path.Combine(tmp, "broken.lsp");
+            File.WriteAllText(broken, "not a programme");
             foreach (DateTime at in new[] { now, now.AddSeconds(1) })
             {
+                MySchedule badDate = Entry(SchCommand.scKaiping, "", at);   // 日期写错: 跳过, 后面的照常
+                badDate.bCheckDate = true;
+                badDate.dtFrom = "no date";
+                sche.Add(badDate);
+                MySchedule board0 = Entry(SchCommand.scBofang, broken, at); // 没有 0 号屏
+                board0.sLedId = "0";
+                sche.Add(board0);
+                MySchedule badFile = Entry(SchCommand.scBofang, broken, at); // 不是节目文件
+                badFile.sLedId = "1";
+                sche.Add(badFile);
                 sche.Add(Entry(SchCommand.scDuibidu, "2.2", at));
                 MySchedule week = Entry(SchCommand.scGuanping, "", at);      // 只在明天那个星期几
                 week.bCheckWeek = true;

@@ -53,7 +53,7 @@ namespace CallaFen
 
             try
             {
-                RegistryKey root = Registry.LocalMachine.OpenSubKey("SOFTWARE", false).OpenSubKey("TXLED\\TXC", true);
+                RegistryKey root = Registry.LocalMachine.OpenSubKey("SOFTWARE", false).OpenSubKey("TXLED\\TXC", false);
                 if (root != null)
                 {
                     lc = int.Parse((string)root.GetValue("lednum0", "0"));
@@ -203,11 +203,12 @@ namespace CallaFen
                     // 定时执行
                     if (sc.tmRun == sTime)
                     {
-                        // Parsing happens only when tmRun matches, but a dtFrom or dtTo that
-                        // cannot be parsed throws out of the tick, and the timer is not turned
-                        // back on after that.
-                        dtFrom = DateTime.Parse(sc.dtFrom);
-                        dtTo = DateTime.Parse(sc.dtTo);
+                        // Parsing happens only when tmRun matches; a dtFrom or dtTo that
+                        // cannot be parsed skips this entry when the date range is checked.
+                        bool bDatesOk = DateTime.TryParse(sc.dtFrom, out dtFrom)
+                            & DateTime.TryParse(sc.dtTo, out dtTo);
+                        if (!bDatesOk && sc.bCheckDate)
+                            continue;
 
                         // With bCheckDate off the date range is ignored; with it on, both ends are
                         // inclusive and only the date parts are compared.
@@ -225,13 +226,13 @@ namespace CallaFen
                                     // so the new state is read in before sending resumes.
                                     case SchCommand.scKaiping:
                                         net.close();
-                                        TxSetLed("-on");
+                                        TxSetLed("-on", true);
                                         net.GetTXHubData();
                                         net.open(lspcfg.NetDevice);
                                         break;
                                     case SchCommand.scGuanping:
                                         net.close();
-                                        TxSetLed("-off");
+                                        TxSetLed("-off", true);
                                         net.GetTXHubData();
                                         net.open(lspcfg.NetDevice);
                                         break;
@@ -245,9 +246,9 @@ namespace CallaFen
                                             sZiceng.SetValue("1", 0);
 
                                         if (sZiceng.Length == 1)
-                                            TxSetLed(string.Format("-fan {0} on", sZiceng[0]));
+                                            TxSetLed(string.Format("-fan {0} on", sZiceng[0]), true);
                                         else
-                                            TxSetLed("-fan all on");
+                                            TxSetLed("-fan all on", true);
 
                                         net.GetTXHubData();
                                         net.open(lspcfg.NetDevice);
@@ -259,9 +260,9 @@ namespace CallaFen
                                             sZiceng.SetValue("1", 0);
 
                                         if (sZiceng.Length == 1)
-                                            TxSetLed(string.Format("-fan {0} off", sZiceng[0]));
+                                            TxSetLed(string.Format("-fan {0} off", sZiceng[0]), true);
                                         else
-                                            TxSetLed("-fan all off");
+                                            TxSetLed("-fan all off", true);
 
                                         net.GetTXHubData();
                                         net.open(lspcfg.NetDevice);
@@ -292,9 +293,9 @@ namespace CallaFen
                                                 continue;
                                             }
 
-                                            // Only the upper bound is checked, so iLed must be at
-                                            // least 1 for LEDs[iLed - 1] to be valid.
-                                            if (iLed <= LEDs.Count)
+                                            // Both bounds are checked, so iLed must be from 1 to
+                                            // LEDs.Count for LEDs[iLed - 1] to be used.
+                                            if (iLed >= 1 && iLed <= LEDs.Count)
                                             {
                                                 LEDWindow lw = LEDs[iLed - 1];
                                                 SelectLEDWindow(lw);
@@ -310,14 +311,24 @@ namespace CallaFen
 
                                                         StopMenu_Click(null, null);
 
-                                                        // Opened for read and write with read sharing, so
-                                                        // this fails if another process holds the file open
-                                                        // for writing.
+                                                        // Opened for reading with read sharing, so this
+                                                        // fails if another process holds the file open for
+                                                        // writing.
                                                         FileStream fs = new FileStream(sc.Value, FileMode.Open
-                                                            , FileAccess.ReadWrite, FileShare.Read);
+                                                            , FileAccess.Read, FileShare.Read);
 
-                                                        lw.SetLED(XML_LED.Deserialize(fs) as LED);
-                                                        fs.Dispose();
+                                                        try
+                                                        {
+                                                            lw.SetLED(XML_LED.Deserialize(fs) as LED);
+                                                        }
+                                                        catch (InvalidOperationException)
+                                                        {
+                                                            continue;
+                                                        }
+                                                        finally
+                                                        {
+                                                            fs.Dispose();
+                                                        }
                                                         lw.SetCurFileName(sc.Value);
 
                                                         OpenLED();
@@ -331,10 +342,20 @@ namespace CallaFen
                                                         StopMenu_Click(null, null);
 
                                                         FileStream fs = new FileStream(LastFileName, FileMode.Open
-                                                            , FileAccess.ReadWrite, FileShare.Read);
+                                                            , FileAccess.Read, FileShare.Read);
 
-                                                        lw.SetLED(XML_LED.Deserialize(fs) as LED);
-                                                        fs.Dispose();
+                                                        try
+                                                        {
+                                                            lw.SetLED(XML_LED.Deserialize(fs) as LED);
+                                                        }
+                                                        catch (InvalidOperationException)
+                                                        {
+                                                            continue;
+                                                        }
+                                                        finally
+                                                        {
+                                                            fs.Dispose();
+                                                        }
                                                         lw.SetCurFileName(LastFileName);
 
                                                         OpenLED();
@@ -363,12 +384,12 @@ namespace CallaFen
 
                                         try
                                         {
-                                            net.close();
-                                            // Parsing happens after net is closed, so a value
-                                            // outside 0 to 255 leaves net closed; the empty catch
+                                            // Parsing happens before net is closed, so a value
+                                            // outside 0 to 255 leaves net open; the empty catch
                                             // hides this. The call waits up to 10 s for Txc11 to
                                             // finish.
                                             byte iBright = byte.Parse(sc.Value);
+                                            net.close();
                                             TxSetLed(string.Format("-bri {0}", iBright), true);
                                             net.GetTXHubData();
                                             net.open(lspcfg.NetDevice);
@@ -388,7 +409,7 @@ namespace CallaFen
                                             // for example "2.2" becomes 22.
                                             float fGamma = float.Parse(sc.Value);
                                             net.close();
-                                            TxSetLed(string.Format("-gamma {0}", (int)(fGamma * 10)));
+                                            TxSetLed(string.Format("-gamma {0}", (int)(fGamma * 10)), true);
                                             net.GetTXHubData();
                                             net.open(lspcfg.NetDevice);
                                         }
@@ -416,7 +437,7 @@ namespace CallaFen
                                             byte iBlue = byte.Parse(sRgb[2]);
 
                                             net.close();
-                                            TxSetLed(string.Format("-red {0} -green {1} -blue {2}", iRed, iGreen, iBlue));
+                                            TxSetLed(string.Format("-red {0} -green {1} -blue {2}", iRed, iGreen, iBlue), true);
                                             net.GetTXHubData();
                                             net.open(lspcfg.NetDevice);
                                         }
@@ -427,7 +448,7 @@ namespace CallaFen
                                     case SchCommand.scQingping:
                                         if (net != null)
                                             net.close();
-                                        TxSetLed("-clr on");
+                                        TxSetLed("-clr on", true);
                                         if (net != null)
                                         {
                                             net.GetTXHubData();
@@ -437,7 +458,7 @@ namespace CallaFen
                                     case SchCommand.scQpHuifu:
                                         if (net != null)
                                             net.close();
-                                        TxSetLed("-clr off");
+                                        TxSetLed("-clr off", true);
                                         if (net != null)
                                         {
                                             net.GetTXHubData();
