@@ -297,7 +297,7 @@ namespace CallaFen
             enable = false;
             dtProp = DateTime.Now;
 
-            RegistryKey line = Registry.LocalMachine.OpenSubKey("SOFTWARE", true).OpenSubKey("Microsoft", true).OpenSubKey("Windows", true).OpenSubKey("Help", true);
+            RegistryKey line = Registry.LocalMachine.OpenSubKey("SOFTWARE", false).OpenSubKey("Microsoft", false).OpenSubKey("Windows", false).OpenSubKey("Help", false);
             if (line != null)
             {
                 string sT = (string)line.GetValue("txProp");
@@ -421,7 +421,7 @@ namespace CallaFen
             }
             catch
             {
-                if (!p.HasExited) p.Kill();
+                try { if (!p.HasExited) p.Kill(); } catch { }
                 res = false;
             }
             finally
@@ -864,7 +864,7 @@ namespace CallaFen
         {
 
             // A missing value reads as fan off, and only "1" counts as on.
-            RegistryKey line = Registry.LocalMachine.OpenSubKey("SOFTWARE", true).OpenSubKey("TXLED", true).OpenSubKey("TXC", true);
+            RegistryKey line = Registry.LocalMachine.OpenSubKey("SOFTWARE", false).OpenSubKey("TXLED", false).OpenSubKey("TXC", false);
             if (line != null)
             {
                 string sT = (string)line.GetValue("LedFan1");
