@@ -641,7 +641,7 @@ namespace CallaFen
             }
             NetManager.Processor.LoadLSP(fileName);
             lspcfg.PlayFileName[GetLedIndex()] = fileName;
-            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 _led.SetLED(XML_LED.Deserialize(fs) as LED);
             }
@@ -686,7 +686,7 @@ namespace CallaFen
                 // The path is recorded before loading, so a file that fails to parse is still
                 // remembered for this window.
                 lspcfg.PlayFileName[GetLedIndex()] = dialog.FileName;
-                using (FileStream fs = new FileStream(dialog.FileName, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+                using (FileStream fs = new FileStream(dialog.FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     try
                     {
