@@ -301,9 +301,13 @@ namespace CallaFen
                     FontName.Text = stringColl[0];
                     FontSize.Text = stringColl[1];
                     FontColor = Color.FromArgb(int.Parse(stringColl[2]));
-                    // Only the style flags remain. Unknown names are ignored, and flags already
-                    // checked are never cleared here.
+                    // Only the style flags remain. Unknown names are ignored, and flags not
+                    // listed are cleared.
                     stringColl.RemoveRange(0, 3);
+
+                    this.Bold.Checked = false;
+                    this.Italic.Checked = false;
+                    Underline.Checked = false;
 
 
                     foreach (string item in stringColl)
@@ -447,22 +451,23 @@ namespace CallaFen
             }
 
 
-            // Each assignment and += below goes through the FontText setter, so OnFontTextChanged
-            // fires once per step. bSetting inside the setter blocks re-entry into OnChange.
-            FontText = FontName.Text + "，" + FontSize.Text;
+            // The text is built first and then assigned once through the FontText setter, so
+            // OnFontTextChanged fires once. bSetting inside the setter blocks re-entry into OnChange.
+            string text = FontName.Text + "," + FontSize.Text + "," + FontColor.ToArgb();
             if (Bold.Checked)
             {
-                FontText += "，Bold";
+                text += ",Bold";
             }
 
             if (Italic.Checked)
             {
-                FontText += "，Italic";
+                text += ",Italic";
             }
             if (Underline.Checked)
             {
-                FontText += "，Underline";
+                text += ",Underline";
             }
+            FontText = text;
             foreach (Binding b in this.DataBindings)
             {
                 b.WriteValue();
