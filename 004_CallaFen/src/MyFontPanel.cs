@@ -43,8 +43,11 @@ namespace CallaFen
                         FontSize.Text = sl[1];
                         FontColor.Color = System.Drawing.Color.FromArgb(int.Parse(sl[2]));
                         sl.RemoveRange(0, 3);
-                        // Style flags are only ever set to true here, so a style missing from the
-                        // text leaves a checked button checked.
+                        // Style flags are cleared first, so a style missing from the text leaves
+                        // its button unchecked.
+                        Bold.Checked = false;
+                        Italic.Checked = false;
+                        Underline.Checked = false;
                         foreach (string s in sl)
                         {
                             if (s == "Bold")
