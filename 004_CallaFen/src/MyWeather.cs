@@ -514,7 +514,7 @@ namespace CallaFen
                     {
                         string[] sCountryCity = ips.getCountryCityByIp(myIP);
                         string sICity = sCountryCity[1];
-                        sICity = sICity.Substring(0, sICity.IndexOf(' ')).Trim();
+                        sICity = (sICity.IndexOf(' ') >= 0 ? sICity.Substring(0, sICity.IndexOf(' ')) : sICity).Trim();
 
                         sProvince = "";
                         foreach (string reg in lstRegion)
