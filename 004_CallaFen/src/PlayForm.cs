@@ -571,6 +571,7 @@ namespace CallaFen
             {
                 // Each item gets Width / Count pixels, and any remainder stays unused at the far
                 // edge. Width 100 with 3 items gives 33 each, ending at 99.
+                if (page.Items.Count == 0) return;
                 int wd = Width / page.Items.Count;
                 int intXh = 0;
                 foreach (PlayItem item in this.page.Items)
@@ -591,6 +592,7 @@ namespace CallaFen
         {
             if (page != null)
             {
+                if (page.Items.Count == 0) return;
                 int ht = Height / page.Items.Count;
                 int intXh = 0;
                 foreach (PlayItem item in this.page.Items)
@@ -703,7 +705,7 @@ namespace CallaFen
                 }
                 tmp_dc = gdi_dc;
                 DateTime dateStart = DateTime.Now;
-                while (main_form.net.sending && DateTime.Now.Subtract(dateStart).Milliseconds < 1000) Application.DoEvents();
+                while (main_form.net.sending && DateTime.Now.Subtract(dateStart).TotalMilliseconds < 1000) Application.DoEvents();
                 // A frame is counted in nRecFrmNum only when it was actually handed to the
                 // network. If the earlier send is still busy, this frame is dropped.
                 if (!main_form.net.sending)
@@ -807,12 +809,13 @@ namespace CallaFen
                 if (!Playing || this.iDegree == 0)
                 {
                     tmp_dc.Draw(g.GetHdc(), 0, 0, 0, 0);
+                    g.ReleaseHdc();
                 }
                 else if (!this.gdi_dc.bIsBusy)
                 {
                     tmp_dc.Draw2(g.GetHdc(), this.iDegree, Color.Black);
+                    g.ReleaseHdc();
                 }
-                g.ReleaseHdc();
                 g.Dispose();
             }
         }
@@ -853,9 +856,9 @@ namespace CallaFen
                 if (!this.bClearScreen)
                 {
                     gdi_dc.Draw(e.Graphics.GetHdc(), 0, 0, 0, 0);
-                    bClearScreen = false;
                     e.Graphics.ReleaseHdc();
                 }
+                bClearScreen = false;
             }
             else if (!this.gdi_dc.bIsBusy)
             {
