@@ -86,7 +86,7 @@ namespace CallaFen
                         if (cellEx != cellEx_owner && cellEx.Tag != null)
                         {
                             MyTable.HbCell xx = (MyTable.HbCell)(cellEx.Tag);
-                            xx.text = cellEx_owner.Value.ToString();
+                            xx.text = cellEx_owner.Value != null ? cellEx_owner.Value.ToString() : "";
                             // The tag is written back because, if HbCell is a struct, the cast
                             // yields a copy and the change would be lost.
                             cellEx.Tag = xx;
@@ -203,6 +203,12 @@ namespace CallaFen
                 return;
             }
             this.myTable1.Columns.RemoveAt(this.myTable1.CurrentCell.ColumnIndex);
+
+            //Format
+            for (int rows = 0; rows < item.Rows.Count; ++rows)
+            {
+                item.Rows[rows] = this.myTable1.GetRowText(rows);
+            }
 
             this.myTable1.GetWidths();
         }
