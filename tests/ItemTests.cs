@@ -163,6 +163,11 @@ namespace Tests
                 item.Rows.Add(merged);
                 item.Rows.Add("|");
                 item.GridColor = Color.Blue;
+                item.LockColumn = 3;
+                System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(TableItemItem));
+                StringWriter saved = new StringWriter();
+                xml.Serialize(saved, item);
+                Assert.Equal(3, ((TableItemItem)xml.Deserialize(new StringReader(saved.ToString()))).LockColumn);
                 item.SetTable(table);
 
                 DataGridViewTextBoxCellEx owner = (DataGridViewTextBoxCellEx)table[1, 1];

@@ -123,15 +123,14 @@ namespace CallaFen
         {
             get
             {
+                // Same rule against ColumnCount, checked when read so the order of setting does not matter.
+                if (_LockColumn >= ColumnCount)
+                    return 1;
                 return _LockColumn;
             }
             set
             {
-                // Same rule against ColumnCount, which must be set first.
-                if (value >= ColumnCount)
-                    _LockColumn = 1;
-                else
-                    _LockColumn = value; 
+                _LockColumn = value; 
             }
         }
         public int ColumnCount { get; set; }
