@@ -153,8 +153,7 @@ namespace CallaFen {
 		void btnTxtBgImg_Click(object sender, EventArgs e) {
 			OpenFileDialog dlg = new OpenFileDialog();
 			dlg.Filter = ImageFileItem.Describe() + "|" + ImageFileItem.Ext();
-			dlg.ShowDialog();
-			if (dlg.FileName != Text_BgImage.Text)
+			if (dlg.ShowDialog() == DialogResult.OK && dlg.FileName != Text_BgImage.Text)
 				Text_BgImage.Text = dlg.FileName;
 		}
 		
