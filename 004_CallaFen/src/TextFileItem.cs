@@ -33,6 +33,7 @@ namespace CallaFen
             // than IOException propagates at once.
             do
             {
+                ret = true;
                 try
                 {
                     // A null text box or a missing file is not retried and still returns true.
