@@ -105,7 +105,7 @@ public class TimerItem : PlayItem
         _HrMkFont = "Arial,10"; 
         DateTime timeNow = DateTime.Now;
         // Midnight today, the default countdown time of day.
-        _DjsTime = timeNow.Subtract(DateTime.Now.TimeOfDay);
+        _DjsTime = timeNow.Subtract(timeNow.TimeOfDay);
         
         this.Name = ZjStr.str_PT_Shizhong;
         this.ShowMode = ZjStr.str_Timer_Angle;
