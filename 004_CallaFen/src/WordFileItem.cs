@@ -431,6 +431,7 @@ namespace CallaFen
             }
             catch
             {
+                oExcel.Quit();
                 return false;
             }
             return true;
@@ -467,6 +468,10 @@ namespace CallaFen
                     finally
                     {
                         this._parent.GetParent().GetMain().Cursor = Cursors.Default;
+                    }
+                    if (!lbry)
+                    {
+                        this._last_write = new DateTime();
                     }
                     //文档对像转换处理完成---------------------------------
                 }
