@@ -83,6 +83,10 @@ namespace CallaFen
             foreach (IntPtr hwnd in hwnds)
             {
                 rc = WinApi.GetWindowRect(hwnd);
+                if (rc.Width == 1)
+                {
+                    lstRemove.Add(hwnd);
+                }
                 if (rc.Width != 1)//忽略尺寸為1的無用窗口
                 {
                     bZero = false;
