@@ -470,12 +470,15 @@ namespace Rebex.Net
 		{
 			while (count > 0)
 			{
-				// Polls Available before Receive. If the peer closes or never sends, this loop
-				// waits with no timeout.
+				// Polls Available before Receive. If the peer closes, this throws; if it never
+				// sends, this loop waits with no timeout.
 				while (this.Available == 0)
 				{
 					Thread.Sleep(1);
 				}
+				// Available is -1 once the proxy has closed the connection.
+				if (this.Available < 0)
+					throw new ProxySocketException("Connection was closed by the proxy.", ProxySocketExceptionStatus.ConnectionClosed);
 				// Receive may return fewer bytes than asked, so offset and count move on until the
 				// range is filled.
 				int read = Socket.Receive(buffer, offset, count, SocketFlags.None);
