@@ -12,6 +12,7 @@ namespace Rebex.Net
 		/// renaming a field breaks every lookup that passes the old name as a string.
 		/// </summary>
 		public static readonly string AlreadyConnected = "Socket is already connected.";
+		public static readonly string ConnectionClosed = "Connection was closed by the proxy.";
 		public static readonly string ControlSocketNotConnected = "Control socket is not connected.";
 		public static readonly string DemoExpired = "Trial version of Rebex ProxySocket for .NET has expired. Please consider registering at http://www.vendor.example/.";
 		/// <summary>

@@ -282,7 +282,7 @@ namespace Rebex.Net
                         Thread.Sleep(1);
                     // Available is -1 once the proxy has closed the connection.
                     if (this.Available < 0)
-                        throw new ProxySocketException("Connection was closed by the proxy.", ProxySocketExceptionStatus.ConnectionClosed);
+                        throw new ProxySocketException(Messages.GetString(typeof(ProxySocketStrings), "ConnectionClosed"), ProxySocketExceptionStatus.ConnectionClosed);
                     bytesTransferred += Socket.Receive(asyncState, bytesTransferred, 8 - bytesTransferred, SocketFlags.None);
                 }
                 // Status 90 means the request was granted; any other code fails with that value in

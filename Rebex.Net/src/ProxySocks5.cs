@@ -478,7 +478,7 @@ namespace Rebex.Net
 				}
 				// Available is -1 once the proxy has closed the connection.
 				if (this.Available < 0)
-					throw new ProxySocketException("Connection was closed by the proxy.", ProxySocketExceptionStatus.ConnectionClosed);
+					throw new ProxySocketException(Messages.GetString(typeof(ProxySocketStrings), "ConnectionClosed"), ProxySocketExceptionStatus.ConnectionClosed);
 				// Receive may return fewer bytes than asked, so offset and count move on until the
 				// range is filled.
 				int read = Socket.Receive(buffer, offset, count, SocketFlags.None);
