@@ -83,10 +83,6 @@ namespace CallaFen
             foreach (IntPtr hwnd in hwnds)
             {
                 rc = WinApi.GetWindowRect(hwnd);
-                if (rc.Width == 1)
-                {
-                    lstRemove.Add(hwnd);
-                }
                 if (rc.Width != 1)//忽略尺寸為1的無用窗口
                 {
                     bZero = false;
@@ -121,6 +117,10 @@ namespace CallaFen
                         wndrects.Add(rc);
                     }
                 }                
+                else
+                {
+                    lstRemove.Add(hwnd);
+                }
             }
             foreach (IntPtr hwnd in lstRemove)
             {
