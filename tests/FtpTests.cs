@@ -79,6 +79,10 @@ namespace Tests
                 Assert.Equal(File.GetLastWriteTimeUtc(Path.Combine(Servers.FtpRoot, dir, "f.bin")).Date, ftp.GetFileDateTime("f.bin").Date);
                 ftp.Rename("f.bin", "g.bin");
                 Assert.Equal(new[] { "g.bin", "sub" }, ftp.GetNameList().OrderBy(n => n).ToArray());
+                string all = Servers.NewTempDir();
+                ftp.GetFiles("*", all);     // the folder "sub" is passed over
+                Assert.Equal(data, File.ReadAllBytes(Path.Combine(all, "g.bin")));
+                Assert.Throws<ArgumentException>(() => ftp.DeleteFile("g.bin\r\nsub"));   // a line break can't end the command early
                 string back = local + ".down";
                 Assert.Equal(data.Length, ftp.GetFile("g.bin", back));
                 Assert.Equal(data, File.ReadAllBytes(back));
@@ -159,7 +163,64 @@ namespace Tests
                 File.WriteAllText(local, "0123456789");
                 Assert.Equal(4, ftp.EndAppendFile(ftp.BeginAppendFile(local, dir + "/async.bin", 2, 4, null, null)));
                 Assert.Equal(3004, ftp.GetFileLength(dir + "/async.bin"));
+
+                // an Abort with nothing running leaves no abort pending: a later upload longer than AbortTimeout completes
+                ftp.AbortTimeout = 1000;
+                ftp.Abort();
+                Assert.Equal(20000, ftp.EndPutFile(ftp.BeginPutFile(new SlowStream(20), dir + "/slow.bin", null, null)));
             }
+
+            // a reply that nothing asked for is read by Flush
+            System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            System.Threading.ManualResetEvent loggedIn = new System.Threading.ManualResetEvent(false);
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                using (System.Net.Sockets.TcpClient c = server.AcceptTcpClient())
+                {
+                    StreamReader r = new StreamReader(c.GetStream());
+                    StreamWriter w = new StreamWriter(c.GetStream()) { AutoFlush = true };
+                    w.Write("220 ready\r\n");
+                    r.ReadLine();
+                    w.Write("230 logged in\r\n");
+                    loggedIn.WaitOne();
+                    w.Write("226 done\r\n");
+                    r.ReadLine();
+                }
+            });
+            using (Ftp ftp = new Ftp())
+            {
+                ftp.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port);
+                ftp.Login("u", "p");
+                loggedIn.Set();
+                FtpResponse stray = null;
+                for (DateTime end = DateTime.Now.AddSeconds(30); stray == null && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                    stray = ftp.Flush(1000);
+                Assert.Equal(226, stray.Code);
+            }
+            server.Stop();
+        }
+
+        /// <summary>Gives 1000 bytes a read, 100 ms apart, the given number of times.</summary>
+        class SlowStream : Stream
+        {
+            int reads;
+            public SlowStream(int reads) { this.reads = reads; }
+            public override int Read(byte[] buffer, int offset, int count)
+            {
+                if (reads-- <= 0) return 0;
+                System.Threading.Thread.Sleep(100);
+                return Math.Min(count, 1000);
+            }
+            public override bool CanRead { get { return true; } }
+            public override bool CanSeek { get { return false; } }
+            public override bool CanWrite { get { return false; } }
+            public override long Length { get { throw new NotSupportedException(); } }
+            public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+            public override void Flush() { }
+            public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+            public override void SetLength(long value) { throw new NotSupportedException(); }
+            public override void Write(byte[] buffer, int offset, int count) { throw new NotSupportedException(); }
         }
 
         [Fact]

@@ -132,7 +132,7 @@ namespace Rebex.Net
 		/// <summary>
 		/// Characters that could not be used in remote path.
 		/// </summary>
-		internal static readonly char[] InvalidPathChars = new char[] { (char)0x0000, (char)0x0008, (char)0x0010, (char)0x0011, (char)0x0012, (char)0x0014, (char)0x0015, (char)0x0016, (char)0x0017, (char)0x0018, (char)0x0019 };
+		internal static readonly char[] InvalidPathChars = new char[] { (char)0x0000, (char)0x0008, (char)0x000A, (char)0x000D, (char)0x0010, (char)0x0011, (char)0x0012, (char)0x0014, (char)0x0015, (char)0x0016, (char)0x0017, (char)0x0018, (char)0x0019 };
 
 		#region public methods
 		/// <summary>
@@ -416,15 +416,15 @@ namespace Rebex.Net
             FtpSync tempLock = _sync;
             lock(tempLock)
             {
+                // With no worker thread there is nothing to stop, and the call returns without a
+                // timer or a flag left set.
+                if(_asyncThread == null)
+					return; // there is no async operation running
                 // A second Abort while one is pending returns at once and does not start a second
                 // timer.
                 if(_sync._aborting)
 					return; // already aborting
 				_sync._aborting = true;
-				// With no worker thread there is nothing to stop, and the call returns without a
-				// timer.
-				if(_asyncThread == null)
-					return; // there is no async operation running
 				// This requests a cooperative stop. ReadResponse polls the flag between replies
 				// and throws FtpAbortException. The timer below is the hard stop if that does not
 				// finish in time.
@@ -2420,7 +2420,10 @@ namespace Rebex.Net
 						// Bytes already waiting while Ready mean an unrequested reply, which is
 						// read as if a reply were due.
 						if(socket.Available != 0)
+						{
+							SetState(FtpState.Reading);
 							goto case FtpState.Reading;
+						}
 						// Poll waits up to 1000 microseconds, so about 1 ms. No readable signal
 						// means no data and an open connection, so there is nothing to flush.
 						if(!socket.Socket.Poll(1000, SelectMode.SelectRead))
@@ -2719,8 +2722,9 @@ namespace Rebex.Net
 			foreach(FtpItem item in list)
 			{
 				// Names that are empty, ".", "..", or contain a directory or volume separator are
-				// skipped, so a listing entry cannot write outside localPath.
-				if(!IsPlainFileName(item.Name))
+				// skipped, so a listing entry cannot write outside localPath. Directories are skipped
+				// too, as RETR cannot fetch them.
+				if(!IsPlainFileName(item.Name) || item.IsDirectory)
 					continue;
 				// The local name is the listing name joined to localPath with a backslash.
 				GetFile(item.Name, localPath + "\\" + item.Name);
