@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -117,6 +118,7 @@ namespace Tests
                 File.WriteAllText(remoteA, "changed on the server");
                 File.WriteAllText(Path.Combine(src, owner + "_old.png"), "no programme uses this");
                 FtpPut(Path.Combine(src, owner + "_old.png"), "ImageFileItem");
+                File.WriteAllText(root + owner + "_g_ALL.lsp", "left by a send that failed");
                 p.FtpSendLSP(name, new List<string> { owner + "_g_ALL" });
             }
             finally { p.Stop(); }
@@ -154,6 +156,59 @@ namespace Tests
                 Assert.Equal("Error", p.FtpGetLsp(owner + "_g_led"));
             }
             finally { p.Stop(); }
+
+            // a media folder the server refuses: nothing is marked as sent, so the next send sends it all
+            string root, src, name = ImportProgramme(owner, out root, out src), image = Path.Combine(Servers.FtpRoot, "Image");
+            p = OpenFtp();
+            try
+            {
+                p.OnTransfer = (total, value, m) => { };
+                Directory.CreateDirectory(image);
+                Process.Start("chmod", "000 " + image).WaitForExit();
+                try { p.FtpSendLSP(name, new List<string> { owner + "_g_led" }); }
+                finally { Process.Start("chmod", "777 " + image).WaitForExit(); }
+                Assert.False(File.Exists(Path.Combine(Servers.FtpRoot, owner + "_g_led.lsp")));
+                p.FtpSendLSP(name, new List<string> { owner + "_g_led" });
+                Assert.Equal(File.ReadAllBytes(Path.Combine(src, "a.png")), File.ReadAllBytes(Path.Combine(Servers.FtpRoot, "ImageFileItem", owner + "_a.png")));
+            }
+            finally { p.Stop(); }
+        }
+
+        // ---------- live player link ----------
+
+        [Fact]
+        public void SendLspSendsTheProgrammeAndNoFileOutsideTheRoot()
+        {
+            string dir = Servers.NewTempDir(), root = dir + "/root/";
+            Directory.CreateDirectory(root);
+            File.WriteAllText(root + "p.lsp", "programme");
+            File.WriteAllText(dir + "/secret.txt", "not for the player");
+            Processor.SetRoot(root, false);
+            Processor.lsps["p.lsp"] = new List<FileInfo>();
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            using (TcpClient player = new TcpClient("127.0.0.1", ((IPEndPoint)l.LocalEndpoint).Port))
+            {
+                Processor p = new Processor(l.AcceptTcpClient());
+                l.Stop();
+                p.client.ReceiveTimeout = 5000;
+                System.Threading.Tasks.Task send = System.Threading.Tasks.Task.Run(() => p.SendLSP("p.lsp"));
+                BinaryReader r = new BinaryReader(player.GetStream());
+                BinaryWriter w = new BinaryWriter(player.GetStream());
+                Func<string> read = () => System.Text.Encoding.Default.GetString(r.ReadBytes(r.ReadInt32()));
+                Action<string> write = m => { byte[] b = System.Text.Encoding.Default.GetBytes(m); w.Write(b.Length); w.Write(b); w.Flush(); };
+                Assert.StartsWith("lsp|p.lsp|9|", read());
+                Assert.Equal("programme", System.Text.Encoding.Default.GetString(r.ReadBytes(9)));
+                w.Write(9);
+                w.Flush();
+                Assert.Equal("0", read());
+                File.WriteAllText(root + "p.lsp", "edited");    // the sent file is closed
+                write("1");
+                write("../secret.txt");
+                Assert.Throws<AggregateException>(() => send.Wait());
+                Assert.Equal(0, player.Available);
+                p.Stop();
+            }
         }
     }
 }

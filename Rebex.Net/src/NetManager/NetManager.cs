@@ -530,6 +530,7 @@ namespace NetManager
 
                 uSendedBytes += (ulong)(bytes.Length);
             }
+            fs.Close();
         }
 
         public void SendFile(string name)
@@ -606,6 +607,7 @@ namespace NetManager
                 while (cnt-- > 0)
                 {
                     string line = Read();
+                    CheckInsideRoot(line);
                     uSumSendBytes += (ulong)(new FileInfo(root + line).Length);
                     files.Add(line);
                 }
@@ -911,7 +913,7 @@ namespace NetManager
                 catch (Exception e)
                 {
                     OnTransfer(nTranTotal, nTranValue, "创建或打开目录(" + subDirName + ")失败。");
-                    break;
+                    return;
                 }
 
                 nTranTotal = new FileInfo(file).Length;
@@ -925,7 +927,7 @@ namespace NetManager
                 catch (Exception e)
                 {
                     OnTransfer(nTranTotal, nTranValue, "发送文件 " + file + " 失败。");
-                    break;
+                    return;
                 }
 
                 try
@@ -935,7 +937,7 @@ namespace NetManager
                 catch (Exception e)
                 {
                     OnTransfer(nTranTotal, nTranValue, "返回根目录失败。");
-                    break;
+                    return;
                 }
             }
 
@@ -980,7 +982,7 @@ namespace NetManager
                     }
                     #endregion
 
-                    File.Copy(root + name, root + item + ".lsp");   // 拷贝节目，恢复原名
+                    File.Copy(root + name, root + item + ".lsp", true);   // 拷贝节目，恢复原名
 
                     _ftp.PutFile(root + item + ".lsp", item + ".lsp");
                     File.Delete(root + item + ".lsp");    // 删除临时文件
