@@ -242,6 +242,18 @@ namespace Tests
                 // the names the encoder's "temp\lsprec%05d.png" reads
                 Assert.Equal(new[] { "lsprec00001.png", "lsprec00002.png" },
                     Directory.GetFiles(Path.Combine(RunnerDir, "temp")).Select(Path.GetFileName).OrderBy(n => n));
+
+                // stopping a network hub recording that the hub does not confirm gives up after the start's 25 s
+                MainForm.lspcfg.HubRecEnabled = MainForm.lspcfg.EnableNetSend = true;
+                FieldInfo confirmed = f.GetType().GetField("bHubRecEn", bf);
+                ShareMem hub = new ShareMem();
+                hub.Open(MapName, 256);
+                hub.Write(new byte[256], 0, 256);   // no answer waits in the tool's shared memory
+                Stopwatch sw = Stopwatch.StartNew();
+                using (new System.Threading.Timer(o => confirmed.SetValue(f, true), null, 60000, -1))
+                    try { Call(f, "tsbVRStop_Click", f, EventArgs.Empty); }
+                    finally { MainForm.lspcfg.HubRecEnabled = MainForm.lspcfg.EnableNetSend = false; hub.Close(); }
+                Assert.InRange(sw.ElapsedMilliseconds, 20000, 50000);
             }
         }
 

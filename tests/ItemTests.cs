@@ -157,7 +157,7 @@ namespace Tests
                 item.ColumnCount = 5;
                 item.Widths = new List<int> { 64, 64, 64, 64, 64 };
                 item.Heights = new List<int> { 20, 20, 20 };
-                item.Rows.Add("|");
+                item.Rows.Add("<5|<|a|");    // cell texts that begin like a tag
                 // The form GetRowText writes: value, its tags, then '|', for each cell.
                 string merged = "|MERGED|<X3,1,0,0,MERGED>|MERGED|<X3,1,1,0,MERGED>|MERGED|<X3,1,2,0,MERGED>||";
                 item.Rows.Add(merged);
@@ -176,6 +176,7 @@ namespace Tests
                 Assert.Same(owner, ((DataGridViewTextBoxCellEx)table[3, 1]).OwnerCell);
                 Assert.Null(((DataGridViewTextBoxCellEx)table[4, 1]).OwnerCell);
                 Assert.Equal(merged, table.GetRowText(1));
+                Assert.Equal(new object[] { "<5", "<", "a" }, new[] { table[0, 0].Value, table[1, 0].Value, table[2, 0].Value });
 
                 GDIDC dc = new GDIDC();
                 dc.CreateBitmap(330, 120);
@@ -210,6 +211,13 @@ namespace Tests
             t.zzTime = new DateTime(2026, 1, 1, 12, 0, 30);
             double ahead = (t.GetZzTime() - DateTime.Now).TotalSeconds;
             Assert.InRange(ahead, 29, 31);
+
+            // the default red captions come back red from the saved programme
+            System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(TimerItem));
+            StringWriter saved = new StringWriter();
+            xml.Serialize(saved, t);
+            TimerItem back = (TimerItem)xml.Deserialize(new StringReader(saved.ToString()));
+            Assert.Equal(Color.Red.ToArgb(), back.CaptionFontColor.ToArgb());
         }
 
         [Fact]

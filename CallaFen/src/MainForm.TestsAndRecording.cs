@@ -766,7 +766,7 @@ namespace CallaFen
                                                     this.net.HubHeight));
                     PlayFormSend(true);
                     bHubRecEn = false;
-                    System.TimeSpan ts = new TimeSpan(0, 0, 0, 1000);
+                    System.TimeSpan ts = new TimeSpan(0, 0, 0, 25);
                     DateTime dt = DateTime.Now + ts;
                     while (!bHubRecEn)
                     {

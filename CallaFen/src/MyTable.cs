@@ -359,16 +359,17 @@ namespace CallaFen
         public void SetRowText(int index, string text)
         {
             if (text == null) return;
-            // Each '|' separates cells; a piece starting with '<' is a tag that applies to the
-            // cell read most recently, and any other piece, including an empty one, moves on to
-            // the next column. Tags found before the first cell are ignored because cell is still
+            // Each '|' separates cells; a piece of the form <F...>, <C...>, <B...>, <A...> or
+            // <X...> is a tag that applies to the cell read most recently, and any other piece,
+            // including an empty one or cell text such as "<5", moves on to the next column. Tags
+            // found before the first cell are ignored because cell is still
             // null.
             String[] __list = text.Split('|');
             int _pos = 0;
             DataGridViewCell cell = null;
             foreach (String s in __list)
             {
-                if (s.Length > 0 && s[0] == '<')
+                if (s.Length > 2 && s[0] == '<' && s[s.Length - 1] == '>' && "FCBAX".IndexOf(s[1]) >= 0)
                 {
                     if (cell != null)
                     {

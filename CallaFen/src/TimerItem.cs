@@ -476,9 +476,9 @@ public class TimerItem : PlayItem
         set
         {
             _CaptionFont = value;
-            // Setting the font also resets this color from the font string, so when reading XML
-            // the color attribute must be applied after the font for a saved color to take effect.
-            CaptionFontColor = BindItem.GetFontColor(_CaptionFont);
+            // A font string that names a color also sets this color. XML attributes are read
+            // before elements, so a font string without one leaves the saved color attribute.
+            if (_CaptionFont.Split(',').Length > 2) CaptionFontColor = BindItem.GetFontColor(_CaptionFont);
         }
     }
     
@@ -512,7 +512,7 @@ public class TimerItem : PlayItem
         set
         {
             _DateFont = value;
-            DateFontColor = BindItem.GetFontColor(_DateFont);
+            if (_DateFont.Split(',').Length > 2) DateFontColor = BindItem.GetFontColor(_DateFont);
         }
     }
     
@@ -544,7 +544,7 @@ public class TimerItem : PlayItem
         set
         {
             _ClockFont = value;
-            ClockFontColor = BindItem.GetFontColor(_ClockFont);
+            if (_ClockFont.Split(',').Length > 2) ClockFontColor = BindItem.GetFontColor(_ClockFont);
         }
     }
     
@@ -580,7 +580,7 @@ public class TimerItem : PlayItem
         set
         {
             _WeekFont = value;
-            WeekFontColor = BindItem.GetFontColor(_WeekFont);
+            if (_WeekFont.Split(',').Length > 2) WeekFontColor = BindItem.GetFontColor(_WeekFont);
         }
     }
     
@@ -924,7 +924,7 @@ public class TimerItem : PlayItem
         set
         {
             _DjsFont = value;
-            DjsFontColor = BindItem.GetFontColor(_DjsFont);
+            if (_DjsFont.Split(',').Length > 2) DjsFontColor = BindItem.GetFontColor(_DjsFont);
         }
     }
     [XmlIgnore]
