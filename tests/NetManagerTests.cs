@@ -187,26 +187,25 @@ namespace Tests
             Processor.lsps["p.lsp"] = new List<FileInfo>();
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
-            using (TcpClient player = new TcpClient("127.0.0.1", ((IPEndPoint)l.LocalEndpoint).Port))
+            using (TcpClient playerClient = new TcpClient("127.0.0.1", ((IPEndPoint)l.LocalEndpoint).Port))
             {
-                Processor p = new Processor(l.AcceptTcpClient());
+                Processor p = new Processor(l.AcceptTcpClient()), player = new Processor(playerClient);
                 l.Stop();
                 p.client.ReceiveTimeout = 5000;
                 System.Threading.Tasks.Task send = System.Threading.Tasks.Task.Run(() => p.SendLSP("p.lsp"));
-                BinaryReader r = new BinaryReader(player.GetStream());
-                BinaryWriter w = new BinaryWriter(player.GetStream());
-                Func<string> read = () => System.Text.Encoding.Default.GetString(r.ReadBytes(r.ReadInt32()));
-                Action<string> write = m => { byte[] b = System.Text.Encoding.Default.GetBytes(m); w.Write(b.Length); w.Write(b); w.Flush(); };
-                Assert.StartsWith("lsp|p.lsp|9|", read());
+                // messages go through the player's own Read and Write; a file's blocks and their acknowledgements are raw
+                BinaryReader r = new BinaryReader(playerClient.GetStream());
+                BinaryWriter w = new BinaryWriter(playerClient.GetStream());
+                Assert.StartsWith("lsp|p.lsp|9|", player.Read());
                 Assert.Equal("programme", System.Text.Encoding.Default.GetString(r.ReadBytes(9)));
                 w.Write(9);
                 w.Flush();
-                Assert.Equal("0", read());
+                Assert.Equal("0", player.Read());
                 File.WriteAllText(root + "p.lsp", "edited");    // the sent file is closed
-                write("1");
-                write("../secret.txt");
+                player.Write("1");
+                player.Write("../secret.txt");
                 Assert.Throws<AggregateException>(() => send.Wait());
-                Assert.Equal(0, player.Available);
+                Assert.Equal(0, playerClient.Available);
                 p.Stop();
             }
         }
